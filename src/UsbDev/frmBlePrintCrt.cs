@@ -5,8 +5,6 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.Threading;
 using System.Windows.Forms;
-using Vellevia.TP.Label;
-using Vellevia.TP.Log;
 
 namespace Vellevia.UsbDev
 {

@@ -8,7 +8,6 @@ using System.Linq;
 using System.Windows.Forms;
 using ExcelDataReader;
 using Newtonsoft.Json;
-using Vellevia.TP.Editor.Model;
 
 namespace Vellevia.TP.Editor
 {

@@ -249,8 +249,8 @@ namespace Vellevia.TP.Editor
                 bool isHor = FindIndex(DirectionDATA, data.Direction) == 1;/*方向水平-垂直*/
                 int align = FindIndex(AlignDATA, data.Align);/*对齐方式*/
                 int snType = FindIndex(SNTypeDATA, data.SNType);
-                string firstString = GetSnText(data.FirstLineText, snType, snNum, (int)data.SNStart, (int)data.SNEnd, (int)data.SNStep);
-                string secondString = GetSnText(data.SecondLineText, snType, snNum, (int)data.SNStart, (int)data.SNEnd, (int)data.SNStep);
+                string firstString = GetSnText(data.FirstLineText, snType, snNum, data.SNStart, data.SNEnd, (int)data.SNStep);
+                string secondString = GetSnText(data.SecondLineText, snType, snNum, data.SNStart, data.SNEnd, (int)data.SNStep);
                 // Length is in mm and dpiY in dots per mm; adding 0.5 before the cast rounds to
                 // the nearest dot, e.g. 30 mm * 11.8 = 354.5, which becomes 354.
                 int length = (int)((float)data.Length * dpiY + 0.5f);
@@ -406,7 +406,7 @@ namespace Vellevia.TP.Editor
                     curContentX = firstLineStartContentX;
                     contentRect.Height = printHeight;
                     contentRect.Width = (int)(font.Size * charWidth);
-                    string firstString = GetSnText(data.FirstLineText, snType, snNum, (int)data.SNStart, (int)data.SNEnd, (int)data.SNStep);
+                    string firstString = GetSnText(data.FirstLineText, snType, snNum, data.SNStart, data.SNEnd, (int)data.SNStep);
                     /*上下标和普通字母字体不一样，可以用作标记码第一行的基准*/
                     SizeF baseSize = MeasureString(font, "硕");
                     for (int i = 0; i < firstString.Length; i++)
@@ -503,7 +503,7 @@ namespace Vellevia.TP.Editor
                     contentRect.Width = (int)(font.Size * charWidth);
                     curContentX = firstLineStartContentX;
                     contentRect.Y = curContentY;
-                    string firstString = GetSnText(data.FirstLineText, snType, snNum, (int)data.SNStart, (int)data.SNEnd, (int)data.SNStep);
+                    string firstString = GetSnText(data.FirstLineText, snType, snNum, data.SNStart, data.SNEnd, (int)data.SNStep);
                     /*上下标和普通字母字体不一样，可以用作标记码第一行的基准*/
                     SizeF baseSize = MeasureString(font, "硕");
                     for (int i = 0; i < firstString.Length; i++)
@@ -574,7 +574,7 @@ namespace Vellevia.TP.Editor
                     contentRect.Width = (int)(font.Size * charWidth);
                     curContentX = firstLineStartContentX;
                     contentRect.Y = curContentY + printHeight / 2;
-                    string secondString = GetSnText(data.SecondLineText, snType, snNum, (int)data.SNStart, (int)data.SNEnd, (int)data.SNStep);
+                    string secondString = GetSnText(data.SecondLineText, snType, snNum, data.SNStart, data.SNEnd, (int)data.SNStep);
                     for (int i = 0; i < secondString.Length; i++)
                     {
                         supSUBCharMatch = false;

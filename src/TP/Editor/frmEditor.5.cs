@@ -12,9 +12,6 @@ using System.Text.RegularExpressions;
 using System.Threading;
 using ExcelDataReader;
 using Newtonsoft.Json;
-using Vellevia.Code;
-using Vellevia.Control;
-using Vellevia.Connections;
 using Vellevia.UsbDev;
 using Vellevia.TP.Editor.Resource;
 
@@ -52,7 +49,7 @@ namespace Vellevia.TP.Editor
             int snType = FindIndex(SNTypeDATA, localPageDataTemp.SNType);
             // Margins is scaled by dpiY and rounded; for example, a margin of 0.1 at 203 dpi gives
             // (int)(20.3 + 0.5) = 20 pixels.
-            int margins = (int)(localPageDataTemp.Margins * dpiY + 0.5f);
+            int margins = (int)((float)localPageDataTemp.Margins * dpiY + 0.5f);
             // contentLength starts at the top margin, and the bottom margin is added once more
             // after both layouts run, so the returned length covers text plus both margins.
             contentLength = margins;
