@@ -998,6 +998,7 @@ namespace Vellevia.TP.Editor
             for (int i = 0; i < file_Data.FileHeader.PitchNum; i++)//字符串个数（每个 n 个 bytes，GB2312格式）
             {
                 byte[] data = new byte[file_Data.LableSettings[i].ByteLen];
+                Array.Copy(bytes, index, data, 0, data.Length); index += data.Length;
                 file_Data.Words.Add(Encoding.GetEncoding("gb2312").GetString(data));
             }
 

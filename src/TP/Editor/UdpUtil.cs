@@ -169,11 +169,6 @@ namespace Vellevia.TP.Editor
             }
         }
 
-        [System.Runtime.InteropServices.DllImport("kernel32.dll")]
-        private static extern short QueryPerformanceCounter(ref long x);
-
-        [System.Runtime.InteropServices.DllImport("kernel32.dll")]
-        private static extern short QueryPerformanceFrequency(ref long x);
         /// <summary>
         /// us延时
         /// </summary>
@@ -185,14 +180,14 @@ namespace Vellevia.TP.Editor
             long startTime = 0;
             long fc = 0;
             long diffTime = 0;
-            QueryPerformanceFrequency(ref fc);
+            fc = System.Diagnostics.Stopwatch.Frequency;
             // Converts microseconds to counter ticks, e.g. a 10,000,000 Hz counter and a 10 µs
             // delay give 100 ticks.
             long counterTime = delay_Time * fc / (1000 * 1000);
-            QueryPerformanceCounter(ref startTime);
+            startTime = System.Diagnostics.Stopwatch.GetTimestamp();
             while (diffTime < counterTime)
             {
-                QueryPerformanceCounter(ref nowTime);
+                nowTime = System.Diagnostics.Stopwatch.GetTimestamp();
                 diffTime = nowTime - startTime;
             }
         }
