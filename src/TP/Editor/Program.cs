@@ -9,8 +9,10 @@ namespace Vellevia.TP.Editor
         /// 应用程序的主入口点。
         /// </summary>
         [STAThread]
-        static void Main()
+        static void Main(string[] args)
         {
+            // "network" starts the network edition (printing through the network print service).
+            ShareMemery.IsNetWorkDevice = args.Length > 0 && args[0] == "network";
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
             // The editor form is the main window; closing it ends the application.
