@@ -83,6 +83,8 @@ namespace Vellevia.UsbDev
             else
             {
                 MessageBox.Show("请输入正确的ip地址！");
+                // btnOk carries DialogResult.OK; keep the dialog open for a corrected address.
+                this.DialogResult = DialogResult.None;
             }
         }
 

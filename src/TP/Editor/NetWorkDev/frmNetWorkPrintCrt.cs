@@ -528,6 +528,7 @@ namespace Vellevia.TP.Editor.NetWorkDev
             this.Text = Langage.Equals("zh-CN") ? "打印" : "Print";
             PAUSE = Langage.Equals("zh-CN") ? "终止打印" : "Abort";
             CLOSE = Langage.Equals("zh-CN") ? "关闭" : "Close";
+            btnStopPrint.Text = PAUSE;
         }
         public static string StrToMD5(string str)
         {
