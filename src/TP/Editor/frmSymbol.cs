@@ -35,7 +35,7 @@ namespace Vellevia.TP.Editor
         private Button btndeleteCusomSymbol;
         private ImageList headimgList;
         private string listViewItemText = "";
-        private string customFilePath = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "\\Custom\\";
+        private string customFilePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "Custom") + Path.DirectorySeparatorChar;
         private string Langage = "zh-CN";// "en-US";
 
         private System.ComponentModel.IContainer components = null;
@@ -385,6 +385,9 @@ namespace Vellevia.TP.Editor
         {
             #region 资源文件初始化
             lstSysData.Items.Clear();
+            // Mono builds the list lazily and keeps the added bitmap until then; with the handle made,
+            // Add copies the image, as the Dispose calls below expect.
+            var handle = this.systemimgList.Handle;
             var assem = Assembly.GetExecutingAssembly();
             var filepath = "";
             // Resources are numbered 01 to 37; a missing or unreadable one is skipped by the
