@@ -1669,7 +1669,8 @@ namespace Vellevia.UsbDev
             _nCurrentColumnIndex = 0;
 
             // The canvas is one head tall (96 rows), with the width taken from the page length.
-            Bitmap printBmp = new Bitmap(_nColumnTotalCount, PrintSetting.MaxDotValue, PixelFormat.Format24bppRgb);
+            // 32bpp as in InitImageData0: libgdiplus (Mono) crashes rotating a 24bpp bitmap a Graphics has drawn on.
+            Bitmap printBmp = new Bitmap(_nColumnTotalCount, PrintSetting.MaxDotValue, PixelFormat.Format32bppArgb);
             Graphics g = Graphics.FromImage(printBmp);
             g.Clear(Color.White);
             int x = (int)((printBmp.Width - bmpPrint.Width) / 2f + 0.5f + PrintSetting.OffsetH);//x坐标
