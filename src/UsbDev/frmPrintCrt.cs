@@ -954,7 +954,8 @@ namespace Vellevia.UsbDev
             _nColumnTotalCount = (int)(pageLength * this.PrintSetting.DPI + 0.5f);
             _nColumnLeftCount = _nColumnTotalCount;
             _nCurrentColumnIndex = 0;
-            Bitmap bmpPrint2 = new Bitmap(_nColumnTotalCount, this.PrintSetting.MaxDotValue, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
+            // 32bppArgb, as frmLibUsbPrintCrt: libgdiplus (Mono) corrupts memory when SetImg rotates a 24bpp bitmap that was drawn on.
+            Bitmap bmpPrint2 = new Bitmap(_nColumnTotalCount, this.PrintSetting.MaxDotValue, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
             Graphics graphics = Graphics.FromImage(bmpPrint2);
             graphics.Clear(Color.White);
             // The image is centred on the canvas, plus the user offsets. Materials 4–9 are aligned
