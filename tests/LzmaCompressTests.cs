@@ -1,28 +1,18 @@
 using System;
 using System.IO;
-using SevenZip;
-using SevenZip.Compression.LZMA;
+using System.Reflection;
 using SharpCompress.Compressors.LZMA;
+using Vellevia.UsbDev;
 using Xunit;
 
 namespace Vellevia.Tests
 {
     public class LzmaCompressTests
     {
-        // Codes as frmLibUsbPrintCrt.LzmaCompress does, until that form builds.
         static byte[] LzmaCompress(byte[] inpbuf)
         {
-            var enc = new Encoder();
-            enc.SetCoderProperties(
-                new[] { CoderPropID.DictionarySize, CoderPropID.PosStateBits, CoderPropID.LitContextBits, CoderPropID.LitPosBits,
-                        CoderPropID.Algorithm, CoderPropID.NumFastBytes, CoderPropID.MatchFinder, CoderPropID.EndMarker },
-                new object[] { 0x2000, 2, 3, 0, 2, 128, "bt4", false });
-            var outMS = new MemoryStream();
-            enc.WriteCoderProperties(outMS);
-            for (int i = 0; i < 8; i++)
-                outMS.WriteByte((byte)(inpbuf.LongLength >> (8 * i)));
-            enc.Code(new MemoryStream(inpbuf), outMS, -1, -1, null);
-            return outMS.ToArray();
+            using (var form = new frmLibUsbPrintCrt())
+                return (byte[])typeof(frmLibUsbPrintCrt).GetMethod("LzmaCompress", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { inpbuf });
         }
 
         [Fact]
