@@ -78,13 +78,14 @@ namespace Vellevia.UsbDev
                     HttpHelper.GetWebResponse("http://" + ShareMemery.NetWorkIP + ":15268/api/Device/GetDevicePaths", "");
                 }).Start();
 
+                // Set here, not on btnOk: under Mono a modal form starts closing as soon as the
+                // button sets its DialogResult, before this check runs.
+                this.DialogResult = DialogResult.OK;
                 this.Close();
             }
             else
             {
                 MessageBox.Show("请输入正确的ip地址！");
-                // btnOk carries DialogResult.OK; keep the dialog open for a corrected address.
-                this.DialogResult = DialogResult.None;
             }
         }
 
@@ -134,7 +135,6 @@ namespace Vellevia.UsbDev
             // 
             // btnOk
             // 
-            this.btnOk.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.btnOk.Font = new System.Drawing.Font("宋体", 10F);
             this.btnOk.Location = new System.Drawing.Point(273, 52);
             this.btnOk.Name = "btnOk";
