@@ -624,6 +624,9 @@ namespace Vellevia.TP.Editor
                 var configForm = new frmNetWorkConfig();
                 // 显示Form
                 var result = configForm.ShowDialog();
+                // Under Mono an undisposed dialog's finalizer detaches it from this window on the
+                // finalizer thread, which lays this window out there and crashes (GDI+ error).
+                configForm.Dispose();
                 if (result == DialogResult.OK)
                 {
                     tslPrinterState.Text = ShareMemery.NetWorkIP;

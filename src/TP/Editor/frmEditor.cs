@@ -574,7 +574,10 @@ namespace Vellevia.TP.Editor
                     PrintHeightdot = printHeightpoint,
                     OneByOne = localFileData.OneByOne
                 };
-                new NetWorkDev.frmNetWorkPrintCrt(printSetting, localFileData, Thread.CurrentThread.CurrentCulture.Name).ShowDialog();
+                // Disposed here: under Mono an undisposed dialog's finalizer lays this window out on
+                // the finalizer thread and crashes (GDI+ error).
+                using (var printForm = new NetWorkDev.frmNetWorkPrintCrt(printSetting, localFileData, Thread.CurrentThread.CurrentCulture.Name))
+                    printForm.ShowDialog();
 
             }
             //设备打印
