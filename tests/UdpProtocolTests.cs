@@ -68,10 +68,6 @@ namespace Vellevia.Tests
         }
     }
 
-    [CollectionDefinition("UDP", DisableParallelization = true)]
-    public class UdpCollection { }
-
-    [Collection("UDP")]
     public class UdpProtocolTests : IDisposable
     {
         readonly UdpPrinterPeer peer = new UdpPrinterPeer();

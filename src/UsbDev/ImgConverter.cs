@@ -180,11 +180,6 @@ namespace Vellevia.UsbDev
             }
         }
 
-        ~ImgConverter()
-        {
-            Dispose();
-        }
-
         /// <summary>
         /// This only drops the buffer reference; _szBmp and _nStride keep their old values. It also
         /// forces a full collection and pumps window messages, so every SetImg call pays that cost.
