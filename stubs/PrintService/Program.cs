@@ -53,8 +53,16 @@ namespace PrintService
                 Console.WriteLine(ctx.Request.Url.PathAndQuery + " -> " + answer.ToString(Newtonsoft.Json.Formatting.None));
                 byte[] bytes = Encoding.UTF8.GetBytes(answer.ToString());
                 ctx.Response.ContentType = "application/json";
-                ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
-                ctx.Response.Close();
+                try
+                {
+                    ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                    ctx.Response.Close();
+                }
+                catch (IOException e)
+                {
+                    // A caller that hung up does not stop the service.
+                    Console.WriteLine("answer not sent: " + e.Message);
+                }
             }
         }
 
