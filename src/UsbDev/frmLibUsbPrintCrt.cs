@@ -398,7 +398,13 @@ namespace Vellevia.UsbDev
                 catch { }
                 if( HidUsbCtrlFunc.TPProcessLZMA( HidUsbCtrlFunc.GetDevType( DevPath ) ) )
                 {
-                    LZMAPrintImages();
+                    if (!LZMAPrintImages())
+                    {
+                        // Pages the printer counted are dropped so a resume starts at the first unprinted one.
+                        PrintImages.RemoveRange(0, Math.Min(_nDevPrintedPageCount, PrintImages.Count));
+                        PageLengths.RemoveRange(0, Math.Min(_nDevPrintedPageCount, PageLengths.Count));
+                        return false;
+                    }
                 }
                 else
                 {
@@ -856,7 +862,8 @@ namespace Vellevia.UsbDev
                 if (_bCancelled)//打印被终止
                 {
                     StopPrint();
-                    break;
+                    SetMsg(Langage.Equals("zh-CN") ? "打印被终止！" : "Printing was suspended", string.Empty);
+                    return false;
                 }
                 if( !_P76ptFlag.MSTA_REG.BufFull&& bufferList.Count > 0 )
                 {
