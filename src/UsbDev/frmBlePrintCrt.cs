@@ -1378,7 +1378,7 @@ namespace Vellevia.UsbDev
                     _nDevPrintedPageCount++;//已完成一页打印
                     try
                     {
-                        this.BeginInvoke(updatePrintedCount, Convert.ToString(_nDevPrintedPageCount));
+                        this.Invoke(updatePrintedCount, Convert.ToString(_nDevPrintedPageCount));
 
                     }
                     catch
