@@ -1,0 +1,148 @@
+using System;
+using System.Diagnostics;
+using System.Reflection;
+using System.Windows.Forms;
+using Vellevia.TP.Editor;
+using Vellevia.UsbDev;
+using Xunit;
+
+namespace Vellevia.Tests
+{
+    // Print started from the editor with a stand-in printer attached by TP_STANDIN_PRINTER.
+    [Collection("TP_STANDIN_PRINTER")]
+    public class PrintFromEditorTests
+    {
+        static T Find<T>(Form form, string name) where T : Control
+        {
+            return (T)form.Controls.Find(name, true)[0];
+        }
+
+        static void Raise(Control control, string method, object args)
+        {
+            control.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { args.GetType() }, null)
+                .Invoke(control, new[] { args });
+        }
+
+        static void Select(Form editor, int row)
+        {
+            Raise(Find<DataGridView>(editor, "dgvData"), "OnCellMouseClick", new DataGridViewCellMouseEventArgs(0, row, 5, 5, new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0)));
+        }
+
+        static string PrinterState(Form editor)
+        {
+            return ((StatusStrip)editor.Controls.Find("statusStrip", true)[0]).Items["tslPrinterState"].Text;
+        }
+
+        static void WaitFor(Func<bool> done, int seconds)
+        {
+            var watch = Stopwatch.StartNew();
+            while (!done() && watch.Elapsed.TotalSeconds < seconds)
+                Application.DoEvents();
+        }
+
+        // Three segments (B repeated twice, C numbered 1-3) with Copy 2: (1 + 2 + 3) * 2 = 12 labels.
+        // During the print window's run, onWindow acts on it; the window is closed once it says completed.
+        static string[] PrintFromEditor(string printer, Action<Form> onWindow, out string status)
+        {
+            Environment.SetEnvironmentVariable("TP_STANDIN_PRINTER", printer);
+            var editor = new frmEditor();
+            string[] seen = null;
+            var timer = new Timer { Interval = 200 };
+            try
+            {
+                editor.Show();
+                status = PrinterState(editor);
+                var first = Find<TextBox>(editor, "txtfirstLine");
+                foreach (string text in new[] { "A", "B", "C" })
+                {
+                    first.Text = text;
+                    Raise(first, "OnKeyDown", new KeyEventArgs(Keys.Return));
+                }
+                Select(editor, 1);
+                Find<NumericUpDown>(editor, "numrepeat").Value = 2;
+                Select(editor, 2);
+                Find<ComboBox>(editor, "cmbSnType").SelectedIndex = 1;
+                Find<TextBox>(editor, "txtSnStart").Text = "1";
+                Find<TextBox>(editor, "txtSnEnd").Text = "3";
+                Find<NumericUpDown>(editor, "numcopy").Value = 2;
+                timer.Tick += (s, e) =>
+                {
+                    foreach (Form window in Application.OpenForms)
+                        if (window != editor && seen == null)
+                        {
+                            seen = new string[0];
+                            timer.Stop();
+                            onWindow(window);
+                            WaitFor(() => window.Controls["lblmsg"].Text.EndsWith("Printing completed") || window.Controls["lblerror"].Text != "", 60);
+                            seen = new[] { window.Controls["PrtCntEdit"].Text, window.Controls["PrtContIn"].Text, window.Controls["lblmsg"].Text, window.Controls["lblerror"].Text };
+                            window.Close();
+                            return;
+                        }
+                };
+                timer.Start();
+                ((ToolStripMenuItem)typeof(frmEditor).GetField("tsmPrint", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(editor)).PerformClick();
+                return seen;
+            }
+            finally
+            {
+                timer.Dispose();
+                // A new start of the program: no Bluetooth printer chosen yet.
+                BluetoothCtrlFunc.GetInstance().DisConnect();
+                typeof(BluetoothCtrlFunc).GetField("bleCtrlFunInstance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+                Environment.SetEnvironmentVariable("TP_STANDIN_PRINTER", null);
+                editor.Dispose();
+            }
+        }
+
+        [Theory]
+        [InlineData("hid")]
+        [InlineData("hid-lzma")]
+        [InlineData("usb")]
+        [InlineData("bt0")]
+        [InlineData("bt1")]
+        public void PrintFinishesAllLabels(string printer)
+        {
+            string[] seen = PrintFromEditor(printer, w => { }, out _);
+            Assert.Equal(new[] { "12", "12", "State：Printing completed", "" }, seen);
+        }
+
+        [Fact]
+        public void AbortStopsTheRunAndContinueFinishesIt()
+        {
+            string stopped = null;
+            string[] seen = PrintFromEditor("hid-lzma", window =>
+            {
+                Control count = window.Controls["PrtCntEdit"], stop = window.Controls["btnAssStop"];
+                WaitFor(() => count.Text != "0" && stop.Text == "Abort", 60);
+                Raise(stop, "OnClick", EventArgs.Empty);
+                WaitFor(() => window.Controls["lblmsg"].Text.Contains("suspended") || window.Controls["lblerror"].Text != "", 30);
+                stopped = window.Controls["lblmsg"].Text + "|" + stop.Text;
+                WaitFor(() => false, 3); // the stopped run winds down
+                Raise(window.Controls["picReDo"], "OnClick", EventArgs.Empty);
+            }, out _);
+            Assert.Equal("State：Printing was suspended|Close", stopped);
+            Assert.Equal(new[] { "12", "12", "State：Printing completed", "" }, seen);
+        }
+
+        [Fact]
+        public void StatusLabelNamesTheUsbPrinterOrSaysNone()
+        {
+            string status;
+            Assert.Null(PrintFromEditor(null, w => { }, out status)); // Print opens no window
+            Assert.Equal("No Printer", status);
+            Environment.SetEnvironmentVariable("TP_STANDIN_PRINTER", "usb");
+            try
+            {
+                using (var editor = new frmEditor())
+                {
+                    editor.Show();
+                    Assert.Equal(HidUsbCtrlFunc.GetDevName(UsbCtrlFunc.GetDevPaths()[0]), PrinterState(editor));
+                }
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("TP_STANDIN_PRINTER", null);
+            }
+        }
+    }
+}
