@@ -699,18 +699,21 @@ namespace Vellevia.TP.Editor
                 }
 
                 // The same priority order as above chooses the print window, so bitmaps go to the
-                // transport that was detected first.
+                // transport that was detected first. Each is disposed as the network one above.
                 if (HidUsbCtrlFunc.IsEnabled)
                 {
-                    new frmLibUsbPrintCrt(devicePath, bitmaps, bitmapWidths, printSetting, Thread.CurrentThread.CurrentCulture.Name).ShowDialog();
+                    using (var printForm = new frmLibUsbPrintCrt(devicePath, bitmaps, bitmapWidths, printSetting, Thread.CurrentThread.CurrentCulture.Name))
+                        printForm.ShowDialog();
                 }
                 else if (UsbCtrlFunc.IsEnabled)
                 {
-                    new frmPrintCrt(devicePath, bitmaps, bitmapWidths, printSetting, Thread.CurrentThread.CurrentCulture.Name).ShowDialog();
+                    using (var printForm = new frmPrintCrt(devicePath, bitmaps, bitmapWidths, printSetting, Thread.CurrentThread.CurrentCulture.Name))
+                        printForm.ShowDialog();
                 }
                 else if (BluetoothRadio.PrimaryRadio != null && BluetoothCtrlFunc.GetInstance().IsEnabled)
                 {
-                    new frmBlePrintCrt(BluetoothCtrlFunc.GetInstance().DeviceSn, bitmaps, bitmapWidths, printSetting, Thread.CurrentThread.CurrentCulture.Name).ShowDialog();
+                    using (var printForm = new frmBlePrintCrt(BluetoothCtrlFunc.GetInstance().DeviceSn, bitmaps, bitmapWidths, printSetting, Thread.CurrentThread.CurrentCulture.Name))
+                        printForm.ShowDialog();
                 }
             }
         }
