@@ -1,0 +1,68 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Threading;
+using System.Windows.Forms;
+using Vellevia.TP.Editor;
+using Xunit;
+
+namespace Vellevia.Tests
+{
+    [Collection("Editor")]
+    public class LanguageScaleTests
+    {
+        [Fact]
+        public void LanguageItemSwitchesMenusAndGridBetweenChineseAndEnglish()
+        {
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("zh-CN");
+            var form = new frmEditor();
+            form.Show();
+            try
+            {
+                var file = (ToolStripMenuItem)Modal.Field(form, "tsmFile");
+                var grid = (DataGridView)form.Controls.Find("dgvData", true)[0];
+                var language = (ToolStripMenuItem)Modal.Field(form, "langage");
+                Assert.Equal("文件", file.Text);
+                language.PerformClick();
+                Assert.Equal("File", file.Text);
+                Assert.Equal("1st line", grid.Columns["FirstLineText"].HeaderText);
+                language.PerformClick();
+                Assert.Equal("文件", file.Text);
+                Assert.Equal("上行", grid.Columns["FirstLineText"].HeaderText);
+            }
+            finally
+            {
+                form.Dispose();
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
+        // The scale list saves the choice to this file and restarts; a new editor reads it back and scales the window.
+        [Fact]
+        public void SavedScaleIsSelectedAndScalesTheWindow()
+        {
+            string path = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "/frmTPEditorSize.txt";
+            string saved = File.Exists(path) ? File.ReadAllText(path) : null;
+            int[] widths = new int[2];
+            try
+            {
+                for (int i = 0; i < 2; i++)
+                {
+                    File.WriteAllText(path, i == 0 ? "1" : "1.25");
+                    using (var form = new frmEditor())
+                    {
+                        var scaler = (ComboBox)form.Controls.Find("cmbScaler", true)[0];
+                        Assert.Equal(i == 0 ? "100%" : "125%", scaler.Text);
+                        widths[i] = scaler.Width;
+                    }
+                }
+                Assert.Equal((int)(widths[0] * 1.25f), widths[1]);
+            }
+            finally
+            {
+                if (saved == null) File.Delete(path); else File.WriteAllText(path, saved);
+            }
+        }
+    }
+}
