@@ -217,17 +217,18 @@ namespace Vellevia.TP.Editor
         void tsmHelpWeb_Click(object sender, EventArgs e)
         {
             //浏览器打开官方地址
-            System.Diagnostics.Process.Start("https://www.labelvendor.example/use1");
+            // Under Mono, Process.Start throws when no program opens the URL, which closed the editor.
+            try { System.Diagnostics.Process.Start("https://www.labelvendor.example/use1"); } catch { }
         }
 
         void tsmSuport_Click(object sender, EventArgs e)
         {
-            System.Diagnostics.Process.Start("https://www.labelvendor.example/services");
+            try { System.Diagnostics.Process.Start("https://www.labelvendor.example/services"); } catch { }
         }
 
         void tsmAbout_Click(object sender, EventArgs e)
         {
-            System.Diagnostics.Process.Start("https://www.labelvendor.example/contact");
+            try { System.Diagnostics.Process.Start("https://www.labelvendor.example/contact"); } catch { }
         }
 
         void tsmsetlength_Click(object sender, EventArgs e)
