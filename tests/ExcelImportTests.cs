@@ -18,15 +18,18 @@ namespace Vellevia.Tests
             return (type ?? owner.GetType()).GetField(name, Any).GetValue(owner);
         }
 
-        public static void Answer(Action open, Action<Form> answer)
+        // Answers the modal windows open shows, in turn, each with the next answer.
+        public static void Answer(Action open, params Action<Form>[] answers)
         {
+            int next = 0;
+            Form last = null;
             var timer = new Timer { Interval = 100 };
             timer.Tick += (s, e) =>
             {
                 Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
-                if (dialog == null) return;
-                timer.Stop();
-                answer(dialog);
+                if (dialog == null || dialog == last || next == answers.Length) return;
+                last = dialog;
+                answers[next++](dialog);
             };
             timer.Start();
             try { open(); }
@@ -34,14 +37,14 @@ namespace Vellevia.Tests
         }
 
         // Types the path into the editor's open dialog and presses its Open button.
-        public static void ChooseFile(frmEditor editor, string path, Action open)
+        public static Action<Form> ChooseFile(frmEditor editor, string path)
         {
             var dialog = (FileDialog)Field(editor, "fileOpenDialog");
-            Answer(open, f =>
+            return f =>
             {
                 ((ComboBox)Field(dialog, "fileNameComboBox", typeof(FileDialog))).Text = path;
                 ((Button)Field(dialog, "openSaveButton", typeof(FileDialog))).PerformClick();
-            });
+            };
         }
 
         // The text of the message box the action shows; the box is closed.
@@ -68,7 +71,7 @@ namespace Vellevia.Tests
             try
             {
                 var item = (ToolStripMenuItem)Modal.Field(form, "tsmExport");
-                Modal.ChooseFile(form, csv, item.PerformClick);
+                Modal.Answer(item.PerformClick, Modal.ChooseFile(form, csv));
                 var grid = (DataGridView)form.Controls.Find("dgvData", true)[0];
                 Assert.Equal(new[] { "Name", "A1", "A2" }, grid.Rows.Cast<DataGridViewRow>().Take(3).Select(r => r.Cells["FirstLineText"].Value));
                 Assert.Equal("B2", grid.Rows[2].Cells["SecondLineText"].Value);
