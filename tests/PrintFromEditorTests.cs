@@ -110,7 +110,7 @@ namespace Vellevia.Tests
         public void AbortStopsTheRunAndContinueFinishesIt()
         {
             string stopped = null;
-            string[] seen = PrintFromEditor("hid-lzma", window =>
+            string[] seen = PrintFromEditor("hid", window =>
             {
                 Control count = window.Controls["PrtCntEdit"], stop = window.Controls["btnAssStop"];
                 WaitFor(() => count.Text != "0" && stop.Text == "Abort", 60);
