@@ -262,7 +262,8 @@ namespace Vellevia.TP.Editor
                     align = 0;
                 }
                 bool isSocketHeadOrHTail = data.Revolve;//套管头尾颠倒
-                Bitmap bitmap = new Bitmap(length, printHeight, PixelFormat.Format24bppRgb);
+                // 32bpp: libgdiplus (Mono) crashes rotating a 24bpp bitmap a Graphics has drawn on.
+                Bitmap bitmap = new Bitmap(length, printHeight, PixelFormat.Format32bppArgb);
                 int margin = (int)((float)data.Margins * dpiY + 0.5f);
                 using (Graphics g = Graphics.FromImage(bitmap))
                 {
@@ -322,7 +323,8 @@ namespace Vellevia.TP.Editor
                 {
                     // Trims the 100 mm canvas to the measured content so the output is exactly as
                     // long as its text.
-                    Bitmap tempBitmap = new Bitmap(contentLength, bitmap.Height, PixelFormat.Format24bppRgb);
+                    // 32bpp: libgdiplus (Mono) crashes rotating a 24bpp bitmap a Graphics has drawn on.
+                    Bitmap tempBitmap = new Bitmap(contentLength, bitmap.Height, PixelFormat.Format32bppArgb);
                     using (Graphics g = Graphics.FromImage(tempBitmap))
                     {
                         g.Clear(Color.White);

@@ -59,7 +59,8 @@ namespace Vellevia.TP.Editor
             //分行显示
             int contentTempY = margins;
 
-            Bitmap bmp = new Bitmap(width, printHeight, PixelFormat.Format24bppRgb);
+            // 32bpp: libgdiplus (Mono) crashes rotating a 24bpp bitmap a Graphics has drawn on.
+            Bitmap bmp = new Bitmap(width, printHeight, PixelFormat.Format32bppArgb);
             using (Graphics g = Graphics.FromImage(bmp))
             {
                 g.Clear(Color.White);//背景色白色
