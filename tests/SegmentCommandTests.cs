@@ -13,6 +13,8 @@ namespace Vellevia.Tests
             form.Show();
             try
             {
+                // Vertical segments: drawing their preview must leave the copied segment alone.
+                EditorUi.Get<ComboBox>(form, "cmbDirection").SelectedIndex = 1;
                 EditorUi.Enter(form, "A");
                 EditorUi.Enter(form, "B");
                 EditorUi.Enter(form, "C");

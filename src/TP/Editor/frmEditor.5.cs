@@ -34,7 +34,7 @@ namespace Vellevia.TP.Editor
             width = printHeight;
             printHeight = temp;
             contentLength = 0;
-            localPageDataTemp = localFileData.Pages[pageIndex];
+            LocalPageData localPageDataTemp = localFileData.Pages[pageIndex];
             StringFormat format = (StringFormat)StringFormat.GenericTypographic.Clone();
             format.FormatFlags = StringFormatFlags.NoClip;
             format.LineAlignment = StringAlignment.Center;
