@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Vellevia.TP.Editor;
@@ -9,19 +10,26 @@ namespace Vellevia.Tests
     // dialogs its handlers open.
     static class EditorUi
     {
+        const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+
         public static T Get<T>(frmEditor form, string name)
         {
-            return (T)typeof(frmEditor).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(form);
+            return (T)typeof(frmEditor).GetField(name, Any).GetValue(form);
+        }
+
+        public static void Click(frmEditor form, string name)
+        {
+            Get<ToolStripMenuItem>(form, name).PerformClick();
         }
 
         public static void Set(frmEditor form, string name, object value)
         {
-            typeof(frmEditor).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, value);
+            typeof(frmEditor).GetField(name, Any).SetValue(form, value);
         }
 
         public static object Call(frmEditor form, string method, params object[] args)
         {
-            return typeof(frmEditor).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, args);
+            return typeof(frmEditor).GetMethod(method, Any).Invoke(form, args);
         }
 
         // Types a line into the first-line box and presses Enter.
@@ -29,25 +37,19 @@ namespace Vellevia.Tests
         {
             var first = Get<TextBox>(form, "txtfirstLine");
             first.Text = text;
-            first.GetType().GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(first, new object[] { new KeyEventArgs(Keys.Return) });
+            first.GetType().GetMethod("OnKeyDown", Any).Invoke(first, new object[] { new KeyEventArgs(Keys.Return) });
         }
 
-        // Answers the next modal window (message box, file dialog) once it is open.
+        // Answers the next modal window (message box, file dialog) a moment after it shows.
         public static void Answer(Action<Form> answer)
         {
-            var timer = new Timer { Interval = 300 };
+            var timer = new Timer { Interval = 1000 };
             timer.Tick += (s, e) =>
             {
-                foreach (Form f in Application.OpenForms)
-                {
-                    if (f.Modal)
-                    {
-                        timer.Stop();
-                        timer.Dispose();
-                        answer(f);
-                        return;
-                    }
-                }
+                var f = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.Modal && x.Visible);
+                if (f == null) return;
+                timer.Dispose();
+                answer(f);
             };
             timer.Start();
         }
@@ -57,8 +59,8 @@ namespace Vellevia.Tests
         {
             Answer(f =>
             {
-                ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog)).Text = path;
-                ((Button)typeof(FileDialog).GetField("openSaveButton", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog)).PerformClick();
+                ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Any).GetValue(dialog)).Text = path;
+                ((Button)typeof(FileDialog).GetField("openSaveButton", Any).GetValue(dialog)).PerformClick();
             });
         }
 
@@ -67,18 +69,16 @@ namespace Vellevia.Tests
         {
             var grid = Get<DataGridView>(form, "dgvData");
             grid.CurrentCell = grid.Rows[row].Cells[0];
-            grid.GetType().GetMethod("OnCellMouseClick", BindingFlags.Instance | BindingFlags.NonPublic)
+            grid.GetType().GetMethod("OnCellMouseClick", Any)
                 .Invoke(grid, new object[] { new DataGridViewCellMouseEventArgs(0, row, 5, 5, new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0)) });
         }
 
         public static string Texts(frmEditor form)
         {
-            var texts = new System.Collections.Generic.List<string>();
-            foreach (DataGridViewRow r in Get<DataGridView>(form, "dgvData").Rows) texts.Add((string)r.Cells["FirstLineText"].Value);
-            return string.Join("|", texts);
+            return string.Join("|", Get<DataGridView>(form, "dgvData").Rows.Cast<DataGridViewRow>().Select(r => r.Cells["FirstLineText"].Value));
         }
 
-        public static LocalFileData File(frmEditor form)
+        public static LocalFileData Doc(frmEditor form)
         {
             return Get<LocalFileData>(form, "localFileData");
         }

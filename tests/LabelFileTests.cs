@@ -2,6 +2,7 @@ using System.IO;
 using System.Windows.Forms;
 using Vellevia.TP.Editor;
 using Xunit;
+using static Vellevia.Tests.EditorUi;
 
 namespace Vellevia.Tests
 {
@@ -14,33 +15,28 @@ namespace Vellevia.Tests
             Directory.CreateDirectory(dir);
             string saved = Path.Combine(dir, "a.json"), savedAs = Path.Combine(dir, "b.json");
             File.WriteAllText(saved, "");
-            var form = new frmEditor();
-            form.Show();
-            try
+            using (var form = new frmEditor())
             {
-                EditorUi.Enter(form, "AB");
+                form.Show();
+                Enter(form, "AB");
                 // An existing localFilePath is what Save writes to without asking.
-                EditorUi.Set(form, "localFilePath", saved);
-                EditorUi.Get<ToolStripMenuItem>(form, "tsmSave").PerformClick();
+                Set(form, "localFilePath", saved);
+                Click(form, "tsmSave");
                 Assert.Contains("\"FirstLineText\":\"AB\"", File.ReadAllText(saved));
 
-                EditorUi.AnswerFile(EditorUi.Get<SaveFileDialog>(form, "fileSaveDialog"), savedAs);
-                EditorUi.Get<ToolStripMenuItem>(form, "tsmSaveAs").PerformClick();
+                AnswerFile(Get<SaveFileDialog>(form, "fileSaveDialog"), savedAs);
+                Click(form, "tsmSaveAs");
                 Assert.Contains("\"FileName\":\"b.json\"", File.ReadAllText(savedAs));
 
-                EditorUi.Get<ToolStripMenuItem>(form, "tsmNew").PerformClick();
-                Assert.Equal("", EditorUi.Texts(form));
+                Click(form, "tsmNew");
+                Assert.Equal("", Texts(form));
 
-                EditorUi.AnswerFile(EditorUi.Get<OpenFileDialog>(form, "fileOpenDialog"), savedAs);
-                EditorUi.Get<ToolStripMenuItem>(form, "tsmOpen").PerformClick();
-                Assert.Equal("AB|", EditorUi.Texts(form));
+                AnswerFile(Get<OpenFileDialog>(form, "fileOpenDialog"), savedAs);
+                Click(form, "tsmOpen");
+                Assert.Equal("AB|", Texts(form));
                 Assert.EndsWith(savedAs, form.Text);
             }
-            finally
-            {
-                form.Dispose();
-                Directory.Delete(dir, true);
-            }
+            Directory.Delete(dir, true);
         }
     }
 }

@@ -1,6 +1,7 @@
 using System.Windows.Forms;
 using Vellevia.TP.Editor;
 using Xunit;
+using static Vellevia.Tests.EditorUi;
 
 namespace Vellevia.Tests
 {
@@ -9,40 +10,35 @@ namespace Vellevia.Tests
         [Fact]
         public void CopyCutPasteInsertAndDeleteReshapeTheSegmentList()
         {
-            var form = new frmEditor();
-            form.Show();
-            try
+            using (var form = new frmEditor())
             {
+                form.Show();
                 // Vertical segments: drawing their preview must leave the copied segment alone.
-                EditorUi.Get<ComboBox>(form, "cmbDirection").SelectedIndex = 1;
-                EditorUi.Enter(form, "A");
-                EditorUi.Enter(form, "B");
-                EditorUi.Enter(form, "C");
-                EditorUi.ClickRow(form, 0);
-                EditorUi.Get<ToolStripMenuItem>(form, "tsmCopy").PerformClick();
-                EditorUi.ClickRow(form, 2);
-                EditorUi.Get<ToolStripMenuItem>(form, "tsmPaste").PerformClick();
-                Assert.Equal("A|B|A|", EditorUi.Texts(form));
+                Get<ComboBox>(form, "cmbDirection").SelectedIndex = 1;
+                Enter(form, "A");
+                Enter(form, "B");
+                Enter(form, "C");
+                ClickRow(form, 0);
+                Click(form, "tsmCopy");
+                ClickRow(form, 2);
+                Click(form, "tsmPaste");
+                Assert.Equal("A|B|A|", Texts(form));
 
-                EditorUi.ClickRow(form, 1);
-                EditorUi.Get<ToolStripMenuItem>(form, "tsmCut").PerformClick();
-                Assert.Equal("A|A|", EditorUi.Texts(form));
+                ClickRow(form, 1);
+                Click(form, "tsmCut");
+                Assert.Equal("A|A|", Texts(form));
                 // Pasting onto the last segment appends a blank one after it.
-                EditorUi.ClickRow(form, 2);
-                EditorUi.Get<ToolStripMenuItem>(form, "tsmPaste").PerformClick();
-                Assert.Equal("A|A|B|", EditorUi.Texts(form));
+                ClickRow(form, 2);
+                Click(form, "tsmPaste");
+                Assert.Equal("A|A|B|", Texts(form));
 
-                EditorUi.ClickRow(form, 1);
-                EditorUi.Get<ToolStripMenuItem>(form, "tsmInsertSegment").PerformClick();
-                Assert.Equal("A||A|B|", EditorUi.Texts(form));
+                ClickRow(form, 1);
+                Click(form, "tsmInsertSegment");
+                Assert.Equal("A||A|B|", Texts(form));
 
-                EditorUi.ClickRow(form, 3);
-                EditorUi.Get<ToolStripMenuItem>(form, "tsmDeleteSegment").PerformClick();
-                Assert.Equal("A||A|", EditorUi.Texts(form));
-            }
-            finally
-            {
-                form.Dispose();
+                ClickRow(form, 3);
+                Click(form, "tsmDeleteSegment");
+                Assert.Equal("A||A|", Texts(form));
             }
         }
     }

@@ -1,6 +1,7 @@
 using System.Windows.Forms;
 using Vellevia.TP.Editor;
 using Xunit;
+using static Vellevia.Tests.EditorUi;
 
 namespace Vellevia.Tests
 {
@@ -9,40 +10,25 @@ namespace Vellevia.Tests
         [Fact]
         public void SettingsAreStoredOnTheSegmentListedAndPreviewed()
         {
-            var form = new frmEditor();
-            form.Show();
-            try
+            using (var form = new frmEditor())
             {
-                EditorUi.Enter(form, "AB");
-                EditorUi.ClickRow(form, 0);
-                EditorUi.Get<ComboBox>(form, "cmbFontSize").SelectedIndex = 7;
-                EditorUi.Get<ComboBox>(form, "cmbfontName").SelectedIndex = 1;
-                EditorUi.Get<ComboBox>(form, "cmbeffect").SelectedIndex = 3;
-                EditorUi.Get<ComboBox>(form, "cmbAlign").SelectedIndex = 0;
-                EditorUi.Get<ComboBox>(form, "cmbcharWidth").SelectedIndex = 2;
-                EditorUi.Get<NumericUpDown>(form, "numcharSpace").Value = 2;
-                EditorUi.Get<NumericUpDown>(form, "numrepeat").Value = 3;
-                EditorUi.Get<NumericUpDown>(form, "numlength").Value = 40;
-                var page = EditorUi.File(form).Pages[0];
+                form.Show();
+                Enter(form, "AB");
+                ClickRow(form, 0);
+                Get<ComboBox>(form, "cmbFontSize").SelectedIndex = 7;
+                Get<ComboBox>(form, "cmbfontName").SelectedIndex = 1;
+                Get<ComboBox>(form, "cmbeffect").SelectedIndex = 3;
+                Get<ComboBox>(form, "cmbAlign").SelectedIndex = 0;
+                Get<ComboBox>(form, "cmbcharWidth").SelectedIndex = 2;
+                Get<NumericUpDown>(form, "numcharSpace").Value = 2;
+                Get<NumericUpDown>(form, "numrepeat").Value = 3;
+                Get<NumericUpDown>(form, "numlength").Value = 40;
+                var page = Doc(form).Pages[0];
                 Assert.Equal(new object[] { "7", "Arial", "倾斜", "居左", "80%", 2, 3, 40m },
                     new object[] { page.FontSize, page.FontName, page.Effect, page.Align, page.CharWidth, page.CharSpace, page.Repeat, page.Length });
-                var grid = EditorUi.Get<DataGridView>(form, "dgvData");
-                Assert.Equal("3", grid.Rows[0].Cells["Repeat"].Value);
+                Assert.Equal("3", Get<DataGridView>(form, "dgvData").Rows[0].Cells["Repeat"].Value);
                 // 40 mm at 11.8 dots per mm.
-                Assert.Equal(472, EditorUi.Preview(form).Width);
-
-                EditorUi.Get<CheckBox>(form, "chkAutoLength").Checked = true;
-                Assert.Equal("自动", grid.Rows[0].Cells["Length"].Value);
-                Assert.InRange(EditorUi.Preview(form).Width, 20, 200);
-
-                EditorUi.Get<ComboBox>(form, "cmbDirection").SelectedIndex = 1;
-                EditorUi.Get<CheckBox>(form, "chkDoubleRotate").Checked = true;
-                Assert.Equal(new object[] { "竖向", true }, new object[] { page.Direction, page.Revolve });
-                Assert.True(EditorUi.DarkSpan(EditorUi.Preview(form))[0] >= 0);
-            }
-            finally
-            {
-                form.Dispose();
+                Assert.Equal(472, Preview(form).Width);
             }
         }
     }

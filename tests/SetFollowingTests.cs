@@ -1,6 +1,7 @@
 using System.Windows.Forms;
 using Vellevia.TP.Editor;
 using Xunit;
+using static Vellevia.Tests.EditorUi;
 
 namespace Vellevia.Tests
 {
@@ -18,25 +19,20 @@ namespace Vellevia.Tests
         [InlineData("tsmsetall", "cmbcharWidth", 3, "CharWidth")]
         public void TheCurrentSettingGoesToItsSegmentAndTheFollowingOnes(string command, string control, int value, string property)
         {
-            var form = new frmEditor();
-            form.Show();
-            try
+            using (var form = new frmEditor())
             {
-                EditorUi.Enter(form, "A");
-                EditorUi.Enter(form, "B");
-                EditorUi.ClickRow(form, 1);
-                var c = EditorUi.Get<Control>(form, control);
+                form.Show();
+                Enter(form, "A");
+                Enter(form, "B");
+                ClickRow(form, 1);
+                var c = Get<Control>(form, control);
                 if (c is ComboBox) ((ComboBox)c).SelectedIndex = value; else ((NumericUpDown)c).Value = value;
-                EditorUi.Answer(f => f.DialogResult = DialogResult.Yes);
-                EditorUi.Get<ToolStripMenuItem>(form, command).PerformClick();
-                var pages = EditorUi.File(form).Pages;
+                Answer(f => f.DialogResult = DialogResult.Yes);
+                Get<ToolStripMenuItem>(form, command).PerformClick();
+                var pages = Doc(form).Pages;
                 var p = typeof(LocalPageData).GetProperty(property);
                 Assert.NotEqual(p.GetValue(pages[1]), p.GetValue(pages[0]));
                 Assert.Equal(p.GetValue(pages[1]), p.GetValue(pages[2]));
-            }
-            finally
-            {
-                form.Dispose();
             }
         }
     }

@@ -1,6 +1,7 @@
 using System.Windows.Forms;
 using Vellevia.TP.Editor;
 using Xunit;
+using static Vellevia.Tests.EditorUi;
 
 namespace Vellevia.Tests
 {
@@ -9,29 +10,24 @@ namespace Vellevia.Tests
         [Fact]
         public void TagButtonsAndSerialFieldsMarkTheLineBeingEdited()
         {
-            var form = new frmEditor();
-            form.Show();
-            try
+            using (var form = new frmEditor())
             {
-                var first = EditorUi.Get<TextBox>(form, "txtfirstLine");
+                form.Show();
+                var first = Get<TextBox>(form, "txtfirstLine");
                 first.Text = "X";
-                EditorUi.Get<Button>(form, "btnsup").PerformClick();
+                Get<Button>(form, "btnsup").PerformClick();
                 first.Text += "2";
-                EditorUi.Get<Button>(form, "btnEndsupsub").PerformClick();
-                EditorUi.Get<Button>(form, "btnsub").PerformClick();
+                Get<Button>(form, "btnEndsupsub").PerformClick();
+                Get<Button>(form, "btnsub").PerformClick();
                 first.Text += "3";
-                Assert.Equal("X㊤2㊣㊦", EditorUi.File(form).Pages[0].FirstLineText);
+                Assert.Equal("X㊤2㊣㊦", Doc(form).Pages[0].FirstLineText);
 
-                EditorUi.Get<ComboBox>(form, "cmbSnType").SelectedIndex = 1;
-                EditorUi.Get<TextBox>(form, "txtSnStart").Text = "8";
-                EditorUi.Get<TextBox>(form, "txtSnEnd").Text = "12";
-                var page = EditorUi.File(form).Pages[0];
+                Get<ComboBox>(form, "cmbSnType").SelectedIndex = 1;
+                Get<TextBox>(form, "txtSnStart").Text = "8";
+                Get<TextBox>(form, "txtSnEnd").Text = "12";
+                var page = Doc(form).Pages[0];
                 Assert.Equal(new object[] { "X㊤2㊣㊦3№", "0-999", "8", "12" }, new object[] { page.FirstLineText, page.SNType, page.SNStart, page.SNEnd });
-                Assert.True(EditorUi.DarkSpan(EditorUi.Preview(form))[0] >= 0);
-            }
-            finally
-            {
-                form.Dispose();
+                Assert.True(DarkSpan(Preview(form))[0] >= 0);
             }
         }
 
@@ -44,8 +40,8 @@ namespace Vellevia.Tests
         {
             using (var form = new frmEditor())
             {
-                Assert.Equal(text, EditorUi.Call(form, "GetSnText", "L№", kind, step, start, end, 1));
-                Assert.Equal(count, EditorUi.Call(form, "GetSnCount", kind, start, end, 1));
+                Assert.Equal(text, Call(form, "GetSnText", "L№", kind, step, start, end, 1));
+                    Assert.Equal(count, Call(form, "GetSnCount", kind, start, end, 1));
             }
         }
     }
