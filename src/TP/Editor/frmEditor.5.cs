@@ -34,7 +34,7 @@ namespace Vellevia.TP.Editor
             width = printHeight;
             printHeight = temp;
             contentLength = 0;
-            localPageDataTemp = localFileData.Pages[pageIndex];
+            LocalPageData localPageDataTemp = localFileData.Pages[pageIndex];
             StringFormat format = (StringFormat)StringFormat.GenericTypographic.Clone();
             format.FormatFlags = StringFormatFlags.NoClip;
             format.LineAlignment = StringAlignment.Center;
@@ -59,7 +59,8 @@ namespace Vellevia.TP.Editor
             //分行显示
             int contentTempY = margins;
 
-            Bitmap bmp = new Bitmap(width, printHeight, PixelFormat.Format24bppRgb);
+            // 32bpp: libgdiplus (Mono) crashes rotating a 24bpp bitmap a Graphics has drawn on.
+            Bitmap bmp = new Bitmap(width, printHeight, PixelFormat.Format32bppArgb);
             using (Graphics g = Graphics.FromImage(bmp))
             {
                 g.Clear(Color.White);//背景色白色
