@@ -74,6 +74,9 @@ namespace Vellevia.Tests
 
         public UdpProtocolTests()
         {
+            // A collection during an exchange would pause the peer past UdpUtil's wait: collect first.
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
             Assert.True(Interfaces.SET_IP_PORT("127.0.0.1", peer.Port));
         }
 
