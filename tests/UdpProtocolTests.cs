@@ -78,6 +78,10 @@ namespace Vellevia.Tests
             GC.Collect();
             GC.WaitForPendingFinalizers();
             Assert.True(Interfaces.SET_IP_PORT("127.0.0.1", peer.Port));
+            // The first exchange of the process compiles both ends' send and receive code, which may
+            // outlast the wait: make it once before the test's own.
+            UDP_Pack warmUp = new UDP_Pack();
+            Interfaces.READ_REG(Constant.UDPADDR_STATE_VAL, 1, ref warmUp);
         }
 
         public void Dispose()
