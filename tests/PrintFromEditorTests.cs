@@ -106,6 +106,25 @@ namespace Vellevia.Tests
             Assert.Equal(new[] { "12", "12", "State：Printing completed", "" }, seen);
         }
 
+        // Stop and Continue on the LZMA model, through LZMAPrintImages.
+        [Fact]
+        public void AbortStopsTheRunAndContinueFinishesIt()
+        {
+            string stopped = null;
+            string[] seen = PrintFromEditor("hid-lzma", window =>
+            {
+                Control count = window.Controls["PrtCntEdit"], stop = window.Controls["btnAssStop"];
+                WaitFor(() => count.Text != "0" && stop.Text == "Abort", 60);
+                Raise(stop, "OnClick", EventArgs.Empty);
+                WaitFor(() => window.Controls["lblmsg"].Text.Contains("suspended") || window.Controls["lblerror"].Text != "", 30);
+                stopped = window.Controls["lblmsg"].Text + "|" + stop.Text;
+                WaitFor(() => false, 3); // the stopped run winds down
+                Raise(window.Controls["picReDo"], "OnClick", EventArgs.Empty);
+            }, out _);
+            Assert.Equal("State：Printing was suspended|Close", stopped);
+            Assert.Equal(new[] { "12", "12", "State：Printing completed", "" }, seen);
+        }
+
         [Fact]
         public void StatusLabelNamesTheUsbPrinterOrSaysNone()
         {

@@ -134,7 +134,7 @@ namespace Vellevia.UsbDev
         private int bufferCountImage = 0;
         private int bufferTotalCount = 0;
         private int bufferTransferCount = 0;
-        private bool GenerateBufferFinished = false;
+        private bool GenerateBufferFinished = true;
 
         private System.ComponentModel.IContainer components = null;
         private Label lblmsg;
@@ -844,11 +844,14 @@ namespace Vellevia.UsbDev
         }
         private bool LZMAPrintImages()
         {
+            // A resumed run waits for the stopped run's generator, then starts from a cleared list.
+            while (!GenerateBufferFinished) Thread.Sleep(20);
+            GenerateBufferFinished = false;
+            bufferList.Clear();
             new Thread(new ThreadStart(() =>
             {
                 try
                 {
-                    GenerateBufferFinished = false;
                     TP86AGenerateBufferList();
                 }
                 catch (Exception) { }
