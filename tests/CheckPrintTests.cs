@@ -19,13 +19,8 @@ namespace Vellevia.Tests
             form.Show();
             try
             {
-                var first = (TextBox)form.Controls.Find("txtfirstLine", true)[0];
-                var enter = typeof(Control).GetMethod("OnKeyDown", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
-                foreach (string text in new[] { "WWWWWWWWWWWWWWWWWWWWWWWWWWWWWW", "A" })
-                {
-                    first.Text = text;
-                    enter.Invoke(first, new object[] { new KeyEventArgs(Keys.Return) });
-                }
+                EditorUi.Enter(form, "WWWWWWWWWWWWWWWWWWWWWWWWWWWWWW");
+                EditorUi.Enter(form, "A");
                 var item = (ToolStripMenuItem)Modal.Field(form, "tsmcheckprint");
                 Assert.Equal("Total 1 segments are abnormal。", Modal.MessageOf(item.PerformClick));
                 var grid = (DataGridView)form.Controls.Find("dgvData", true)[0];

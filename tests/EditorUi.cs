@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -6,8 +5,8 @@ using Vellevia.TP.Editor;
 
 namespace Vellevia.Tests
 {
-    // Drives frmEditor the way a user does: its designer controls, their events, and the modal
-    // dialogs its handlers open.
+    // Drives frmEditor the way a user does: its designer controls and their events (Modal answers
+    // the dialogs its handlers open).
     static class EditorUi
     {
         const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
@@ -38,30 +37,6 @@ namespace Vellevia.Tests
             var first = Get<TextBox>(form, "txtfirstLine");
             first.Text = text;
             first.GetType().GetMethod("OnKeyDown", Any).Invoke(first, new object[] { new KeyEventArgs(Keys.Return) });
-        }
-
-        // Answers the next modal window (message box, file dialog) a moment after it shows.
-        public static void Answer(Action<Form> answer)
-        {
-            var timer = new Timer { Interval = 1000 };
-            timer.Tick += (s, e) =>
-            {
-                var f = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.Modal && x.Visible);
-                if (f == null) return;
-                timer.Dispose();
-                answer(f);
-            };
-            timer.Start();
-        }
-
-        // Types a full path into an open/save dialog and presses its Open/Save button.
-        public static void AnswerFile(FileDialog dialog, string path)
-        {
-            Answer(f =>
-            {
-                ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Any).GetValue(dialog)).Text = path;
-                ((Button)typeof(FileDialog).GetField("openSaveButton", Any).GetValue(dialog)).PerformClick();
-            });
         }
 
         // A left click on a grid row: the row becomes current and selected, then the click is raised.

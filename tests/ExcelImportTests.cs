@@ -36,10 +36,10 @@ namespace Vellevia.Tests
             finally { timer.Dispose(); }
         }
 
-        // Types the path into the editor's open dialog and presses its Open button.
-        public static Action<Form> ChooseFile(frmEditor editor, string path)
+        // Types the path into the editor's open (or the named) dialog and presses its Open/Save button.
+        public static Action<Form> ChooseFile(frmEditor editor, string path, string dialogName = "fileOpenDialog")
         {
-            var dialog = (FileDialog)Field(editor, "fileOpenDialog");
+            var dialog = (FileDialog)Field(editor, dialogName);
             return f =>
             {
                 ((ComboBox)Field(dialog, "fileNameComboBox", typeof(FileDialog))).Text = path;

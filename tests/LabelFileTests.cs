@@ -24,15 +24,13 @@ namespace Vellevia.Tests
                 Click(form, "tsmSave");
                 Assert.Contains("\"FirstLineText\":\"AB\"", File.ReadAllText(saved));
 
-                AnswerFile(Get<SaveFileDialog>(form, "fileSaveDialog"), savedAs);
-                Click(form, "tsmSaveAs");
+                Modal.Answer(() => Click(form, "tsmSaveAs"), Modal.ChooseFile(form, savedAs, "fileSaveDialog"));
                 Assert.Contains("\"FileName\":\"b.json\"", File.ReadAllText(savedAs));
 
                 Click(form, "tsmNew");
                 Assert.Equal("", Texts(form));
 
-                AnswerFile(Get<OpenFileDialog>(form, "fileOpenDialog"), savedAs);
-                Click(form, "tsmOpen");
+                Modal.Answer(() => Click(form, "tsmOpen"), Modal.ChooseFile(form, savedAs));
                 Assert.Equal("AB|", Texts(form));
                 Assert.EndsWith(savedAs, form.Text);
             }

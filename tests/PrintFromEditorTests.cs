@@ -23,11 +23,6 @@ namespace Vellevia.Tests
                 .Invoke(control, new[] { args });
         }
 
-        static void Select(Form editor, int row)
-        {
-            Raise(Find<DataGridView>(editor, "dgvData"), "OnCellMouseClick", new DataGridViewCellMouseEventArgs(0, row, 5, 5, new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0)));
-        }
-
         static string PrinterState(Form editor)
         {
             return ((StatusStrip)editor.Controls.Find("statusStrip", true)[0]).Items["tslPrinterState"].Text;
@@ -52,15 +47,11 @@ namespace Vellevia.Tests
             {
                 editor.Show();
                 status = PrinterState(editor);
-                var first = Find<TextBox>(editor, "txtfirstLine");
                 foreach (string text in new[] { "A", "B", "C" })
-                {
-                    first.Text = text;
-                    Raise(first, "OnKeyDown", new KeyEventArgs(Keys.Return));
-                }
-                Select(editor, 1);
+                    EditorUi.Enter(editor, text);
+                EditorUi.ClickRow(editor, 1);
                 Find<NumericUpDown>(editor, "numrepeat").Value = 2;
-                Select(editor, 2);
+                EditorUi.ClickRow(editor, 2);
                 Find<ComboBox>(editor, "cmbSnType").SelectedIndex = 1;
                 Find<TextBox>(editor, "txtSnStart").Text = "1";
                 Find<TextBox>(editor, "txtSnEnd").Text = "3";

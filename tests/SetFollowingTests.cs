@@ -27,8 +27,7 @@ namespace Vellevia.Tests
                 ClickRow(form, 1);
                 var c = Get<Control>(form, control);
                 if (c is ComboBox) ((ComboBox)c).SelectedIndex = value; else ((NumericUpDown)c).Value = value;
-                Answer(f => f.DialogResult = DialogResult.Yes);
-                Get<ToolStripMenuItem>(form, command).PerformClick();
+                Modal.Answer(Get<ToolStripMenuItem>(form, command).PerformClick, f => f.DialogResult = DialogResult.Yes);
                 var pages = Doc(form).Pages;
                 var p = typeof(LocalPageData).GetProperty(property);
                 Assert.NotEqual(p.GetValue(pages[1]), p.GetValue(pages[0]));
