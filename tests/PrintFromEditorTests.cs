@@ -104,8 +104,9 @@ namespace Vellevia.Tests
             string stopped = null;
             string[] seen = PrintFromEditor("hid-lzma", window =>
             {
-                Control count = window.Controls["PrtCntEdit"], stop = window.Controls["btnAssStop"];
-                WaitFor(() => count.Text != "0" && stop.Text == "Abort", 60);
+                Control stop = window.Controls["btnAssStop"];
+                // Abort as soon as it shows, while the labels are still being sent.
+                WaitFor(() => stop.Text == "Abort", 60);
                 Raise(stop, "OnClick", EventArgs.Empty);
                 WaitFor(() => window.Controls["lblmsg"].Text.Contains("suspended") || window.Controls["lblerror"].Text != "", 30);
                 stopped = window.Controls["lblmsg"].Text + "|" + stop.Text;

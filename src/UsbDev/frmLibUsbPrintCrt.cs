@@ -859,8 +859,9 @@ namespace Vellevia.UsbDev
             })).Start();
 
             // Keeps going while packets are still queued or the generator thread has not finished,
-            // so an empty list alone does not end the job early.
-            while( (bufferTransferCount < bufferTotalCount && bufferList.Count > 0 ) || !GenerateBufferFinished) 
+            // so an empty list alone does not end the job early. A cancel enters it too: the
+            // generator stops at once on it, which could otherwise end the loop unchecked.
+            while( _bCancelled || (bufferTransferCount < bufferTotalCount && bufferList.Count > 0 ) || !GenerateBufferFinished) 
             {
                 if (_bCancelled)//打印被终止
                 {
