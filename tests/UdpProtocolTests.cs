@@ -82,6 +82,8 @@ namespace Vellevia.Tests
             // outlast the wait: make it once before the test's own.
             UDP_Pack warmUp = new UDP_Pack();
             Interfaces.READ_REG(Constant.UDPADDR_STATE_VAL, 1, ref warmUp);
+            // A warm-up reply that came too late is queued by now, and the next Write throws it away.
+            Thread.Sleep(100);
         }
 
         public void Dispose()
