@@ -369,6 +369,7 @@ namespace Vellevia.TP.Editor
 
         private void tsmNew_Click(object sender, EventArgs e)
         {
+            localFilePath = "";
             InitLocalFileData("");
             RefreshFileSetting();
             RefreshPageSetting(localFileData.CurrentPageIndex);
@@ -382,8 +383,8 @@ namespace Vellevia.TP.Editor
             {
                 try
                 {
+                    InitLocalFileData(fileOpenDialog.FileName);
                     localFilePath = fileOpenDialog.FileName;
-                    InitLocalFileData(localFilePath);
                     RefreshFileSetting();
                     RefreshPageSetting(localFileData.CurrentPageIndex);
                     RefreshDgvData(localFileData.CurrentPageIndex);
