@@ -29,19 +29,24 @@ namespace Vellevia.Tests
 
                 Click(form, "tsmNew");
                 Assert.Equal("", Texts(form));
-                // New leaves no path behind: Save asks for a name and the earlier file stays.
-                string before = File.ReadAllText(savedAs), fresh = Path.Combine(dir, "c.json");
-                Modal.Answer(() => Click(form, "tsmSave"), Modal.ChooseFile(form, fresh, "fileSaveDialog"));
+                // New leaves no path behind: Save asks for a name and the earlier file stays. The
+                // dialog is cancelled: a dialog shown a second time opens in this folder, and Mono
+                // would remember it for later tests after it is deleted.
+                string before = File.ReadAllText(savedAs);
+                Modal.Answer(() => Click(form, "tsmSave"), f => f.Close());
                 Assert.Equal(before, File.ReadAllText(savedAs));
-                Assert.True(File.Exists(fresh));
 
                 Modal.Answer(() => Click(form, "tsmOpen"), Modal.ChooseFile(form, savedAs));
                 Assert.Equal("AB|", Texts(form));
                 Assert.EndsWith(savedAs, form.Text);
-
-                // A file that does not load keeps the path of the label that did.
-                string notes = Path.Combine(dir, "notes.txt");
-                File.WriteAllText(notes, "not a label");
+            }
+            // A file that does not load keeps the path of the label that did, and Save writes there.
+            string notes = Path.Combine(dir, "notes.txt");
+            File.WriteAllText(notes, "not a label");
+            using (var form = new frmEditor())
+            {
+                form.Show();
+                Set(form, "localFilePath", saved);
                 Modal.Answer(() => Click(form, "tsmOpen"), Modal.ChooseFile(form, notes));
                 Click(form, "tsmSave");
                 Assert.Equal("not a label", File.ReadAllText(notes));
