@@ -78,10 +78,11 @@ namespace Vellevia.Tests
             GC.Collect();
             GC.WaitForPendingFinalizers();
             Assert.True(Interfaces.SET_IP_PORT("127.0.0.1", peer.Port));
-            // The first exchange of the process compiles both ends' send and receive code, which may
-            // outlast the wait: make it once before the test's own.
+            // The first exchanges compile both ends' send and receive code and start the peer's thread,
+            // which may outlast the wait: exchange until one is answered in time, before the test's own.
             UDP_Pack warmUp = new UDP_Pack();
-            Interfaces.READ_REG(Constant.UDPADDR_STATE_VAL, 1, ref warmUp);
+            for (int i = 0; i < 50 && !Interfaces.READ_REG(Constant.UDPADDR_STATE_VAL, 1, ref warmUp); i++)
+                Thread.Sleep(20);
             // A warm-up reply that came too late is queued by now, and the next Write throws it away.
             Thread.Sleep(100);
         }
