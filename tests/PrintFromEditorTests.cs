@@ -39,11 +39,6 @@ namespace Vellevia.Tests
         // During the print window's run, onWindow acts on it; the window is closed once it says completed.
         static string[] PrintFromEditor(string printer, Action<Form> onWindow, out string status)
         {
-            // The print windows collect garbage from their worker threads; libgdiplus freeing the fonts
-            // earlier tests left, on the finalizer thread meanwhile, at times corrupted its heap and
-            // took the test host down (in about a third of the runs here). They are freed here first.
-            GC.Collect();
-            GC.WaitForPendingFinalizers();
             Environment.SetEnvironmentVariable("TP_STANDIN_PRINTER", printer);
             var editor = new frmEditor();
             string[] seen = null;
