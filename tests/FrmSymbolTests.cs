@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Reflection;
 using System.Windows.Forms;
 using Vellevia.TP.Editor;
 using Xunit;
@@ -66,6 +67,29 @@ namespace Vellevia.Tests
             Assert.Equal(new Size(PrintHeightpoint, PrintHeightpoint), page.LOGOImage.Size);
             Assert.Equal(Color.Black.ToArgb(), page.LOGOImage.GetPixel(10, 30).ToArgb());
             Assert.Equal(Color.White.ToArgb(), page.LOGOImage.GetPixel(50, 30).ToArgb());
+        }
+
+        [Fact]
+        public void PreviewIsPaintedAgainEachTimeTheDialogIsActivated()
+        {
+            var picture = new Bitmap(20, 20);
+            using (var g = Graphics.FromImage(picture))
+                g.Clear(Color.Black);
+            var surface = new Bitmap(300, 300);
+            RunDialog(picture, f =>
+            {
+                MethodInfo activate = typeof(Form).GetMethod("OnActivated", BindingFlags.Instance | BindingFlags.NonPublic);
+                activate.Invoke(f, new object[] { EventArgs.Empty });
+                // The panel was covered and its drawing wiped: the next activation must draw it again.
+                using (var wiped = Graphics.FromImage(surface))
+                {
+                    typeof(frmSymbol).GetField("pnlpreviewGraphics", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(f, wiped);
+                    activate.Invoke(f, new object[] { EventArgs.Empty });
+                }
+                Find<Button>(f, "btnCancel").PerformClick();
+            });
+
+            Assert.Equal(Color.Black.ToArgb(), surface.GetPixel(10, 10).ToArgb());
         }
     }
 }

@@ -61,7 +61,7 @@ namespace Vellevia.TP.Editor
         }
         private void frmSymbol_Activated(object sender, EventArgs e)
         {
-            if (this.Bitmap != null && this.lblpreview.Visible)
+            if (this.Bitmap != null)
             {
                 pnlPreviewPaint(this.Bitmap,scale,scale);
             }
@@ -162,16 +162,16 @@ namespace Vellevia.TP.Editor
                     this.tabSymbol.SelectedIndex = 1;
                 }
             }
-            catch
+            catch (Exception ex)
             {
-
+                MessageBox.Show(this, ex.Message);
             }
         }
         private void btndeleteCusomSymbol_Click(object sender, EventArgs e)
         {
-            // Only custom symbols on the second tab can be deleted; built-in ones on tab 0 have no
-            // file.
-            if (this.Bitmap == null || this.tabSymbol.SelectedIndex == 0 || string.IsNullOrEmpty(this.listViewItemText)) return;
+            // Only a selected custom symbol on the second tab can be deleted; built-in ones on tab 0
+            // have no file.
+            if (this.Bitmap == null || this.tabSymbol.SelectedIndex == 0 || this.lstCustomData.SelectedItems.Count == 0 || string.IsNullOrEmpty(this.listViewItemText)) return;
             try
             {
                 var result = MessageBox.Show(this, "确认删除？", "提示", MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk);
@@ -188,9 +188,9 @@ namespace Vellevia.TP.Editor
                 this.InitCustomListData();
 
             }
-            catch
+            catch (Exception ex)
             {
-
+                MessageBox.Show(this, ex.Message);
             }
         }
 
@@ -268,6 +268,7 @@ namespace Vellevia.TP.Editor
             g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighQuality;
             g.DrawPath(Pens.Black, gpGPath);
             g.FillPath(Brushes.Black, gpGPath);
+            g.Dispose();
             return _tmpB;
         }
 
@@ -290,6 +291,7 @@ namespace Vellevia.TP.Editor
                 newGp.Clear(Color.White);
                 //画图片    
                 newGp.DrawImage(SourceImage, 0, 0, width, height);
+                newGp.Dispose();
                 return newBitmap;
             }
             catch (Exception)
