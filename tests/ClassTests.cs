@@ -44,5 +44,13 @@ namespace Vellevia.Tests
             value.StrtoVal();
             Assert.Equal(0x1234, value.RegVal);
         }
+
+        [Fact]
+        public void AliasValueTakesUnsignedDecimalsAboveTheSignedRange()
+        {
+            var value = new AliasValue { ValFormatType = DisplayFormat.UnsigendDec, Value = "65535" };
+            value.StrtoVal();
+            Assert.Equal(0xFFFF, value.RegVal);
+        }
     }
 }

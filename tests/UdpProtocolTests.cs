@@ -16,13 +16,11 @@ namespace Vellevia.Tests
         readonly ushort[] registers = new ushort[32];
         public byte[] File = new byte[0];
         public bool BadCrc;
+        public int ReplyDelay, DropRegisterReads;
         public int Port { get { return ((IPEndPoint)udp.Client.LocalEndPoint).Port; } }
 
         public UdpPrinterPeer()
         {
-            // UdpUtil.Read waits only a few milliseconds for a reply: answer once here so that the
-            // peer's code is compiled before the first real request.
-            Answer(Interfaces.UDP_Pack_struct2Bytes(new UDP_Pack { Length = 6, Data = new byte[6] }));
             new Thread(Serve) { IsBackground = true }.Start();
         }
 
@@ -34,7 +32,9 @@ namespace Vellevia.Tests
                 {
                     IPEndPoint from = null;
                     byte[] reply = Answer(udp.Receive(ref from));
-                    udp.Send(reply, reply.Length, from);
+                    Thread.Sleep(ReplyDelay);
+                    if (reply != null)
+                        udp.Send(reply, reply.Length, from);
                 }
             }
             catch (ObjectDisposedException) { }
@@ -47,6 +47,11 @@ namespace Vellevia.Tests
             byte[] d = req.Data.Concat(new byte[6]).ToArray();
             int index = d[0] | d[1] << 8 | d[2] << 16 | d[3] << 24;
             byte[] answer = d.Take(req.CMD == Constant.UDPCMD_WRIET_REG ? 4 : 6).ToArray();
+            if (req.CMD == Constant.UDPCMD_READ_REG && DropRegisterReads > 0)
+            {
+                DropRegisterReads--;
+                return null;
+            }
             if (req.CMD == Constant.UDPCMD_READ_REG)
                 answer = Enumerable.Range(d[0], d[2]).SelectMany(r => new[] { (byte)(registers[r] >> 8), (byte)registers[r] }).ToArray();
             else if (req.CMD == Constant.UDPCMD_WRIET_REG)
@@ -74,17 +79,7 @@ namespace Vellevia.Tests
 
         public UdpProtocolTests()
         {
-            // A collection during an exchange would pause the peer past UdpUtil's wait: collect first.
-            GC.Collect();
-            GC.WaitForPendingFinalizers();
             Assert.True(Interfaces.SET_IP_PORT("127.0.0.1", peer.Port));
-            // The first exchanges compile both ends' send and receive code and start the peer's thread,
-            // which may outlast the wait: exchange until one is answered in time, before the test's own.
-            UDP_Pack warmUp = new UDP_Pack();
-            for (int i = 0; i < 50 && !Interfaces.READ_REG(Constant.UDPADDR_STATE_VAL, 1, ref warmUp); i++)
-                Thread.Sleep(20);
-            // A warm-up reply that came too late is queued by now, and the next Write throws it away.
-            Thread.Sleep(100);
         }
 
         public void Dispose()
@@ -124,6 +119,18 @@ namespace Vellevia.Tests
             Assert.True(Interfaces.SET_READ_FILE_ID(1, ref answer));
             Assert.True(Interfaces.READ_FILE_DATA(bytes.Length, ref back, ref answer));
             Assert.Equal(file.Words, back.Words);
+        }
+
+        [Fact]
+        public void SlowReplyIsAwaitedAndLostStatusReadIsAskedAgain()
+        {
+            UDP_Pack answer = new UDP_Pack();
+            peer.ReplyDelay = 50;
+            Assert.True(Interfaces.READ_REG(Constant.UDPADDR_COPY, 1, ref answer));
+            peer.ReplyDelay = 0;
+            // The busy flag is polled after the file ID is set; the first poll goes unanswered.
+            peer.DropRegisterReads = 1;
+            Assert.True(Interfaces.SET_WIRTE_FILE_ID(1, 100, ref answer));
         }
 
         [Fact]

@@ -316,8 +316,9 @@ namespace Vellevia.TP.Editor
 
         }
         /// <summary>
-        /// Parses Value into RegVal for the current format. Parsing goes through Int16, so negative
-        /// input wraps, e.g. "-1" becomes 0xFFFF. Failures throw, except in the Separate format.
+        /// Parses Value into RegVal for the current format. Signed decimal and hex parsing go through
+        /// Int16, so negative input wraps, e.g. "-1" becomes 0xFFFF; unsigned decimal parses through
+        /// UInt16. Failures throw, except in the Separate format.
         /// </summary>
         public void StrtoVal()
         {
@@ -350,9 +351,7 @@ namespace Vellevia.TP.Editor
             }
             else
             {
-                // Unsigned decimal also parses through Int16, so only text in the range -32768 to
-                // 32767 is accepted.
-                this.RegVal = (ushort)Convert.ToInt16(this.Value);
+                this.RegVal = Convert.ToUInt16(this.Value);
             }
         }
 

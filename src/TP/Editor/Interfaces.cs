@@ -71,6 +71,7 @@ namespace Vellevia.TP.Editor
         {
             int width = bitmap.Width;
             int height = (bitmap.Height + 7) / 8;
+            ushort buf_Max = (ushort)(BITBUF_SIZE_MAX / height * height);   //每块只放整列
 
             // 将 Bitmap 转换为字节数组
             byte[] byteArray = BitmapToArray(bitmap);
@@ -81,14 +82,14 @@ namespace Vellevia.TP.Editor
             ushort sendLen = (ushort)byteArray.Length;
 
             //生产缓存指针
-            file_Data.BitmapHeader.BMPBuf_Num = (byte)((byteArray.Length + BITBUF_SIZE_MAX - 1) / BITBUF_SIZE_MAX);
+            file_Data.BitmapHeader.BMPBuf_Num = (byte)((byteArray.Length + buf_Max - 1) / buf_Max);
             file_Data.BMP_Infs.Clear();
 
             buf_Addr += (ushort)(file_Data.BitmapHeader.BMPBuf_Num * 4);
 
             for(int i=0;i< file_Data.BitmapHeader.BMPBuf_Num; i++)
             {
-                buf_Size = sendLen > BITBUF_SIZE_MAX ? BITBUF_SIZE_MAX : sendLen;
+                buf_Size = sendLen > buf_Max ? buf_Max : sendLen;
                 file_Data.BMP_Infs.Add(new BmpBufInf()
                 {
                     BufAddress = buf_Addr,
@@ -107,9 +108,9 @@ namespace Vellevia.TP.Editor
             fs = (ushort)(BITBUF_SIZE_MAX / height);
             for (int i = 0, index = 0; i < file_Data.BitmapHeader.BMPBuf_Num; i++)
             {
-                buf_Size = sendLen > BITBUF_SIZE_MAX ? BITBUF_SIZE_MAX : sendLen;
+                buf_Size = sendLen > buf_Max ? buf_Max : sendLen;
 
-                byte[] sendbuf = new byte[file_Data.BMP_Infs[i].BufSize + 14];
+                byte[] sendbuf = new byte[file_Data.BMP_Infs[i].BufSize];
 
                 byte b1 = (byte)((i == 0) ? 1 : 0);//第一个是分包
                 byte b2 = (byte)(i == file_Data.BitmapHeader.BMPBuf_Num - 1 ? 1 : 0);//最后一个是包尾
@@ -292,7 +293,7 @@ namespace Vellevia.TP.Editor
                                 else
                                     continue;
                             }
-                            while(((ccrecvdata.Data[0]& 0x80) == 0x80)&&(v>0));
+                            while(((ccrecvdata.Data == null) || ((ccrecvdata.Data[0]& 0x80) == 0x80))&&(v>0));
                             return true;
                         }
                     }
@@ -979,9 +980,9 @@ namespace Vellevia.TP.Editor
                 lable_Setting.Lable_Length = (ushort)(bytes[index] + (bytes[index + 1] << 8)); index += 2;//字符长度
                 lable_Setting.DesReg = (ushort)(bytes[index] + (bytes[index + 1] << 8));//第1个字符寄存器
                 lable_Setting.xiushi = (ushort)(bytes[index] & 0b00000011);
-                lable_Setting.Dir = (ushort)(bytes[index] & 0b00000100);
-                lable_Setting.Lins = (ushort)(bytes[index] & 0b00001000);
-                lable_Setting.ZiHao = (ushort)(bytes[index] & 0b11110000);
+                lable_Setting.Dir = (ushort)((bytes[index] & 0b00000100) >> 2);
+                lable_Setting.Lins = (ushort)((bytes[index] & 0b00001000) >> 3);
+                lable_Setting.ZiHao = (ushort)((bytes[index] & 0b11110000) >> 4);
                 lable_Setting.FrameStyle = (ushort)(bytes[index + 1] & 0b00001111);
                 index += 2;
                 lable_Setting.Repeat = bytes[index]; index += 1;//打印次数
@@ -1020,7 +1021,7 @@ namespace Vellevia.TP.Editor
             index += 2;
             int count = (int)(file_Data.DataSize - file_Data.DataOffeset);
             file_Data.Data = new byte[count];
-            Array.Copy(bytes, index, file_Data.Data, 0, count);
+            Array.Copy(bytes, (int)file_Data.DataOffeset, file_Data.Data, 0, count);
 
             return true;
         }

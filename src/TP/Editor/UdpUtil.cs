@@ -38,11 +38,16 @@ namespace Vellevia.TP.Editor
                 {
                     return false;
                 }
+                finally
+                {
+                    ping.Dispose();
+                }
                 if (pingReply.Status == System.Net.NetworkInformation.IPStatus.Success)
                 {
-                    // Every successful connect creates a new socket; Connect fixes the default
-                    // remote, so Send needs no address and only datagrams from that peer are
-                    // received.
+                    // Every successful connect closes the old socket and creates a new one; Connect
+                    // fixes the default remote, so Send needs no address and only datagrams from
+                    // that peer are received.
+                    udpSender.Close();
                     udpSender = new System.Net.Sockets.UdpClient(0);
                     udpSender.Connect(iP, port);//连接
                     remoteIpEndPoint.Address = System.Net.IPAddress.Parse(iP);
@@ -130,13 +135,13 @@ namespace Vellevia.TP.Editor
                     return false;
 
                 long times = 0;
-                // Waits until at least the expected number of bytes are queued, polling up to 500
-                // times with Delay(10).
+                // Waits until at least the expected number of bytes are queued, polling every
+                // millisecond (Delay(1000)) for up to the timeout given to Connct.
                 while (udpSender.Available < recvBytes.Length)
                 {
                     times++;
-                    Delay(10);
-                    if (times > 500)
+                    Delay(1000);
+                    if (times > timeOut)
                         break;
                 }
                 // Available counts the bytes of all queued datagrams together, so this can succeed

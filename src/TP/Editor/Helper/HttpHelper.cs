@@ -21,7 +21,7 @@ namespace Vellevia.TP.Editor.Helper
                 //strURL为服务请求的URL
                 Uri httpURL = new Uri(strUrl);
                 //初始化服务请求
-                ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls;
+                ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
                 HttpWebRequest HttpWRequest = WebRequest.Create(httpURL) as HttpWebRequest;
                 HttpWRequest.Method = "POST";
                 HttpWRequest.ContentType = "application/json";

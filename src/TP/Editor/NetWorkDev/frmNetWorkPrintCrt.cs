@@ -302,6 +302,8 @@ namespace Vellevia.TP.Editor.NetWorkDev
                 }
                 catch (Exception e)
                 {
+                    MessageBox.Show(e.Message);
+                    this.Close();
                 }
             }
             else { MessageBox.Show("打印内容为空！"); this.Close(); }
@@ -346,8 +348,13 @@ namespace Vellevia.TP.Editor.NetWorkDev
             catch (Exception e1)
             {
             }
-            // This also returns true when no device was found or parsing failed, so devicePath can
-            // still be an empty string.
+            // No device found, or a reply that could not be read, is the same as no reply.
+            if (devicePath == "")
+            {
+                MessageBox.Show("打印机未找到");
+                this.Close();
+                return false;
+            }
             return true;
 
 
@@ -482,10 +489,10 @@ namespace Vellevia.TP.Editor.NetWorkDev
                 // Non-numeric sizes such as "自动" parse to 0. Font then throws for size 0, and the
                 // method returns 0.
                 int.TryParse(strFontSize, out fontSize);
-                using (var graphic = Graphics.FromImage(new Bitmap(1, 1)))
+                using (var bitmap = new Bitmap(1, 1))
+                using (var graphic = Graphics.FromImage(bitmap))
+                using (Font font = new Font(fontName, fontSize))
                 {
-                    // The Font and the Bitmap are not disposed here; only the Graphics is.
-                    Font font = new Font(fontName, fontSize);
                     fontWidth = graphic.MeasureString(content, font).Width;
                 }
             }
@@ -509,9 +516,10 @@ namespace Vellevia.TP.Editor.NetWorkDev
             {
                 int fontSize = 0;
                 int.TryParse(strFontSize, out fontSize);
-                using (var graphic = Graphics.FromImage(new Bitmap(1, 1)))
+                using (var bitmap = new Bitmap(1, 1))
+                using (var graphic = Graphics.FromImage(bitmap))
+                using (Font font = new Font(fontName, fontSize))
                 {
-                    Font font = new Font(fontName, fontSize);
                     fontHeight = graphic.MeasureString(content, font).Height;
                 }
             }
