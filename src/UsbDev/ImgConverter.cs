@@ -231,10 +231,11 @@ namespace Vellevia.UsbDev
             {
                 for (int x = 0; x < _szBmp.Width; x++)
                 {
+                    // Each pixel is blue, green, red, alpha in memory.
                     // The weights sum to 1.00, so gray stays within 0–255. A pixel is marked when
                     // gray is below threshold, so a higher threshold marks more pixels.
-                    nGray = (int)(0.30 * btDataTemp[i * _nStride + 4 * (x) + 1] + 0.59 * btDataTemp[i * _nStride + 4 * (x) + 2] +
-                     0.11 * btDataTemp[i * _nStride + 4 * (x) + 3]);
+                    nGray = (int)(0.30 * btDataTemp[i * _nStride + 4 * (x) + 2] + 0.59 * btDataTemp[i * _nStride + 4 * (x) + 1] +
+                     0.11 * btDataTemp[i * _nStride + 4 * (x)]);
                     if (nGray < threshold)
                     {
                         btData[i * nBytePerByte + x / 8] |= (byte)(1 << (x % 8));
@@ -260,11 +261,10 @@ namespace Vellevia.UsbDev
 
         public byte[] GetBytesLcp(int threshold, int nIndex, int nCnt)
         {
-            // This clips one row shorter than GetBytes. With height 100, nIndex 90 and nCnt 24,
-            // only 9 rows come back, so the last image row is never returned. There is no early
-            // return: a count of 0 yields an empty array, and a negative count makes the
+            // nCnt is clipped to the rows left from nIndex onward, as in GetBytes. There is no
+            // early return: a count of 0 yields an empty array, and a negative count makes the
             // allocation throw.
-            nCnt = Math.Min(_szBmp.Height - nIndex - 1, nCnt);
+            nCnt = Math.Min(_szBmp.Height - nIndex, nCnt);
 
             int nBytePerByte = (int)((_szBmp.Width + 7) / 8);
             byte[] btData = new byte[nBytePerByte * nCnt];
@@ -288,8 +288,8 @@ namespace Vellevia.UsbDev
             {
                 for (int x = 0; x < _szBmp.Width; x++)
                 {
-                    nGray = (int)(0.30 * btDataTemp[i * _nStride + 3 * x] + 0.59 * btDataTemp[i * _nStride + 3 * x + 1] +
-                     0.11 * btDataTemp[i * _nStride + 3 * x + 2]);
+                    nGray = (int)(0.30 * btDataTemp[i * _nStride + 4 * x + 2] + 0.59 * btDataTemp[i * _nStride + 4 * x + 1] +
+                     0.11 * btDataTemp[i * _nStride + 4 * x]);
                     if (nGray < threshold)
                     {
                         btData[i * nBytePerByte + x / 8] |= (byte)(1 << (x % 8));
@@ -306,7 +306,7 @@ namespace Vellevia.UsbDev
         /// </summary>
         public byte[] GetBytes(Color clr, int nIndex, int nCnt)
         {
-            nCnt = Math.Min(_szBmp.Height - nIndex - 1, nCnt);
+            nCnt = Math.Min(_szBmp.Height - nIndex, nCnt);
 
             int nBytePerByte = (int)((_szBmp.Width + 7) / 8);
             byte[] btData = new byte[nBytePerByte * nCnt];
@@ -329,7 +329,7 @@ namespace Vellevia.UsbDev
             {
                 for (int x = 0; x < _szBmp.Width; x++)
                 {
-                    Color clrSrc = Color.FromArgb(btDataTemp[i * _nStride + 3 * x + 2], btDataTemp[i * _nStride + 3 * x + 1], btDataTemp[i * _nStride + 3 * x]);
+                    Color clrSrc = Color.FromArgb(btDataTemp[i * _nStride + 4 * x + 2], btDataTemp[i * _nStride + 4 * x + 1], btDataTemp[i * _nStride + 4 * x]);
                     // Each of R, G and B must lie within 13 of clr; alpha is not compared. For clr
                     // (200, 0, 0), a pixel (213, 5, 0) matches but (214, 0, 0) does not.
                     if (Math.Abs(clrSrc.R - clr.R) <= 13 && Math.Abs(clrSrc.G - clr.G) <= 13 &&
@@ -369,11 +369,11 @@ namespace Vellevia.UsbDev
                 // A dWidth of exactly 1 leaves the source uncropped.
                 if (dWidth > 1)
                 {
-                    iSrcImageWidth = int.Parse(Math.Round(srcImage.Width / dWidth).ToString());
+                    iSrcImageHeight = int.Parse(Math.Round(srcImage.Height / dWidth).ToString());
                 }
                 else if (dWidth < 1)
                 {
-                    iSrcImageHeight = int.Parse(Math.Round(srcImage.Height * dWidth).ToString());
+                    iSrcImageWidth = int.Parse(Math.Round(srcImage.Width * dWidth).ToString());
                 }
 
                 /*水平位置*/
@@ -403,6 +403,7 @@ namespace Vellevia.UsbDev
 
                 gp.DrawImage(bitmapScale, new Rectangle(0, 0, iWidth, iHeight), new Rectangle(0, 0, bitmapScale.Width, bitmapScale.Height), GraphicsUnit.Pixel);
                 gp.Dispose();
+                bitmapScale.Dispose();
 
                 return bitmap;
             }
@@ -477,7 +478,8 @@ namespace Vellevia.UsbDev
             // GetPixel runs once per pixel.
             Rectangle rectMatching = new Rectangle(0, 0, 0, 0);
 
-            // A null or zero-sized image returns an empty rectangle at the origin.
+            // A null or zero-sized image, or one with no matching pixel, returns an empty
+            // rectangle at the origin.
             if (sourceImage != null && sourceImage.Width > 0 && sourceImage.Height > 0)
             {
                 int cMaxi = sourceImage.Width;
@@ -516,7 +518,10 @@ namespace Vellevia.UsbDev
                         }
                     }
                 }
-                rectMatching = new Rectangle(cMaxi, cMaxj, cMini - cMaxi, cMinj - cMaxj);
+                if (cMaxi < sourceImage.Width)
+                {
+                    rectMatching = new Rectangle(cMaxi, cMaxj, cMini - cMaxi, cMinj - cMaxj);
+                }
             }
 
             return rectMatching;
