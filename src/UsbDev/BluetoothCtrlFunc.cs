@@ -12,7 +12,7 @@ namespace Vellevia.UsbDev
     public class BluetoothCtrlFunc
     {
         /// <summary>
-        /// Replaced on every Connect, so this instance only matters if DisConnect runs first.
+        /// Closed and replaced on every Connect.
         /// </summary>
         BluetoothClient cli = new InTheHand.Net.Sockets.BluetoothClient();
         BluetoothAddress deviceAddress;
@@ -69,6 +69,8 @@ namespace Vellevia.UsbDev
         {
             try
             {
+                // The previous client, connected or failed, is closed before it is replaced.
+                cli.Close();
                 cli = new BluetoothClient();
                 // Connects with the serial port service, so data goes over an RFCOMM stream.
                 var endpoint = new BluetoothEndPoint(deviceAddress, BluetoothService.SerialPort);
