@@ -35,9 +35,10 @@ namespace Vellevia.Tests
                 Application.DoEvents();
         }
 
-        // Three segments (B repeated twice, C numbered 1-3) with Copy 2: (1 + 2 + 3) * 2 = 12 labels.
-        // During the print window's run, onWindow acts on it; the window is closed once it says completed.
-        static string[] PrintFromEditor(string printer, Action<Form> onWindow, out string status)
+        // Three segments (B repeated twice, C numbered 1-3) with Copy 2: (1 + 2 + 3) * 2 = 12 labels; plain: A, B, C, 6 labels.
+        // During the print window's run, onWindow acts on it; the window is closed once it says completed (or onWindow closed it).
+        // lengthC, when given, is segment C's length in mm. Print is clicked prints times; the last window's texts are returned.
+        static string[] PrintFromEditor(string printer, Action<Form> onWindow, out string status, int lengthC = 0, int prints = 1, bool plain = false)
         {
             Environment.SetEnvironmentVariable("TP_STANDIN_PRINTER", printer);
             var editor = new frmEditor();
@@ -49,13 +50,18 @@ namespace Vellevia.Tests
                 status = PrinterState(editor);
                 foreach (string text in new[] { "A", "B", "C" })
                     EditorUi.Enter(editor, text);
-                EditorUi.ClickRow(editor, 1);
-                Find<NumericUpDown>(editor, "numrepeat").Value = 2;
-                EditorUi.ClickRow(editor, 2);
-                Find<ComboBox>(editor, "cmbSnType").SelectedIndex = 1;
-                Find<TextBox>(editor, "txtSnStart").Text = "1";
-                Find<TextBox>(editor, "txtSnEnd").Text = "3";
+                if (!plain)
+                {
+                    EditorUi.ClickRow(editor, 1);
+                    Find<NumericUpDown>(editor, "numrepeat").Value = 2;
+                    EditorUi.ClickRow(editor, 2);
+                    Find<ComboBox>(editor, "cmbSnType").SelectedIndex = 1;
+                    Find<TextBox>(editor, "txtSnStart").Text = "1";
+                    Find<TextBox>(editor, "txtSnEnd").Text = "3";
+                }
                 Find<NumericUpDown>(editor, "numcopy").Value = 2;
+                if (lengthC > 0)
+                    Find<NumericUpDown>(editor, "numlength").Value = lengthC;
                 timer.Tick += (s, e) =>
                 {
                     foreach (Form window in Application.OpenForms)
@@ -64,14 +70,18 @@ namespace Vellevia.Tests
                             seen = new string[0];
                             timer.Stop();
                             onWindow(window);
-                            WaitFor(() => window.Controls["lblmsg"].Text.EndsWith("Printing completed") || window.Controls["lblerror"].Text != "", 60);
+                            WaitFor(() => window.Controls["lblmsg"].Text.EndsWith("Printing completed") || window.Controls["lblerror"].Text != "" || !window.Visible, 60);
                             seen = new[] { window.Controls["PrtCntEdit"].Text, window.Controls["PrtContIn"].Text, window.Controls["lblmsg"].Text, window.Controls["lblerror"].Text };
                             window.Close();
                             return;
                         }
                 };
-                timer.Start();
-                ((ToolStripMenuItem)typeof(frmEditor).GetField("tsmPrint", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(editor)).PerformClick();
+                for (int i = 0; i < prints; i++)
+                {
+                    seen = null;
+                    timer.Start();
+                    ((ToolStripMenuItem)typeof(frmEditor).GetField("tsmPrint", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(editor)).PerformClick();
+                }
                 return seen;
             }
             finally
@@ -115,6 +125,42 @@ namespace Vellevia.Tests
             }, out _);
             Assert.Equal("State：Printing was suspended|Close", stopped);
             Assert.Equal(new[] { "12", "12", "State：Printing completed", "" }, seen);
+        }
+
+        // The last label is two full chunks (673 columns), still printing when the window polls after sending it.
+        [Fact]
+        public void LastLabelStillPrintingIsCountedOnce()
+        {
+            string[] seen = PrintFromEditor("bt1", w => { }, out _, 57);
+            Assert.Equal(new[] { "12", "12", "State：Printing completed", "" }, seen);
+        }
+
+        // Continue clicked while the run prints (as when a ribbon warning shows it) starts no second run.
+        [Fact]
+        public void ContinueDuringARunLeavesItAlone()
+        {
+            string[] seen = PrintFromEditor("usb", window =>
+            {
+                WaitFor(() => window.Controls["PrtCntEdit"].Text == "2", 60);
+                Raise(window.Controls["picReDo"], "OnClick", EventArgs.Empty);
+            }, out _);
+            Assert.Equal(new[] { "12", "12", "State：Printing completed", "" }, seen);
+        }
+
+        // Closing the window mid-run ends that run before the window goes, so a print right after finishes.
+        [Fact]
+        public void ClosingMidRunLetsTheNextPrintFinish()
+        {
+            bool closed = false;
+            string[] seen = PrintFromEditor("hid-lzma", window =>
+            {
+                if (closed)
+                    return;
+                WaitFor(() => window.Controls["PrtCntEdit"].Text != "0", 60);
+                window.Close();
+                closed = true;
+            }, out _, prints: 2, plain: true);
+            Assert.Equal(new[] { "6", "6", "State：Printing completed", "" }, seen);
         }
 
         [Fact]

@@ -144,6 +144,11 @@ namespace Vellevia.UsbDev
 
         bool isTransferdata = false;
 
+        /// <summary>
+        /// The worker running DoPrint0 or DoPrint1, started by timerStart_Tick.
+        /// </summary>
+        Thread _thPrint = null;
+
         const int INVALID_HANDLE_VALUE = -1;
         /// <summary>
         /// One image chunk, header included, must fit in this buffer; imaxCount in
@@ -230,16 +235,18 @@ namespace Vellevia.UsbDev
 
 
         /// <summary>
-        /// Closing sets the cancel flag so the worker loops exit, then tells the printer to stop.
-        /// The sleep gives an in-flight packet exchange time to end first. Errors are ignored so
-        /// the form always closes.
+        /// Closing sets the cancel flag so the worker loops exit, waits for the worker, then tells
+        /// the printer to stop. Errors are ignored so the form always closes.
         /// </summary>
         void frmPrintCrt_FormClosing(object sender, FormClosingEventArgs e)
         {
             try
             {
-                Thread.Sleep(500);
                 _bCancelled = true;
+                if (_thPrint != null)
+                {
+                    _thPrint.Join();
+                }
                 if (CommType == 0)
                 {
                     StopPrint0();
@@ -260,6 +267,11 @@ namespace Vellevia.UsbDev
         /// </summary>
         private void picReDo_Click(object sender, EventArgs e)
         {
+            // No second worker is started while the current one still runs.
+            if (_thPrint != null && _thPrint.IsAlive)
+            {
+                return;
+            }
             _bCancelled = false;
             timerStart.Enabled = true;
         }
@@ -287,9 +299,9 @@ namespace Vellevia.UsbDev
             // starting on the next tick.
             timerStart.Enabled = false;
             // Device I/O runs off the UI thread; everything it shows goes through BeginInvoke.
-            // Exceptions are swallowed, but finally still adds this run's pages to the running
-            // total.
-            new Thread(() =>
+            // An exception is shown as an error, and finally still adds this run's pages to the
+            // running total.
+            _thPrint = new Thread(() =>
             {
                 try
                 {
@@ -302,16 +314,20 @@ namespace Vellevia.UsbDev
                         DoPrint1();
                     }
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    SetMsg("", ex.Message);
                 }
                 finally
                 {
-                    // Accumulated here so a later resume shows totals that continue from this run.
+                    // Accumulated here, once, so a later resume shows totals that continue from
+                    // this run.
                     _nPrintedPageCount += _nDevPrintedPageCount;
+                    _nDevPrintedPageCount = 0;
                     GC.Collect();
                 }
-            }).Start();
+            });
+            _thPrint.Start();
 
            
         }
@@ -670,7 +686,7 @@ namespace Vellevia.UsbDev
                     //设置打印进度
                     SetMsg(Langage.Equals("zh-CN") ? "打印中..." : "Printing...", "");
                     //查询设备是否打印中
-                    if (!_P76ptFlag.FSTA_REG.PrtSta)
+                    if (!_P76ptFlag.FSTA_REG.PrtSta || _bCancelled)
                         break;
                 }
 
@@ -1282,10 +1298,10 @@ namespace Vellevia.UsbDev
                     {
                         printRet = PrintImage1(PrintImages[i], PageLengths[i]);
                     }
-                    catch (Exception
+                    catch (Exception ex
                     )
                     {
-
+                        SetMsg("", ex.Message);
                     }
                     if (!printRet)
                     {
@@ -1375,10 +1391,13 @@ namespace Vellevia.UsbDev
                 }
                 else
                 {
-                    _nDevPrintedPageCount++;//已完成一页打印
+                    // Counted on the first poll after the last column only; the last page may poll
+                    // here again while the printer finishes.
+                    if (_nDevPrintedPageCount < _nPrintPageTotalCount)
+                        _nDevPrintedPageCount++;//已完成一页打印
                     try
                     {
-                        this.Invoke(updatePrintedCount, Convert.ToString(_nDevPrintedPageCount));
+                        this.BeginInvoke(updatePrintedCount, Convert.ToString(_nDevPrintedPageCount));
 
                     }
                     catch

@@ -116,6 +116,7 @@ namespace Vellevia.UsbDev
 
         private bool                            _bCancelled = false;
         private bool                            isTransferdata = false;
+        private Thread                          _thPrint = null;
 
         //  绘图数据向量
         private int                             _nCurrentColumnIndex = 0;
@@ -209,16 +210,26 @@ namespace Vellevia.UsbDev
         {
             try
             {
-                Thread.Sleep( 500 );
-                // Cancel is set before StopPrint so the worker loops exit at their next check.
+                // Cancel is set and the worker waited for, so its loops have exited before
+                // StopPrint talks to the device; the device is then closed.
                 _bCancelled = true;
+                if( _thPrint != null )
+                {
+                    _thPrint.Join();
+                }
                 StopPrint();
+                HidUsbCtrlFunc.CloseDev( hdev );
             }
             catch { }
         }
 
         private void picReDo_Click(object sender, EventArgs e)
         {
+            // No second worker is started while the current one still runs.
+            if (_thPrint != null && _thPrint.IsAlive)
+            {
+                return;
+            }
             // Clears the cancel flag so the restarted DoPrint does not stop at once.
             _bCancelled = false;
             timerStart.Enabled = true;
@@ -245,21 +256,26 @@ namespace Vellevia.UsbDev
             // Disabled first so one tick starts exactly one worker thread. picReDo re-enables it
             // to resume.
             timerStart.Enabled = false;
-            new Thread(new ThreadStart(() =>
+            _thPrint = new Thread(new ThreadStart(() =>
             {
                 try
                 {
                     DoPrint();
                 }
-                catch (Exception){}
+                catch (Exception ex)
+                {
+                    SetMsg(string.Empty, ex.Message);
+                }
                 finally
                 {
-                    // Pages printed in this run are added to the running offset. After a resume,
-                    // the displayed counts still include earlier runs.
+                    // Pages printed in this run are added to the running offset once. After a
+                    // resume, the displayed counts still include earlier runs.
                     _nPrintedPageCount += _nDevPrintedPageCount;
+                    _nDevPrintedPageCount = 0;
                     GC.Collect();
                 }
-            })).Start();
+            }));
+            _thPrint.Start();
         }
 
         public bool SendCmd( short wIndex, ushort wValue )
@@ -448,7 +464,7 @@ namespace Vellevia.UsbDev
                         return false;
                     }
                     SetMsg(Langage.Equals("zh-CN") ? "打印中..." : "Printing...", string.Empty);
-                    if( !_P76ptFlag.FSTA_REG.PrtSta )
+                    if( !_P76ptFlag.FSTA_REG.PrtSta || _bCancelled )
                     {
                         break;
                     }
@@ -884,15 +900,18 @@ namespace Vellevia.UsbDev
                         {
                             isReturn = false;
                             List<byte> dataToSend = new List<byte>();
-                            for (int i = 0; i < length; ++i)
+                            lock (bufferList)
                             {
-                                if (bufferList[i] == null)
+                                for (int i = 0; i < length; ++i)
                                 {
-                                    Thread.Sleep(20);
-                                    isReturn = true;
-                                    break;
+                                    if (bufferList[i] == null)
+                                    {
+                                        Thread.Sleep(20);
+                                        isReturn = true;
+                                        break;
+                                    }
+                                    dataToSend.AddRange(bufferList[i]);
                                 }
-                                dataToSend.AddRange(bufferList[i]);
                             }
                             if (!isReturn)
                             {
@@ -910,7 +929,7 @@ namespace Vellevia.UsbDev
                             // Adds length + 1 because of the decrement inside the do loop; the
                             // same count of packets is then removed from the head of bufferList.
                             bufferTransferCount += length + 1;
-                            bufferList.RemoveRange(0, length + 1);
+                            lock (bufferList) bufferList.RemoveRange(0, length + 1);
                             Thread.Sleep(20);
                             if (!SendCmd(CMD_INQUIRY_STA, 0))
                             {
@@ -1048,7 +1067,7 @@ namespace Vellevia.UsbDev
                     }
                     _btBuf[0] = (byte)checkSum;
                     _btBuf[1] = (byte)((uint)checkSum >> 8);
-                    bufferList.Add(_btBuf);
+                    lock (bufferList) bufferList.Add(_btBuf);
                 }
             }
         }

@@ -129,6 +129,10 @@ namespace Vellevia.UsbDev
         /// </summary>
         private bool isTransferdata = false;
         /// <summary>
+        /// The worker running DoPrint, started by timerStart_Tick.
+        /// </summary>
+        private System.Threading.Thread ssthread = null;
+        /// <summary>
         /// Per-page column progress, reset by InitImageData.
         /// </summary>
         private int _nCurrentColumnIndex = 0;
@@ -223,14 +227,19 @@ namespace Vellevia.UsbDev
 
         private void frmPrintCrt_FormClosing(object sender, FormClosingEventArgs e)
         {
-            // This runs on the UI thread. The 500 ms pause gives the worker, which checks
-            // _bCancelled every 500 ms, a chance to stop before these commands go out. Exceptions
-            // are swallowed so they cannot block closing.
+            // This runs on the UI thread. The worker is cancelled and waited for, so these
+            // commands go out after it has stopped; the device is then closed. Exceptions are
+            // swallowed so they cannot block closing.
             try
             {
-                System.Threading.Thread.Sleep(500);
+                _bCancelled = true;
+                if (ssthread != null)
+                {
+                    ssthread.Join();
+                }
                 StopPrint();
                 Reposition();
+                CloseUsbDev();
             }
             catch
             {
@@ -243,6 +252,11 @@ namespace Vellevia.UsbDev
         /// </summary>
         private void picReDo_Click(object sender, EventArgs e)
         {
+            // An error shown while the worker still prints does not start a second one.
+            if (ssthread != null && ssthread.IsAlive)
+            {
+                return;
+            }
             _bCancelled = false;
             timerStart.Enabled = true;
         }
@@ -270,7 +284,7 @@ namespace Vellevia.UsbDev
             // the continue button enable it again. The new thread is a foreground thread, so it
             // keeps the process alive until DoPrint returns.
             timerStart.Enabled = false;
-            System.Threading.Thread ssthread = new System.Threading.Thread(delegate ()
+            ssthread = new System.Threading.Thread(delegate ()
             {
 
                 try
@@ -287,6 +301,7 @@ namespace Vellevia.UsbDev
                     // remaining images, and the display shows total 3 + 2 = 5 and printed 0 + 2 =
                     // 2.
                     _nPrintedPageCount += _nDevPrintedPageCount;
+                    _nDevPrintedPageCount = 0;
                     GC.Collect();
                 }
 
@@ -609,11 +624,13 @@ namespace Vellevia.UsbDev
 
                 // A page counts as printed once all its columns have been handed over. Every page
                 // but the last returns at once. The last keeps polling every 500 ms until the
-                // printer is Ok with all buffers empty, then finishes and repositions. It returns
-                // true whatever FinishedPrint and Reposition report.
+                // printer is Ok with all buffers empty, then finishes and repositions; it is
+                // counted on the first of these polls only. It returns true whatever
+                // FinishedPrint and Reposition report.
                 if (_nCurrentColumnIndex == _nColumnTotalCount)
                 {
-                    _nDevPrintedPageCount++;
+                    if (_nDevPrintedPageCount < _nPrintPageTotalCount)
+                        _nDevPrintedPageCount++;
                     try
                     {
                         this.BeginInvoke(this.updatePrintedCount, Convert.ToString(_nDevPrintedPageCount));
