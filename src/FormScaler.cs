@@ -152,7 +152,7 @@ public class FormScaler
             }
 
             if (ctrl is MenuStrip ms) ScaleToolStrip(ms, scale);
-            if (ctrl is ToolStrip ts) ScaleToolStrip(ts, scale);
+            else if (ctrl is ToolStrip ts && !(ctrl is StatusStrip)) ScaleToolStrip(ts, scale);
             if (ctrl is StatusStrip ss) FixStatusStrip(ss, scale);
 
             if (ctrl is TabControl tc)
@@ -231,9 +231,9 @@ public class FormScaler
                 lbl.Overflow = ToolStripItemOverflow.Never;
 
                 int padV = Math.Max(1, targetH / 10);
-                // The label's current font is scaled, not a saved one, so repeated calls keep
-                // growing it.
-                float fontSize = Math.Max(6f, lbl.Font.Size * scale);
+                // The saved font size is scaled, not the current one, which may already be the
+                // strip's scaled font.
+                float fontSize = Math.Max(6f, _toolStripFontMap[lbl] * scale);
                 Font f = new Font(lbl.Font.FontFamily, fontSize, lbl.Font.Style);
 
                 // Shrink the font until the text fits vertically within the strip

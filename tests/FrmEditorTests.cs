@@ -52,5 +52,13 @@ namespace Vellevia.Tests
                 form.Dispose();
             }
         }
+
+        // The editor's resolver serves only assemblies it embeds; any other is left to the runtime.
+        [Fact]
+        public void AnAssemblyTheEditorDoesNotEmbedIsStillReportedMissing()
+        {
+            using (new frmEditor())
+                Assert.IsType<System.IO.FileNotFoundException>(Record.Exception(() => Assembly.Load("No.Such.Assembly")));
+        }
     }
 }

@@ -26,6 +26,10 @@ namespace Vellevia.Tests
 
                 Modal.Answer(() => Click(form, "tsmSaveAs"), Modal.ChooseFile(form, savedAs, "fileSaveDialog"));
                 Assert.Contains("\"FileName\":\"b.json\"", File.ReadAllText(savedAs));
+                // Cancelling Save As writes nowhere, not over the open file.
+                Enter(form, "CD");
+                Modal.Answer(() => Click(form, "tsmSaveAs"), f => f.Close());
+                Assert.DoesNotContain("CD", File.ReadAllText(savedAs));
 
                 Click(form, "tsmNew");
                 Assert.Equal("", Texts(form));
@@ -40,14 +44,14 @@ namespace Vellevia.Tests
                 Assert.Equal("AB|", Texts(form));
                 Assert.EndsWith(savedAs, form.Text);
             }
-            // A file that does not load keeps the path of the label that did, and Save writes there.
+            // A file that does not load is reported and keeps the path of the label that did, and Save writes there.
             string notes = Path.Combine(dir, "notes.txt");
             File.WriteAllText(notes, "not a label");
             using (var form = new frmEditor())
             {
                 form.Show();
                 Set(form, "localFilePath", saved);
-                Modal.Answer(() => Click(form, "tsmOpen"), Modal.ChooseFile(form, notes));
+                Modal.Answer(() => Click(form, "tsmOpen"), Modal.ChooseFile(form, notes), f => f.Close());
                 Click(form, "tsmSave");
                 Assert.Equal("not a label", File.ReadAllText(notes));
             }

@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.Globalization;
 using System.IO;
 using System.Threading;
@@ -62,6 +63,49 @@ namespace Vellevia.Tests
             finally
             {
                 if (saved == null) File.Delete(path); else File.WriteAllText(path, saved);
+            }
+        }
+
+        // A size file holding no number leaves the scale the screen picks.
+        [Fact]
+        public void SizeFileWithoutANumberKeepsTheScreenScale()
+        {
+            string path = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "/frmTPEditorSize.txt";
+            string saved = File.Exists(path) ? File.ReadAllText(path) : null;
+            string[] scales = new string[2];
+            try
+            {
+                for (int i = 0; i < 2; i++)
+                {
+                    if (i == 0) File.Delete(path); else File.WriteAllText(path, "abc");
+                    using (var form = new frmEditor())
+                        scales[i] = ((ComboBox)form.Controls.Find("cmbScaler", true)[0]).Text + " " + form.Width;
+                }
+                Assert.Equal(scales[0], scales[1]);
+            }
+            finally
+            {
+                if (saved == null) File.Delete(path); else File.WriteAllText(path, saved);
+            }
+        }
+
+        // A status label takes the strip's font and a menu button keeps its own size: each is scaled once.
+        [Fact]
+        public void ScalerScalesStatusLabelsAndMenuButtonsOnce()
+        {
+            using (var form = new Form())
+            {
+                var label = new ToolStripStatusLabel("A");
+                var button = new ToolStripButton("B") { AutoSize = false, Size = new Size(40, 20) };
+                var status = new StatusStrip();
+                status.Items.Add(label);
+                var menu = new MenuStrip();
+                menu.Items.Add(button);
+                form.Controls.AddRange(new Control[] { status, menu });
+                float size = label.Font.Size;
+                new FormScaler().Init(form, 1.5f);
+                Assert.Equal(size * 1.5f, label.Font.Size);
+                Assert.Equal(new Size(60, 30), button.Size);
             }
         }
     }

@@ -46,5 +46,24 @@ namespace Vellevia.Tests
             Assert.InRange(Preview(form).Width - auto[1], 1, 30);
             }
         }
+
+        // A subscript in the second line of a vertical two-line page is drawn in that line's column.
+        [Fact]
+        public void VerticalSecondLineSubscriptIsDrawn()
+        {
+            using (var form = new frmEditor())
+            {
+                form.Show();
+                Get<TextBox>(form, "txtsecondLine").Text = "B";
+                Enter(form, "A");
+                ClickRow(form, 0);
+                Get<ComboBox>(form, "cmbDirection").SelectedIndex = 1;
+                int[] plain = DarkSpan(Preview(form));
+                Get<TextBox>(form, "txtsecondLine").Text = "B㊦22";
+                Enter(form, "A");
+                int[] sub = DarkSpan(Preview(form));
+                Assert.True(sub[1] - sub[0] > plain[1] - plain[0] + 5, plain[0] + ".." + plain[1] + " / " + sub[0] + ".." + sub[1]);
+            }
+        }
     }
 }

@@ -180,7 +180,8 @@ namespace Vellevia.TP.Editor
                     // to the printable height.
                     GetMaterialInfo(out materialCode, out materialHeightmm, out materialHeightpoint, out printHeightpoint, 12);
                     frmSymbol m_FrmSymbol = new frmSymbol(Thread.CurrentThread.CurrentCulture.Name);
-                    m_FrmSymbol.Bitmap = new Bitmap(fileName);
+                    Bitmap fileBitmap = new Bitmap(fileName);
+                    m_FrmSymbol.Bitmap = fileBitmap;
                     m_FrmSymbol.ImageHeight = this.printHeightpoint;
                     if (m_FrmSymbol.ShowDialog() == DialogResult.OK)
                     {
@@ -194,6 +195,10 @@ namespace Vellevia.TP.Editor
                             RefreshDgvData(localFileData.CurrentPageIndex);
                         }
                     }
+                    // The dialog keeps its own scaled copy, so the file's bitmap and its lock are
+                    // released here, unless the dialog could not scale it and handed it back.
+                    if (m_FrmSymbol.Bitmap != fileBitmap) fileBitmap.Dispose();
+                    m_FrmSymbol.Dispose();
                 }
             }
         }
@@ -212,6 +217,7 @@ namespace Vellevia.TP.Editor
                     RefreshDgvData(localFileData.CurrentPageIndex);
                 }
             }
+            m_FrmSymbol.Dispose();
         }
 
         void tsmHelpWeb_Click(object sender, EventArgs e)
@@ -483,6 +489,7 @@ namespace Vellevia.TP.Editor
                 if (intSnCount > 0)
                 {
                     Bitmap bitmap = GetPreviewBitmap(startIndex, printHeightpoint, out width, intSnCount - 1, 12f, 11.8f, 144, false);
+                    bitmap?.Dispose();
                     // Width is in pixels and is divided by dpiY to get the same unit as Length and
                     // Margins. A fixed length is too short when it is less than the rendered width
                     // minus the margins; for example, 1440 px at 144 dpi is 10, so with a margin
@@ -504,6 +511,7 @@ namespace Vellevia.TP.Editor
                     // Without a serial series, serial index 0 is rendered, so the text is measured
                     // as it stands.
                     Bitmap bitmap = GetPreviewBitmap(startIndex, printHeightpoint, out width, 0, 12f, 11.8f, 144, false);
+                    bitmap?.Dispose();
                     if (!localPageDataTemp.AutoLength && (float)localPageDataTemp.Length < ((float)width / dpiY - (float)localPageDataTemp.Margins))
                     {
                         dgvData.Rows[startIndex].DefaultCellStyle.BackColor = Color.Red;
@@ -585,11 +593,10 @@ namespace Vellevia.TP.Editor
                 int index = localFileData.CurrentPageIndex;
                 if (index == localFileData.Pages.Count - 1)
                 {
-                    // Unlike Enter in the first line, this path keeps LOGOImage, so the new
-                    // segment inherits the previous segment's image.
                     LocalPageData newPage = localFileData.Pages[localFileData.Pages.Count - 1].Clone();
                     newPage.FirstLineText = "";
                     newPage.SecondLineText = "";
+                    newPage.LOGOImage = null;
                     localFileData.Pages.Add(newPage);
                     localFileData.CurrentPageIndex = localFileData.Pages.Count - 1;
                     RefreshPreview(localFileData.CurrentPageIndex);

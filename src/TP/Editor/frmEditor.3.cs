@@ -498,7 +498,7 @@ namespace Vellevia.TP.Editor
                     }
                     else
                     {
-                        for (int i = 0; i < 7; i++)
+                        for (int i = 0; i < 8; i++)
                         {
                             if (dgvData.Columns[i].Name == "FirstLineText")
                             {
@@ -599,9 +599,13 @@ namespace Vellevia.TP.Editor
                         // The border is inset 2 px on every side so the 2 px pen stays inside the
                         // bitmap.
                         gFor.DrawRectangle(p, 2, 2, bitmap.Width - 4, bitmap.Height - 4);
+                        p.Dispose();
                     }
                 }
+                // The preview it replaces is shown nowhere else, so it is released.
+                Image oldPreview = pnlPreview.BackgroundImage;
                 pnlPreview.BackgroundImage = bitmap;
+                oldPreview?.Dispose();
                 pnlPreview.BackgroundImageLayout = ImageLayout.Zoom;
             }
         }
@@ -704,6 +708,7 @@ namespace Vellevia.TP.Editor
         {
             Graphics graphics = CreateGraphics();
             float scaleFactor = 72 / graphics.DpiX;    //像素和points换算   1inch=72points
+            graphics.Dispose();
 
             switch (fontSieIndex)
             {
@@ -885,8 +890,8 @@ namespace Vellevia.TP.Editor
 
         /// <summary>
         /// Checks the serial text boxes against the selected type. The type is matched by either of
-        /// its two display names, so this works in both UI languages. Numeric types require start
-        /// &lt;= end and a span below 999.
+        /// its two display names, so this works in both UI languages. Every type requires start
+        /// &lt;= end; numeric types also a span below 999.
         /// </summary>
         private bool ValidSn()
         {
@@ -917,7 +922,7 @@ namespace Vellevia.TP.Editor
                 {
                     s = txtSnStart.Text[0];
                     e = txtSnEnd.Text[0];
-                    if (e - s < 999)
+                    if (s <= e && e - s < 999)
                     {
                         return true;
                     }
@@ -930,7 +935,7 @@ namespace Vellevia.TP.Editor
                 {
                     s = txtSnStart.Text[0];
                     e = txtSnEnd.Text[0];
-                    if (e - s < 999)
+                    if (s <= e && e - s < 999)
                     {
                         return true;
                     }

@@ -332,6 +332,7 @@ namespace Vellevia.TP.Editor
                         Rectangle srcRect = new Rectangle(0, 0, contentLength, bitmap.Height);
                         g.DrawImage(bitmap, destRect, srcRect, GraphicsUnit.Pixel);
                     }
+                    bitmap.Dispose();
                     bitmap = tempBitmap;
                 }
                 if (isSocketHeadOrHTail)
@@ -423,6 +424,7 @@ namespace Vellevia.TP.Editor
                             @char = GetSUPSUB(firstString, i + 1);
                             if (!string.IsNullOrEmpty(@char))
                             {
+                                font.Dispose();
                                 // Integer division: an odd fontSize loses half a point, e.g. 13
                                 // gives 6.
                                 font = new Font(data.FontName, fontSize / 2, fontStyle);
@@ -441,6 +443,7 @@ namespace Vellevia.TP.Editor
                             @char = GetSUPSUB(firstString, i + 1);
                             if (!string.IsNullOrEmpty(@char))
                             {
+                                font.Dispose();
                                 font = new Font(data.FontName, fontSize / 2, fontStyle);
                                 contentRect.Height = printHeight / 2;
                                 contentRect.Width = (int)(font.Size / 2f * charWidth * @char.Length);
@@ -453,6 +456,7 @@ namespace Vellevia.TP.Editor
                         {
                             // A TEXT tag puts back the full-size font and full height after a
                             // script run. The tag itself draws nothing because @char is cleared.
+                            font.Dispose();
                             font = new Font(data.FontName, fontSize, fontStyle);
                             contentRect.Height = printHeight;
                             contentRect.Width = (int)(font.Size * charWidth * @char.Length);
@@ -485,6 +489,7 @@ namespace Vellevia.TP.Editor
                                 // fifths of the height down.
                                 mx.Translate(contentRect.Width / 2 + contentRect.X * (1.0f - charWidth), contentRect.Height / 5 * 3, MatrixOrder.Append);
                                 gp.Transform(mx);
+                                mx.Dispose();
                                 g.FillPath(Brushes.Black, gp);
                             }
                             // Character spacing is left out after the last character so it does
@@ -494,6 +499,7 @@ namespace Vellevia.TP.Editor
                         }
                     }
                     contentLength = curContentX;
+                    font.Dispose();
                 }
                 if (data.LineCount == 2)/*双行*/
                 {
@@ -517,6 +523,7 @@ namespace Vellevia.TP.Editor
                             @char = GetSUPSUB(firstString, i + 1);
                             if (!string.IsNullOrEmpty(@char))
                             {
+                                font.Dispose();
                                 font = new Font(data.FontName, fontSize / 4, fontStyle);
                                 contentRect.Height = printHeight / 4;
                                 contentRect.Width = (int)(font.Size / 2f * charWidth * @char.Length);
@@ -530,6 +537,7 @@ namespace Vellevia.TP.Editor
                             @char = GetSUPSUB(firstString, i + 1);
                             if (!string.IsNullOrEmpty(@char))
                             {
+                                font.Dispose();
                                 font = new Font(data.FontName, fontSize / 4, fontStyle);
                                 contentRect.Height = printHeight / 4;
                                 contentRect.Width = (int)(font.Size / 2f * charWidth * @char.Length);
@@ -540,6 +548,7 @@ namespace Vellevia.TP.Editor
                         }
                         else if (@char == TEXTTag)
                         {
+                            font.Dispose();
                             font = new Font(data.FontName, fontSize / 2, fontStyle);
                             contentRect.Height = printHeight / 2;
                             contentRect.Width = (int)(font.Size * charWidth * @char.Length);
@@ -562,6 +571,7 @@ namespace Vellevia.TP.Editor
                                 mx.Scale(charWidth, 1);
                                 mx.Translate(contentRect.Width / 2 + contentRect.X * (1.0f - charWidth), contentRect.Height / 5 * 3, MatrixOrder.Append);
                                 gp.Transform(mx);
+                                mx.Dispose();
                                 g.FillPath(Brushes.Black, gp);
                             }
                             curContentX += contentRect.Width + (i == firstString.Length - 1 ? 0 : charSpace);
@@ -571,6 +581,7 @@ namespace Vellevia.TP.Editor
                     // left and not centred against each other.
                     contentLength = Math.Max(contentLength, curContentX);
 
+                    font.Dispose();
                     font = new Font(data.FontName, fontSize / 2, fontStyle);
                     contentRect.Height = printHeight / 2;
                     contentRect.Width = (int)(font.Size * charWidth);
@@ -586,6 +597,7 @@ namespace Vellevia.TP.Editor
                             @char = GetSUPSUB(secondString, i + 1);
                             if (!string.IsNullOrEmpty(@char))
                             {
+                                font.Dispose();
                                 font = new Font(data.FontName, fontSize / 4, fontStyle);
                                 contentRect.Height = printHeight / 4;
                                 contentRect.Width = (int)(font.Size / 2f * charWidth * @char.Length);
@@ -602,6 +614,7 @@ namespace Vellevia.TP.Editor
                             @char = GetSUPSUB(secondString, i + 1);
                             if (!string.IsNullOrEmpty(@char))
                             {
+                                font.Dispose();
                                 font = new Font(data.FontName, fontSize / 4, fontStyle);
                                 contentRect.Height = printHeight / 4;
                                 contentRect.Width = (int)(font.Size / 2f * charWidth * @char.Length);
@@ -612,6 +625,7 @@ namespace Vellevia.TP.Editor
                         }
                         else if (@char == TEXTTag)
                         {
+                            font.Dispose();
                             font = new Font(data.FontName, fontSize / 2, fontStyle);
                             contentRect.Height = printHeight / 2;
                             contentRect.Width = (int)(font.Size * charWidth * @char.Length);
@@ -634,12 +648,14 @@ namespace Vellevia.TP.Editor
                                 mx.Scale(charWidth, 1);
                                 mx.Translate(contentRect.Width / 2 + contentRect.X * (1.0f - charWidth), contentRect.Height / 5 * 3, MatrixOrder.Append);
                                 gp.Transform(mx);
+                                mx.Dispose();
                                 g.FillPath(Brushes.Black, gp);
                             }
                             curContentX += contentRect.Width + (i == secondString.Length - 1 ? 0 : charSpace);
                         }
                     }
                     contentLength = Math.Max(contentLength, curContentX);
+                    font.Dispose();
                 }
                 /*处理尾部边距*/
                 contentLength = contentLength + margin;
@@ -650,6 +666,7 @@ namespace Vellevia.TP.Editor
                     // The border is inset by the pen width and spans contentLength less both
                     // margins. The 2-pixel pen keeps its outer edge inside the bitmap.
                     g.DrawRectangle(pen, margin + pen.Width, curContentY + pen.Width, contentLength - 2 * margin, printHeight - 2.0f * pen.Width);
+                    pen.Dispose();
                 }
             }
             return bitmap;

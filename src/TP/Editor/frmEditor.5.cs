@@ -92,6 +92,7 @@ namespace Vellevia.TP.Editor
                             s = GetSUPSUB(str, i + 1);
                             if (!string.IsNullOrEmpty(s))
                             {
+                                font.Dispose();
                                 font = new Font(localPageDataTemp.FontName, fontSize / 2, fontStyle);
                                 // A sub/superscript run is stacked along the tube: its height
                                 // grows with the run length. For example, font 10, charWidth 1 and
@@ -110,6 +111,7 @@ namespace Vellevia.TP.Editor
                             s = GetSUPSUB(str, i + 1);
                             if (!string.IsNullOrEmpty(s))
                             {
+                                font.Dispose();
                                 font = new Font(localPageDataTemp.FontName, fontSize / 2, fontStyle);
                                 strRectangle.Height = (int)(font.Size / 2 * charWidth * s.Length);
                                 strRectangle.Width = width / 2;
@@ -119,6 +121,7 @@ namespace Vellevia.TP.Editor
                         }
                         else if (s == TEXTTag)//正常
                         {
+                            font.Dispose();
                             font = new Font(localPageDataTemp.FontName, fontSize, fontStyle);
                             strRectangle.Height = (int)(font.Size * charWidth * s.Length);
                             strRectangle.Width = width;
@@ -150,6 +153,7 @@ namespace Vellevia.TP.Editor
                                 // within their box.
                                 matrix.Translate(strRectangle.Width / 2 + strRectangle.X * (1 - charWidth), strRectangle.Height / 5 * 3, MatrixOrder.Append);
                                 path.Transform(matrix);
+                                matrix.Dispose();
                                 g.FillPath(Brushes.Black, path);
                             }
                             // Each drawn piece moves the next one down by its box height plus
@@ -158,6 +162,7 @@ namespace Vellevia.TP.Editor
                         }
                     }
                     contentLength = offset;
+                    font.Dispose();
                 }
 
                 // Two-line mode splits the width into two columns: the first line goes in the left
@@ -182,6 +187,7 @@ namespace Vellevia.TP.Editor
                             s = GetSUPSUB(str, i + 1);
                             if (!string.IsNullOrEmpty(s))
                             {
+                                font.Dispose();
                                 font = new Font(localPageDataTemp.FontName, fontSize / 4, fontStyle);
                                 strRectangle.Height = (int)(font.Size / 2 * charWidth * s.Length);
                                 strRectangle.Width = width / 4;
@@ -196,6 +202,7 @@ namespace Vellevia.TP.Editor
                             s = GetSUPSUB(str, i + 1);
                             if (!string.IsNullOrEmpty(s))
                             {
+                                font.Dispose();
                                 font = new Font(localPageDataTemp.FontName, fontSize / 4, fontStyle);
                                 strRectangle.Height = (int)(font.Size / 2 * charWidth * s.Length);
                                 strRectangle.Width = width / 4;
@@ -205,6 +212,7 @@ namespace Vellevia.TP.Editor
                         }
                         else if (s == TEXTTag)//正常
                         {
+                            font.Dispose();
                             font = new Font(localPageDataTemp.FontName, fontSize / 2, fontStyle);
                             strRectangle.Height = (int)(font.Size * charWidth * s.Length);
                             strRectangle.Width = width / 2;
@@ -223,6 +231,7 @@ namespace Vellevia.TP.Editor
                                 matrix.Scale(charWidth, 1);//x方轴增加
                                 matrix.Translate(strRectangle.Width / 2 + strRectangle.X * (1 - charWidth), strRectangle.Height / 5 * 3, MatrixOrder.Append);
                                 path.Transform(matrix);
+                                matrix.Dispose();
                                 g.FillPath(Brushes.Black, path);
                             }
                             offset += strRectangle.Height + charSpace;
@@ -234,6 +243,7 @@ namespace Vellevia.TP.Editor
 
 
 
+                    font.Dispose();
                     font = new Font(localPageDataTemp.FontName, fontSize / 2, fontStyle);
                     strRectangle.Height = (int)(font.Size * charWidth);
                     strRectangle.Width = width / 2;
@@ -249,12 +259,12 @@ namespace Vellevia.TP.Editor
                             s = GetSUPSUB(str2, i + 1);
                             if (!string.IsNullOrEmpty(s))
                             {
+                                font.Dispose();
                                 font = new Font(localPageDataTemp.FontName, fontSize / 4, fontStyle);
                                 strRectangle.Height = (int)(font.Size / 2 * charWidth * s.Length);
                                 strRectangle.Width = width / 4;
-                                // This uses printHeight, the value swapped in on entry, not width
-                                // like the other column positions.
-                                strRectangle.X = printHeight / 4 * 3;
+                                // In the right column, the subscript sits in its right quarter.
+                                strRectangle.X = width / 4 * 3;
                                 i += s.Length;
                             }
                         }
@@ -263,6 +273,7 @@ namespace Vellevia.TP.Editor
                             s = GetSUPSUB(str2, i + 1);
                             if (!string.IsNullOrEmpty(s))
                             {
+                                font.Dispose();
                                 font = new Font(localPageDataTemp.FontName, fontSize / 4, fontStyle);
                                 strRectangle.Height = (int)(font.Size / 2 * charWidth * s.Length);
                                 strRectangle.Width = width / 4;
@@ -272,6 +283,7 @@ namespace Vellevia.TP.Editor
                         }
                         else if (s == TEXTTag)//正常
                         {
+                            font.Dispose();
                             font = new Font(localPageDataTemp.FontName, fontSize / 2, fontStyle);
                             strRectangle.Height = (int)(font.Size * charWidth * s.Length);
                             strRectangle.Width = width / 2;
@@ -290,12 +302,14 @@ namespace Vellevia.TP.Editor
                                 matrix.Scale(charWidth, 1);//x方轴增加
                                 matrix.Translate(strRectangle.Width / 2 + strRectangle.X * (1 - charWidth), strRectangle.Height / 5 * 3, MatrixOrder.Append);
                                 path.Transform(matrix);
+                                matrix.Dispose();
                                 g.FillPath(Brushes.Black, path);
                             }
                             offset += strRectangle.Height + charSpace;
                         }
                     }
                     contentLength = Math.Max(contentLength, offset);
+                    font.Dispose();
                 }
                 // contentLength is the text end plus the bottom margin; the frame below is drawn
                 // using contentLength minus both margins.
@@ -307,6 +321,7 @@ namespace Vellevia.TP.Editor
                     // The frame is inset by the pen width on every side so that the 2-pixel stroke
                     // stays inside the bitmap edges.
                     g.DrawRectangle(p, offsetX + p.Width, margins + p.Width, width - 2 * p.Width, contentLength - 2 * margins);
+                    p.Dispose();
                 }
             }
             return bmp;

@@ -131,10 +131,10 @@ namespace Vellevia.TP.Editor
             if (File.Exists(frmTPEditorSizePath))
             {
                 string textSize = File.ReadAllText(frmTPEditorSizePath);
-                // A saved scale overrides the screen-size default; if the file holds text that is
-                // not a number, TryParse writes 0 into ExpandMultiple rather than keeping the
-                // default.
-                float.TryParse(textSize, out ShareMemery.ExpandMultiple);
+                // A saved scale overrides the screen-size default; text that is not a number
+                // keeps the default.
+                float savedMultiple;
+                if (float.TryParse(textSize, out savedMultiple)) ShareMemery.ExpandMultiple = savedMultiple;
             }
             expandMultiple = ShareMemery.ExpandMultiple;
             //初始化数据
@@ -362,8 +362,8 @@ namespace Vellevia.TP.Editor
             if (dllName.EndsWith("_resources")) return null;
             System.Resources.ResourceManager rm = new System.Resources.ResourceManager(GetType().Namespace + ".Properties.Resources", System.Reflection.Assembly.GetExecutingAssembly());
             byte[] bytes = (byte[])rm.GetObject(dllName);
-            // Assembly.Load throws if the resource key is absent and GetObject returned null, so
-            // every dependency that is embedded must be stored under exactly the derived key.
+            // An assembly not embedded under exactly the derived key is left to the runtime.
+            if (bytes == null) return null;
             return System.Reflection.Assembly.Load(bytes);
         }
 
@@ -390,7 +390,10 @@ namespace Vellevia.TP.Editor
                     RefreshDgvData(localFileData.CurrentPageIndex);
                     RefreshPreview(localFileData.CurrentPageIndex);
                 }
-                catch { }
+                catch
+                {
+                    MessageBox.Show(this, Thread.CurrentThread.CurrentCulture.Name.Equals("zh-CN") ? "文件打开失败" : "Failed to open the file");
+                }
             }
         }
 
@@ -497,21 +500,26 @@ namespace Vellevia.TP.Editor
                     }
                 }
                 catch (Exception ex)
-                { }
+                {
+                    MessageBox.Show(this, Thread.CurrentThread.CurrentCulture.Name.Equals("zh-CN") ? "导入失败" : "Import failed");
+                }
             }
         }
 
         //保存
         private void tsmSave_Click(object sender, EventArgs e)
         {
-            // If the user cancels the dialog here, localFilePath stays empty and the write below
-            // throws, which the catch swallows, so nothing is saved.
+            // If the user cancels the dialog here, nothing is saved.
             if (string.IsNullOrEmpty(localFilePath) || !File.Exists(localFilePath))
             {
                 fileSaveDialog.Title = "保存";
                 if (fileSaveDialog.ShowDialog() == DialogResult.OK)
                 {
                     localFilePath = fileSaveDialog.FileName;
+                }
+                else
+                {
+                    return;
                 }
             }
             try
@@ -532,6 +540,10 @@ namespace Vellevia.TP.Editor
             if (fileSaveDialog.ShowDialog() == DialogResult.OK)
             {
                 localFilePath = fileSaveDialog.FileName;
+            }
+            else
+            {
+                return;
             }
             try
             {
