@@ -39,15 +39,28 @@ namespace Vellevia.Tests
             }
         }
 
-        // The scale list saves the choice to this file and restarts; a new editor reads it back and scales the window.
-        [Fact]
-        public void SavedScaleIsSelectedAndScalesTheWindow()
+        // Runs a test against the size file that the scale list saves to, then puts back what it held.
+        static void WithSizeFile(Action<string> test)
         {
             string path = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "/frmTPEditorSize.txt";
             string saved = File.Exists(path) ? File.ReadAllText(path) : null;
-            int[] widths = new int[2];
             try
             {
+                test(path);
+            }
+            finally
+            {
+                if (saved == null) File.Delete(path); else File.WriteAllText(path, saved);
+            }
+        }
+
+        // The scale list saves the choice to the size file and restarts; a new editor reads it back and scales the window.
+        [Fact]
+        public void SavedScaleIsSelectedAndScalesTheWindow()
+        {
+            WithSizeFile(path =>
+            {
+                int[] widths = new int[2];
                 for (int i = 0; i < 2; i++)
                 {
                     File.WriteAllText(path, i == 0 ? "1" : "1.25");
@@ -59,22 +72,16 @@ namespace Vellevia.Tests
                     }
                 }
                 Assert.Equal((int)(widths[0] * 1.25f), widths[1]);
-            }
-            finally
-            {
-                if (saved == null) File.Delete(path); else File.WriteAllText(path, saved);
-            }
+            });
         }
 
         // A size file holding no number leaves the scale the screen picks.
         [Fact]
         public void SizeFileWithoutANumberKeepsTheScreenScale()
         {
-            string path = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "/frmTPEditorSize.txt";
-            string saved = File.Exists(path) ? File.ReadAllText(path) : null;
-            string[] scales = new string[2];
-            try
+            WithSizeFile(path =>
             {
+                string[] scales = new string[2];
                 for (int i = 0; i < 2; i++)
                 {
                     if (i == 0) File.Delete(path); else File.WriteAllText(path, "abc");
@@ -82,11 +89,7 @@ namespace Vellevia.Tests
                         scales[i] = ((ComboBox)form.Controls.Find("cmbScaler", true)[0]).Text + " " + form.Width;
                 }
                 Assert.Equal(scales[0], scales[1]);
-            }
-            finally
-            {
-                if (saved == null) File.Delete(path); else File.WriteAllText(path, saved);
-            }
+            });
         }
 
         // A status label takes the strip's font and a menu button keeps its own size: each is scaled once.
