@@ -246,11 +246,11 @@ namespace Vellevia.TP.Editor
                 FontStyle fontStyle = GetFontStyle(FindIndex(EffectDATA, data.Effect));/*字体效果*/
                 int charSpace = data.CharSpace;/*字距*/
                 float charWidth = GetCharWidth(FindIndex(CharWidthDATA, data.CharWidth));/*字宽*/
-                bool isHor = FindIndex(DirectionDATA, data.Direction) == 1;/*方向水平-垂直*/
+                bool isVertical = FindIndex(DirectionDATA, data.Direction) == 1;/*方向水平-垂直*/
                 int align = FindIndex(AlignDATA, data.Align);/*对齐方式*/
                 int snType = FindIndex(SNTypeDATA, data.SNType);
-                string firstString = GetSnText(data.FirstLineText, snType, snNum, data.SNStart, data.SNEnd, (int)data.SNStep);
-                string secondString = GetSnText(data.SecondLineText, snType, snNum, data.SNStart, data.SNEnd, (int)data.SNStep);
+                string firstString = GetSnText(data.FirstLineText, snType, snNum, data.SNStart, data.SNEnd, data.SNStep);
+                string secondString = GetSnText(data.SecondLineText, snType, snNum, data.SNStart, data.SNEnd, data.SNStep);
                 // Length is in mm and dpiY in dots per mm; adding 0.5 before the cast rounds to
                 // the nearest dot, e.g. 30 mm * 11.8 = 354.5, which becomes 354.
                 int length = (int)((float)data.Length * dpiY + 0.5f);
@@ -261,7 +261,7 @@ namespace Vellevia.TP.Editor
                     length = (int)(100 * dpiY + 0.5f);
                     align = 0;
                 }
-                bool isSocketHeadOrHTail = data.Revolve;//套管头尾颠倒
+                bool isHeadTailReversed = data.Revolve;//套管头尾颠倒
                 // 32bpp: libgdiplus (Mono) crashes rotating a 24bpp bitmap a Graphics has drawn on.
                 Bitmap bitmap = new Bitmap(length, printHeight, PixelFormat.Format32bppArgb);
                 int margin = (int)((float)data.Margins * dpiY + 0.5f);
@@ -270,8 +270,8 @@ namespace Vellevia.TP.Editor
                     g.Clear(Color.White);
                     // The inner renderers always get 11.8 dots per mm, not the dpiY argument, so
                     // margins and glyph sizes there do not follow a caller's dpiY.
-                    Bitmap tempBitmap = isHor ? DrawImageV(length, printHeight, pageIndex, snNum, 11.8f, out contentLength) : DrawImageH(length, printHeight, pageIndex, snNum, 11.8f, out contentLength);
-                    if (isHor)
+                    Bitmap tempBitmap = isVertical ? DrawImageV(length, printHeight, pageIndex, snNum, 11.8f, out contentLength) : DrawImageH(length, printHeight, pageIndex, snNum, 11.8f, out contentLength);
+                    if (isVertical)
                     {
                         // Vertical text is laid out along the other axis by DrawImageV and turned
                         // a quarter turn here to line up with the strip.
@@ -310,7 +310,7 @@ namespace Vellevia.TP.Editor
                     }
                     else if (align == 2)
                     {
-                        int widthMargin = (int)(margin * 2);
+                        int widthMargin = margin * 2;
                         // Right alignment uses the same rule without halving, so the content ends
                         // flush with the right edge less its margins.
                         Rectangle destRect = new Rectangle(Math.Max(length - contentLength + widthMargin, 0), 0, Math.Min(contentLength, bitmap.Width), bitmap.Height);
@@ -335,7 +335,7 @@ namespace Vellevia.TP.Editor
                     bitmap.Dispose();
                     bitmap = tempBitmap;
                 }
-                if (isSocketHeadOrHTail)
+                if (isHeadTailReversed)
                 {
                     // Reversed tubes are turned 180 degrees last, after the trim, so the whole
                     // finished strip is flipped head to tail.
@@ -409,7 +409,7 @@ namespace Vellevia.TP.Editor
                     curContentX = firstLineStartContentX;
                     contentRect.Height = printHeight;
                     contentRect.Width = (int)(font.Size * charWidth);
-                    string firstString = GetSnText(data.FirstLineText, snType, snNum, data.SNStart, data.SNEnd, (int)data.SNStep);
+                    string firstString = GetSnText(data.FirstLineText, snType, snNum, data.SNStart, data.SNEnd, data.SNStep);
                     /*上下标和普通字母字体不一样，可以用作标记码第一行的基准*/
                     SizeF baseSize = MeasureString(font, "硕");
                     for (int i = 0; i < firstString.Length; i++)
@@ -511,7 +511,7 @@ namespace Vellevia.TP.Editor
                     contentRect.Width = (int)(font.Size * charWidth);
                     curContentX = firstLineStartContentX;
                     contentRect.Y = curContentY;
-                    string firstString = GetSnText(data.FirstLineText, snType, snNum, data.SNStart, data.SNEnd, (int)data.SNStep);
+                    string firstString = GetSnText(data.FirstLineText, snType, snNum, data.SNStart, data.SNEnd, data.SNStep);
                     /*上下标和普通字母字体不一样，可以用作标记码第一行的基准*/
                     SizeF baseSize = MeasureString(font, "硕");
                     for (int i = 0; i < firstString.Length; i++)
@@ -587,7 +587,7 @@ namespace Vellevia.TP.Editor
                     contentRect.Width = (int)(font.Size * charWidth);
                     curContentX = firstLineStartContentX;
                     contentRect.Y = curContentY + printHeight / 2;
-                    string secondString = GetSnText(data.SecondLineText, snType, snNum, data.SNStart, data.SNEnd, (int)data.SNStep);
+                    string secondString = GetSnText(data.SecondLineText, snType, snNum, data.SNStart, data.SNEnd, data.SNStep);
                     for (int i = 0; i < secondString.Length; i++)
                     {
                         supSUBCharMatch = false;
