@@ -34,22 +34,22 @@ namespace Vellevia.TP.Editor
             width = printHeight;
             printHeight = temp;
             contentLength = 0;
-            LocalPageData localPageDataTemp = localFileData.Pages[pageIndex];
+            LocalPageData data = localFileData.Pages[pageIndex];
             StringFormat format = (StringFormat)StringFormat.GenericTypographic.Clone();
             format.FormatFlags = StringFormatFlags.NoClip;
             format.LineAlignment = StringAlignment.Center;
             format.Alignment = StringAlignment.Center;
 
-            int fontSize = GetFontSizePoint(FindIndex(FontSizeDATA, localPageDataTemp.FontSize), 12);
-            bool underline = FindIndex(EffectDATA, localPageDataTemp.Effect) == 6;
-            bool border = FindIndex(EffectDATA, localPageDataTemp.Effect) == 1;
-            FontStyle fontStyle = GetFontStyle(FindIndex(EffectDATA, localPageDataTemp.Effect));
-            int charSpace = localPageDataTemp.CharSpace;
-            float charWidth = GetCharWidth(FindIndex(CharWidthDATA, localPageDataTemp.CharWidth));
-            int snType = FindIndex(SNTypeDATA, localPageDataTemp.SNType);
+            int fontSize = GetFontSizePoint(FindIndex(FontSizeDATA, data.FontSize), 12);
+            bool underline = FindIndex(EffectDATA, data.Effect) == 6;
+            bool border = FindIndex(EffectDATA, data.Effect) == 1;
+            FontStyle fontStyle = GetFontStyle(FindIndex(EffectDATA, data.Effect));
+            int charSpace = data.CharSpace;
+            float charWidth = GetCharWidth(FindIndex(CharWidthDATA, data.CharWidth));
+            int snType = FindIndex(SNTypeDATA, data.SNType);
             // Margins is scaled by dpiY and rounded; for example, a margin of 0.1 at 203 dpi gives
             // (int)(20.3 + 0.5) = 20 pixels.
-            int margins = (int)((float)localPageDataTemp.Margins * dpiY + 0.5f);
+            int margins = (int)((float)data.Margins * dpiY + 0.5f);
             // contentLength starts at the top margin, and the bottom margin is added once more
             // after both layouts run, so the returned length covers text plus both margins.
             contentLength = margins;
@@ -64,36 +64,36 @@ namespace Vellevia.TP.Editor
             using (Graphics g = Graphics.FromImage(bmp))
             {
                 g.Clear(Color.White);//背景色白色
-                if (localPageDataTemp.LOGOImage != null)
+                if (data.LOGOImage != null)
                 {
-                    g.DrawImage(localPageDataTemp.LOGOImage, offsetX, offset);
-                    offset += localPageDataTemp.LOGOImage.Height;
+                    g.DrawImage(data.LOGOImage, offsetX, offset);
+                    offset += data.LOGOImage.Height;
                 }
                 // contentTempY marks where text starts, below any logo; each line layout resets
                 // offset to it, so in two-line mode both columns start at the same height.
                 contentTempY = offset;
                 // 设置文本框的长宽高 //计算文本的起始位置
                 Rectangle strRectangle = new Rectangle(offsetX, offset, width, width);
-                if (localPageDataTemp.LineCount == 1) //单行
+                if (data.LineCount == 1) //单行
                 {
-                    Font font = new Font(localPageDataTemp.FontName, fontSize, fontStyle);
+                    Font font = new Font(data.FontName, fontSize, fontStyle);
                     offset = contentTempY;
                     strRectangle.Height = (int)font.Size;
                     // A charWidth above 1 widens the text box here, but the glyph scale is capped
                     // at 1 further down, so wide settings widen the box, not the glyphs.
                     strRectangle.Width = (int)(width * charWidth);//设置字符宽度随之增加
-                    string str = GetSnText(localPageDataTemp.FirstLineText, snType, snNum, localPageDataTemp.SNStart, localPageDataTemp.SNEnd, localPageDataTemp.SNStep);
+                    string firstString = GetSnText(data.FirstLineText, snType, snNum, data.SNStart, data.SNEnd, data.SNStep);
                     //上下标预处理
-                    for (int i = 0; i < str.Length; i++)
+                    for (int i = 0; i < firstString.Length; i++)
                     {
-                        string s = str[i].ToString();
+                        string s = firstString[i].ToString();
                         if (s == SUBTag)//下标
                         {
-                            s = GetSUPSUB(str, i + 1);
+                            s = GetSUPSUB(firstString, i + 1);
                             if (!string.IsNullOrEmpty(s))
                             {
                                 font.Dispose();
-                                font = new Font(localPageDataTemp.FontName, fontSize / 2, fontStyle);
+                                font = new Font(data.FontName, fontSize / 2, fontStyle);
                                 // A sub/superscript run is stacked along the tube: its height
                                 // grows with the run length. For example, font 10, charWidth 1 and
                                 // 3 chars give 10/2*1*3 = 15 pixels.
@@ -108,11 +108,11 @@ namespace Vellevia.TP.Editor
                         }
                         else if (s == SUPTag)//上标
                         {
-                            s = GetSUPSUB(str, i + 1);
+                            s = GetSUPSUB(firstString, i + 1);
                             if (!string.IsNullOrEmpty(s))
                             {
                                 font.Dispose();
-                                font = new Font(localPageDataTemp.FontName, fontSize / 2, fontStyle);
+                                font = new Font(data.FontName, fontSize / 2, fontStyle);
                                 strRectangle.Height = (int)(font.Size / 2 * charWidth * s.Length);
                                 strRectangle.Width = width / 2;
                                 strRectangle.X = offsetX;
@@ -122,7 +122,7 @@ namespace Vellevia.TP.Editor
                         else if (s == TEXTTag)//正常
                         {
                             font.Dispose();
-                            font = new Font(localPageDataTemp.FontName, fontSize, fontStyle);
+                            font = new Font(data.FontName, fontSize, fontStyle);
                             strRectangle.Height = (int)(font.Size * charWidth * s.Length);
                             strRectangle.Width = width;
                             strRectangle.X = offsetX;
@@ -168,27 +168,27 @@ namespace Vellevia.TP.Editor
                 // Two-line mode splits the width into two columns: the first line goes in the left
                 // half and the second line in the right half. Both use half the font size, and
                 // sub/superscripts use a quarter.
-                if (localPageDataTemp.LineCount == 2) //双行
+                if (data.LineCount == 2) //双行
                 {
                     //第一行
-                    Font font = new Font(localPageDataTemp.FontName, fontSize / 2, fontStyle);
+                    Font font = new Font(data.FontName, fontSize / 2, fontStyle);
                     strRectangle.Height = (int)(font.Size * charWidth);
                     strRectangle.Width = width / 2;
                     offset = contentTempY;
                     strRectangle.X = offsetX;
 
-                    string str = GetSnText(localPageDataTemp.FirstLineText, snType, snNum, localPageDataTemp.SNStart, localPageDataTemp.SNEnd, localPageDataTemp.SNStep);
+                    string firstString = GetSnText(data.FirstLineText, snType, snNum, data.SNStart, data.SNEnd, data.SNStep);
                     //上下标预处理
-                    for (int i = 0; i < str.Length; i++)
+                    for (int i = 0; i < firstString.Length; i++)
                     {
-                        string s = str[i].ToString();
+                        string s = firstString[i].ToString();
                         if (s == SUBTag)//{下标}
                         {
-                            s = GetSUPSUB(str, i + 1);
+                            s = GetSUPSUB(firstString, i + 1);
                             if (!string.IsNullOrEmpty(s))
                             {
                                 font.Dispose();
-                                font = new Font(localPageDataTemp.FontName, fontSize / 4, fontStyle);
+                                font = new Font(data.FontName, fontSize / 4, fontStyle);
                                 strRectangle.Height = (int)(font.Size / 2 * charWidth * s.Length);
                                 strRectangle.Width = width / 4;
                                 // In the left column, the subscript sits in its right quarter, at
@@ -199,11 +199,11 @@ namespace Vellevia.TP.Editor
                         }
                         else if (s == SUPTag)
                         {
-                            s = GetSUPSUB(str, i + 1);
+                            s = GetSUPSUB(firstString, i + 1);
                             if (!string.IsNullOrEmpty(s))
                             {
                                 font.Dispose();
-                                font = new Font(localPageDataTemp.FontName, fontSize / 4, fontStyle);
+                                font = new Font(data.FontName, fontSize / 4, fontStyle);
                                 strRectangle.Height = (int)(font.Size / 2 * charWidth * s.Length);
                                 strRectangle.Width = width / 4;
                                 strRectangle.X = offsetX;
@@ -213,7 +213,7 @@ namespace Vellevia.TP.Editor
                         else if (s == TEXTTag)//正常
                         {
                             font.Dispose();
-                            font = new Font(localPageDataTemp.FontName, fontSize / 2, fontStyle);
+                            font = new Font(data.FontName, fontSize / 2, fontStyle);
                             strRectangle.Height = (int)(font.Size * charWidth * s.Length);
                             strRectangle.Width = width / 2;
                             strRectangle.X = offsetX;
@@ -244,23 +244,23 @@ namespace Vellevia.TP.Editor
 
 
                     font.Dispose();
-                    font = new Font(localPageDataTemp.FontName, fontSize / 2, fontStyle);
+                    font = new Font(data.FontName, fontSize / 2, fontStyle);
                     strRectangle.Height = (int)(font.Size * charWidth);
                     strRectangle.Width = width / 2;
                     offset = contentTempY;
                     strRectangle.X = offsetX + width / 2;
-                    string str2 = GetSnText(localPageDataTemp.SecondLineText, snType, snNum, localPageDataTemp.SNStart, localPageDataTemp.SNEnd, localPageDataTemp.SNStep);
+                    string secondString = GetSnText(data.SecondLineText, snType, snNum, data.SNStart, data.SNEnd, data.SNStep);
                     //上下标预处理
-                    for (int i = 0; i < str2.Length; i++)
+                    for (int i = 0; i < secondString.Length; i++)
                     {
-                        string s = str2[i].ToString();
+                        string s = secondString[i].ToString();
                         if (s == SUBTag)//{下标}
                         {
-                            s = GetSUPSUB(str2, i + 1);
+                            s = GetSUPSUB(secondString, i + 1);
                             if (!string.IsNullOrEmpty(s))
                             {
                                 font.Dispose();
-                                font = new Font(localPageDataTemp.FontName, fontSize / 4, fontStyle);
+                                font = new Font(data.FontName, fontSize / 4, fontStyle);
                                 strRectangle.Height = (int)(font.Size / 2 * charWidth * s.Length);
                                 strRectangle.Width = width / 4;
                                 // In the right column, the subscript sits in its right quarter.
@@ -270,11 +270,11 @@ namespace Vellevia.TP.Editor
                         }
                         else if (s == SUPTag)//{上标}
                         {
-                            s = GetSUPSUB(str2, i + 1);
+                            s = GetSUPSUB(secondString, i + 1);
                             if (!string.IsNullOrEmpty(s))
                             {
                                 font.Dispose();
-                                font = new Font(localPageDataTemp.FontName, fontSize / 4, fontStyle);
+                                font = new Font(data.FontName, fontSize / 4, fontStyle);
                                 strRectangle.Height = (int)(font.Size / 2 * charWidth * s.Length);
                                 strRectangle.Width = width / 4;
                                 strRectangle.X = width / 2;
@@ -284,7 +284,7 @@ namespace Vellevia.TP.Editor
                         else if (s == TEXTTag)//正常
                         {
                             font.Dispose();
-                            font = new Font(localPageDataTemp.FontName, fontSize / 2, fontStyle);
+                            font = new Font(data.FontName, fontSize / 2, fontStyle);
                             strRectangle.Height = (int)(font.Size * charWidth * s.Length);
                             strRectangle.Width = width / 2;
                             strRectangle.X = width / 2;
