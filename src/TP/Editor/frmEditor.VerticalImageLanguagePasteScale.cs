@@ -345,17 +345,17 @@ namespace Vellevia.TP.Editor
                     break;
                 case "zh-CN":
                     crm = new ComponentResourceManager(typeof(Resource_zh));
-                    EN_CH();
+                    ZH_CN();
                     break;
                 default:
                     crm = new ComponentResourceManager(typeof(Resource_zh));
-                    EN_CH();
+                    ZH_CN();
                     break;
             }
             // Resource keys have the form "<form type name>.<control name>"; the form's type name
             // is passed down so nested controls use the same prefix.
             applyControl(control.GetType().Name, control);
-            foreach (var s in str)
+            foreach (var s in resourceKeyLog)
             {
                 Console.WriteLine(s);
             }
@@ -373,9 +373,8 @@ namespace Vellevia.TP.Editor
                     ToolStrip subToolStrip = (ToolStrip)subControl;
                     for (int j = 0; j < subToolStrip.Items.Count; j++)
                     {
-                        string subsubName = subToolStrip.Items[j].Name;
                         crm.ApplyResources(subToolStrip.Items[j], topName + "." + subToolStrip.Items[j].Name, Thread.CurrentThread.CurrentCulture);
-                        str.Add(topName + "." + subToolStrip.Items[j].Name + ".Text  " + subControl.Text);
+                        resourceKeyLog.Add(topName + "." + subToolStrip.Items[j].Name + ".Text  " + subControl.Text);
                     }
                 }
                 else if ("MenuStrip".Equals(subControl.GetType().Name))
@@ -383,9 +382,8 @@ namespace Vellevia.TP.Editor
                     MenuStrip subMenuStrip = (MenuStrip)subControl;
                     for (int j = 0; j < subMenuStrip.Items.Count; j++)
                     {
-                        string subsubName = subMenuStrip.Items[j].Name;
                         crm.ApplyResources(subMenuStrip.Items[j], topName + "." + subMenuStrip.Items[j].Name, Thread.CurrentThread.CurrentCulture);
-                        str.Add(topName + "." + subMenuStrip.Items[j].Name + ".Text  " + subControl.Text);
+                        resourceKeyLog.Add(topName + "." + subMenuStrip.Items[j].Name + ".Text  " + subControl.Text);
                         // A menu's drop-down items are localized only when the top item's Tag is
                         // the string "true"; deeper submenus are not visited.
                         if ("true".Equals(subMenuStrip.Items[j].Tag))
@@ -393,13 +391,13 @@ namespace Vellevia.TP.Editor
                             for (int k = 0; k < ((ToolStripDropDownItem)subMenuStrip.Items[j]).DropDown.Items.Count; k++)
                             {
                                 crm.ApplyResources(((ToolStripDropDownItem)subMenuStrip.Items[j]).DropDown.Items[k], topName + "." + ((ToolStripDropDownItem)subMenuStrip.Items[j]).DropDown.Items[k].Name, Thread.CurrentThread.CurrentCulture);
-                                str.Add(topName + "." + ((ToolStripDropDownItem)subMenuStrip.Items[j]).DropDown.Items[k].Name + ".Text  " + subControl.Text);
+                                resourceKeyLog.Add(topName + "." + ((ToolStripDropDownItem)subMenuStrip.Items[j]).DropDown.Items[k].Name + ".Text  " + subControl.Text);
                             }
                         }
                     }
                 }
                 crm.ApplyResources(subControl, topName + "." + subControl.Name, Thread.CurrentThread.CurrentCulture);
-                str.Add(topName + "." + subControl.Name + ".Text  " + subControl.Text);
+                resourceKeyLog.Add(topName + "." + subControl.Name + ".Text  " + subControl.Text);
                 if (subControl.HasChildren)
                 {
                     applyControl(topName, subControl);
@@ -571,7 +569,7 @@ namespace Vellevia.TP.Editor
             SetControlEvent(true);
 
         }
-        private void EN_CH()
+        private void ZH_CN()
         {
             ArrayList list = new ArrayList { "1.0套管", "4.0套管", "6.0套管", "6mm贴纸", "9mm贴纸", "12mm贴纸", "Φ2热缩管", "Φ3热缩管", "Φ4热缩管", "Φ5热缩管", "Φ6热缩管", "Φ7热缩管", "4mm标记条", "4.6mm标记条", "9mm标记条" };
             MaterialDATA = (string[])list.ToArray(typeof(string));

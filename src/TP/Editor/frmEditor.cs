@@ -76,7 +76,7 @@ namespace Vellevia.TP.Editor
 
         ManagementEventWatcher insertWatcher = null;
         ManagementEventWatcher removeWatcher = null;
-        List<string> str = new List<string>();
+        List<string> resourceKeyLog = new List<string>();
         public frmEditor()
         {
             //set dll from embbed resource
