@@ -853,7 +853,7 @@ namespace Vellevia.TP.Editor
             {
                 if (sender != null && sender.GetType() == typeof(DataGridView))
                 {
-                    DataGirdViewCellPaste(0);
+                    DataGridViewCellPaste(0);
                 }
             }
         }
@@ -868,16 +868,16 @@ namespace Vellevia.TP.Editor
 
         void pasteUp_Click(object sender, EventArgs e)
         {
-            DataGirdViewCellPaste(1);
+            DataGridViewCellPaste(1);
         }
         void pasteDown_Click(object sender, EventArgs e)
         {
-            DataGirdViewCellPaste(2);
+            DataGridViewCellPaste(2);
         }
 
         void pasteDouble_Click(object sender, EventArgs e)
         {
-            DataGirdViewCellPaste(0);
+            DataGridViewCellPaste(0);
         }
         #endregion
 

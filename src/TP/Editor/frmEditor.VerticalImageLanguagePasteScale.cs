@@ -417,7 +417,7 @@ namespace Vellevia.TP.Editor
         /// 数据网格复制粘贴板获取数据
         /// </summary>
         /// <param name="type">0双行 1单行第一行 2单行第二行</param>
-        public void DataGirdViewCellPaste(int type = 0)
+        public void DataGridViewCellPaste(int type = 0)
         {
             int rowIndex = localFileData.CurrentPageIndex;
             // A CurrentPageIndex of -1 means no page is selected, so the paste does nothing.
@@ -675,14 +675,14 @@ namespace Vellevia.TP.Editor
                 cmbScaler.SelectedIndex = 0;
            
             // 绑定选择改变事件
-            cmbScaler.SelectedIndexChanged -= cboScaler_SelectedIndexChanged;
-            cmbScaler.SelectedIndexChanged += cboScaler_SelectedIndexChanged;
+            cmbScaler.SelectedIndexChanged -= cmbScaler_SelectedIndexChanged;
+            cmbScaler.SelectedIndexChanged += cmbScaler_SelectedIndexChanged;
         }
 
         /// <summary>
         /// 缩放比例下拉列表选择改变事件
         /// </summary>
-        private void cboScaler_SelectedIndexChanged(object sender, EventArgs e)
+        private void cmbScaler_SelectedIndexChanged(object sender, EventArgs e)
         {
             if (cmbScaler.SelectedItem is ScaleItem selectedItem)
             {
@@ -707,9 +707,9 @@ namespace Vellevia.TP.Editor
                 if (cmbScaler.Items[i] is ScaleItem item && Math.Abs(item.Value - expandMultiple) < 0.001f)
                 {
                     // 临时解除事件绑定，避免循环触发
-                    cmbScaler.SelectedIndexChanged -= cboScaler_SelectedIndexChanged;
+                    cmbScaler.SelectedIndexChanged -= cmbScaler_SelectedIndexChanged;
                     cmbScaler.SelectedIndex = i;
-                    cmbScaler.SelectedIndexChanged += cboScaler_SelectedIndexChanged;
+                    cmbScaler.SelectedIndexChanged += cmbScaler_SelectedIndexChanged;
                     break;
                 }
             }
