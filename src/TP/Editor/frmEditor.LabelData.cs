@@ -592,13 +592,13 @@ namespace Vellevia.TP.Editor
                 // 预览添加一个虚线框
                 if (FindIndex(EffectDATA, page.Effect) != 1)
                 {
-                    using (Graphics gFor = Graphics.FromImage(bitmap))
+                    using (Graphics g = Graphics.FromImage(bitmap))
                     {
                         Pen p = new Pen(Color.LightGray, 2);
                         p.DashStyle = System.Drawing.Drawing2D.DashStyle.Dash;
                         // The border is inset 2 px on every side so the 2 px pen stays inside the
                         // bitmap.
-                        gFor.DrawRectangle(p, 2, 2, bitmap.Width - 4, bitmap.Height - 4);
+                        g.DrawRectangle(p, 2, 2, bitmap.Width - 4, bitmap.Height - 4);
                         p.Dispose();
                     }
                 }
@@ -704,13 +704,13 @@ namespace Vellevia.TP.Editor
         /// Maps a font-size option to a pixel height. Option 0 and any unknown option use the full
         /// print height, and options 1 to 7 give fixed heights from 24 to 96.
         /// </summary>
-        private int GetFontSizePoint(int fontSieIndex, float dpi = 12)
+        private int GetFontSizePoint(int fontSizeIndex, float dpi = 12)
         {
             Graphics graphics = CreateGraphics();
             float scaleFactor = 72 / graphics.DpiX;    //像素和points换算   1inch=72points
             graphics.Dispose();
 
-            switch (fontSieIndex)
+            switch (fontSizeIndex)
             {
                 //根据换算后的dpi(实际发送图片的容器高度)选择合适的字体
                 case 0:
@@ -765,10 +765,10 @@ namespace Vellevia.TP.Editor
         /// Maps a style index to a spacing offset: 1 gives -5, 2 gives +5, and anything else gives
         /// 0.
         /// </summary>
-        private int GetCharSpace(int fontStyleIndex)
+        private int GetCharSpace(int charSpaceIndex)
         {
 
-            switch (fontStyleIndex)
+            switch (charSpaceIndex)
             {
                 case 0:
                     return 0;
@@ -816,12 +816,11 @@ namespace Vellevia.TP.Editor
         /// </summary>
         private string GetSUPSUB(string content, int startIndex)
         {
-            List<string> stlstTags = new List<string>() { SUPTag, SUBTag, TEXTTag };
-            int iStartIndex = startIndex;
+            List<string> tags = new List<string>() { SUPTag, SUBTag, TEXTTag };
             //从开始位置开始搜索,遇到标记结束循环
             for (int index = startIndex; index < content.Length; index++)
             {
-                if (stlstTags.Contains(content[index].ToString()))
+                if (tags.Contains(content[index].ToString()))
                 {
                     return content.Substring(startIndex, index - startIndex);
                 }
