@@ -235,10 +235,10 @@ namespace Vellevia.TP.Editor
             var data = localFileData.Pages[pageIndex];
             try
             {
-                StringFormat sfTF = (StringFormat)StringFormat.GenericTypographic.Clone();
-                sfTF.FormatFlags = StringFormatFlags.NoClip;
-                sfTF.LineAlignment = StringAlignment.Center;
-                sfTF.Alignment = StringAlignment.Center;
+                StringFormat format = (StringFormat)StringFormat.GenericTypographic.Clone();
+                format.FormatFlags = StringFormatFlags.NoClip;
+                format.LineAlignment = StringAlignment.Center;
+                format.Alignment = StringAlignment.Center;
 
                 int fontSize = GetFontSizePoint(FindIndex(FontSizeDATA, data.FontSize), 12);/*字体大小*/
                 bool isUnderLine = FindIndex(EffectDATA, data.Effect) == 6;//下划线
@@ -367,10 +367,10 @@ namespace Vellevia.TP.Editor
             // width including both margins.
             contentLength = 0;
             var data = localFileData.Pages[pageIndex];
-            StringFormat sfTF = (StringFormat)StringFormat.GenericTypographic.Clone();
-            sfTF.FormatFlags = StringFormatFlags.NoClip;
-            sfTF.LineAlignment = StringAlignment.Center;
-            sfTF.Alignment = StringAlignment.Center;
+            StringFormat format = (StringFormat)StringFormat.GenericTypographic.Clone();
+            format.FormatFlags = StringFormatFlags.NoClip;
+            format.LineAlignment = StringAlignment.Center;
+            format.Alignment = StringAlignment.Center;
 
             int fontSize = GetFontSizePoint(FindIndex(FontSizeDATA, data.FontSize), 12);/*字体大小*/
             bool isUnderLine = FindIndex(EffectDATA, data.Effect) == 6;//下划线
@@ -476,7 +476,7 @@ namespace Vellevia.TP.Editor
                                 // Underline is applied only to the characters listed; any other
                                 // character keeps the page style, so it is not underlined even
                                 // when the underline effect is set.
-                                gp.AddString(@char, font.FontFamily, (int)((isUnderLine && "690—_=€×÷≥≤≠".Contains(@char)) ? FontStyle.Underline : font.Style), font.Size, contentRect.Location, sfTF);
+                                gp.AddString(@char, font.FontFamily, (int)((isUnderLine && "690—_=€×÷≥≤≠".Contains(@char)) ? FontStyle.Underline : font.Style), font.Size, contentRect.Location, format);
                                 // The width factor is capped at 1 here, so a wider setting only
                                 // widens the first glyph's cell. Every later glyph uses the capped
                                 // factor for both cell and scale.
@@ -565,7 +565,7 @@ namespace Vellevia.TP.Editor
                             using (GraphicsPath gp = new GraphicsPath())
                             {
                                 gp.ClearMarkers();
-                                gp.AddString(@char, font.FontFamily, (int)((isUnderLine && "690—_=€×÷≥≤≠".Contains(@char)) ? FontStyle.Underline : font.Style), font.Size, contentRect.Location, sfTF);
+                                gp.AddString(@char, font.FontFamily, (int)((isUnderLine && "690—_=€×÷≥≤≠".Contains(@char)) ? FontStyle.Underline : font.Style), font.Size, contentRect.Location, format);
                                 charWidth = Math.Min(charWidth, 1.0f);
                                 Matrix mx = new Matrix();
                                 mx.Scale(charWidth, 1);
@@ -642,7 +642,7 @@ namespace Vellevia.TP.Editor
                             using (GraphicsPath gp = new GraphicsPath())
                             {
                                 gp.ClearMarkers();
-                                gp.AddString(@char, font.FontFamily, (int)((isUnderLine && "690—_=€×÷≥≤≠".Contains(@char)) ? FontStyle.Underline : font.Style), font.Size, contentRect.Location, sfTF);
+                                gp.AddString(@char, font.FontFamily, (int)((isUnderLine && "690—_=€×÷≥≤≠".Contains(@char)) ? FontStyle.Underline : font.Style), font.Size, contentRect.Location, format);
                                 charWidth = Math.Min(charWidth, 1.0f);
                                 Matrix mx = new Matrix();
                                 mx.Scale(charWidth, 1);
