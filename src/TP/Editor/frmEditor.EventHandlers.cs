@@ -179,26 +179,26 @@ namespace Vellevia.TP.Editor
                     // The material height is read first because the symbol dialog scales the image
                     // to the printable height.
                     GetMaterialInfo(out materialCode, out materialHeightmm, out materialHeightpoint, out printHeightpoint, 12);
-                    frmSymbol m_FrmSymbol = new frmSymbol(Thread.CurrentThread.CurrentCulture.Name);
+                    frmSymbol symbolForm = new frmSymbol(Thread.CurrentThread.CurrentCulture.Name);
                     Bitmap fileBitmap = new Bitmap(fileName);
-                    m_FrmSymbol.Bitmap = fileBitmap;
-                    m_FrmSymbol.ImageHeight = this.printHeightpoint;
-                    if (m_FrmSymbol.ShowDialog() == DialogResult.OK)
+                    symbolForm.Bitmap = fileBitmap;
+                    symbolForm.ImageHeight = this.printHeightpoint;
+                    if (symbolForm.ShowDialog() == DialogResult.OK)
                     {
-                        if (m_FrmSymbol.Bitmap != null)
+                        if (symbolForm.Bitmap != null)
                         {
                             // The image is stored on the current segment only if the dialog
                             // returns OK with a bitmap, so cancelling leaves the old image in
                             // place.
-                            localFileData.Pages[localFileData.CurrentPageIndex].LOGOImage = m_FrmSymbol.Bitmap;
+                            localFileData.Pages[localFileData.CurrentPageIndex].LOGOImage = symbolForm.Bitmap;
                             RefreshPreview(localFileData.CurrentPageIndex);
                             RefreshDgvData(localFileData.CurrentPageIndex);
                         }
                     }
                     // The dialog keeps its own scaled copy, so the file's bitmap and its lock are
                     // released here, unless the dialog could not scale it and handed it back.
-                    if (m_FrmSymbol.Bitmap != fileBitmap) fileBitmap.Dispose();
-                    m_FrmSymbol.Dispose();
+                    if (symbolForm.Bitmap != fileBitmap) fileBitmap.Dispose();
+                    symbolForm.Dispose();
                 }
             }
         }
@@ -206,18 +206,18 @@ namespace Vellevia.TP.Editor
         void tsmInsertSymbol_Click(object sender, EventArgs e)
         {
             GetMaterialInfo(out materialCode, out materialHeightmm, out materialHeightpoint, out printHeightpoint, 12);
-            frmSymbol m_FrmSymbol = new frmSymbol(Thread.CurrentThread.CurrentCulture.Name);
-            m_FrmSymbol.ImageHeight = this.printHeightpoint;
-            if (m_FrmSymbol.ShowDialog() == DialogResult.OK)
+            frmSymbol symbolForm = new frmSymbol(Thread.CurrentThread.CurrentCulture.Name);
+            symbolForm.ImageHeight = this.printHeightpoint;
+            if (symbolForm.ShowDialog() == DialogResult.OK)
             {
-                if (m_FrmSymbol.Bitmap != null)
+                if (symbolForm.Bitmap != null)
                 {
-                    localFileData.Pages[localFileData.CurrentPageIndex].LOGOImage = m_FrmSymbol.Bitmap;
+                    localFileData.Pages[localFileData.CurrentPageIndex].LOGOImage = symbolForm.Bitmap;
                     RefreshPreview(localFileData.CurrentPageIndex);
                     RefreshDgvData(localFileData.CurrentPageIndex);
                 }
             }
-            m_FrmSymbol.Dispose();
+            symbolForm.Dispose();
         }
 
         void tsmHelpWeb_Click(object sender, EventArgs e)
