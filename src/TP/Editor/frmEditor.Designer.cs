@@ -76,7 +76,7 @@ namespace Vellevia.TP.Editor
             this.pasteUp = new System.Windows.Forms.ToolStripMenuItem();
             this.pasteDown = new System.Windows.Forms.ToolStripMenuItem();
             this.lblmaterial = new System.Windows.Forms.Label();
-            this.cmbMaterail = new System.Windows.Forms.ComboBox();
+            this.cmbMaterial = new System.Windows.Forms.ComboBox();
             this.lblcut = new System.Windows.Forms.Label();
             this.cmbcuttype = new System.Windows.Forms.ComboBox();
             this.lbldeepness = new System.Windows.Forms.Label();
@@ -665,14 +665,14 @@ namespace Vellevia.TP.Editor
             this.lblmaterial.TabIndex = 1;
             this.lblmaterial.Text = "耗材";
             // 
-            // cmbMaterail
+            // cmbMaterial
             // 
-            this.cmbMaterail.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
-            this.cmbMaterail.FormattingEnabled = true;
-            this.cmbMaterail.Location = new System.Drawing.Point(80, 12);
-            this.cmbMaterail.Name = "cmbMaterail";
-            this.cmbMaterail.Size = new System.Drawing.Size(150, 20);
-            this.cmbMaterail.TabIndex = 2;
+            this.cmbMaterial.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.cmbMaterial.FormattingEnabled = true;
+            this.cmbMaterial.Location = new System.Drawing.Point(80, 12);
+            this.cmbMaterial.Name = "cmbMaterial";
+            this.cmbMaterial.Size = new System.Drawing.Size(150, 20);
+            this.cmbMaterial.TabIndex = 2;
             // 
             // lblcut
             // 
@@ -1253,7 +1253,7 @@ namespace Vellevia.TP.Editor
             // tabPageFile
             // 
             this.tabPageFile.Controls.Add(this.lblmaterial);
-            this.tabPageFile.Controls.Add(this.cmbMaterail);
+            this.tabPageFile.Controls.Add(this.cmbMaterial);
             this.tabPageFile.Controls.Add(this.lblcut);
             this.tabPageFile.Controls.Add(this.cmbcuttype);
             this.tabPageFile.Controls.Add(this.lbldeepness);
@@ -1479,7 +1479,7 @@ namespace Vellevia.TP.Editor
         private System.Windows.Forms.ToolStripMenuItem pasteUp;
         private System.Windows.Forms.ToolStripMenuItem pasteDown;
         private System.Windows.Forms.Label lblmaterial;
-        private System.Windows.Forms.ComboBox cmbMaterail;
+        private System.Windows.Forms.ComboBox cmbMaterial;
         private System.Windows.Forms.Label lblcut;
         private System.Windows.Forms.ComboBox cmbcuttype;
         private System.Windows.Forms.Label lbldeepness;

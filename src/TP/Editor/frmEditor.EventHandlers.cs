@@ -884,7 +884,7 @@ namespace Vellevia.TP.Editor
         #region Print Control
 
 
-        void cmbMaterail_SelectedIndexChanged(object sender, EventArgs e)
+        void cmbMaterial_SelectedIndexChanged(object sender, EventArgs e)
         {
             // Each print control setting is saved as soon as it changes, so that printing and the
             // length check read the current values.

@@ -217,10 +217,10 @@ namespace Vellevia.TP.Editor
         /// </summary>
         private void InitControlOption()
         {
-            var index = cmbMaterail.SelectedIndex;
-            cmbMaterail.Items.Clear();
-            cmbMaterail.Items.AddRange(MaterialDATA);
-            cmbMaterail.SelectedIndex = index;
+            var index = cmbMaterial.SelectedIndex;
+            cmbMaterial.Items.Clear();
+            cmbMaterial.Items.AddRange(MaterialDATA);
+            cmbMaterial.SelectedIndex = index;
 
             index = cmbcuttype.SelectedIndex;
             cmbcuttype.Items.Clear();
@@ -282,7 +282,7 @@ namespace Vellevia.TP.Editor
                 cmbeffect.SelectedIndexChanged += cmbeffect_SelectedIndexChanged;
                 cmbfontName.SelectedIndexChanged += cmbfontName_SelectedIndexChanged;
                 cmbFontSize.SelectedIndexChanged += cmbFontSize_SelectedIndexChanged;
-                cmbMaterail.SelectedIndexChanged += cmbMaterail_SelectedIndexChanged;
+                cmbMaterial.SelectedIndexChanged += cmbMaterial_SelectedIndexChanged;
                 cmbSnType.SelectedIndexChanged += cmbSnType_SelectedIndexChanged;
                 cmbcuttype.SelectedIndexChanged += cmbcuttype_SelectedIndexChanged;
                 numdeepness.ValueChanged += numdeepness_ValueChanged;
@@ -308,7 +308,7 @@ namespace Vellevia.TP.Editor
                 cmbeffect.SelectedIndexChanged -= cmbeffect_SelectedIndexChanged;
                 cmbfontName.SelectedIndexChanged -= cmbfontName_SelectedIndexChanged;
                 cmbFontSize.SelectedIndexChanged -= cmbFontSize_SelectedIndexChanged;
-                cmbMaterail.SelectedIndexChanged -= cmbMaterail_SelectedIndexChanged;
+                cmbMaterial.SelectedIndexChanged -= cmbMaterial_SelectedIndexChanged;
                 cmbSnType.SelectedIndexChanged -= cmbSnType_SelectedIndexChanged;
                 cmbcuttype.SelectedIndexChanged -= cmbcuttype_SelectedIndexChanged;
                 numdeepness.ValueChanged -= numdeepness_ValueChanged;
@@ -338,7 +338,7 @@ namespace Vellevia.TP.Editor
             SetControlEvent(false);
             try
             {
-                cmbMaterail.SelectedIndex = FindIndex(MaterialDATA, localFileData.MatType);
+                cmbMaterial.SelectedIndex = FindIndex(MaterialDATA, localFileData.MatType);
                 cmbcuttype.SelectedIndex = FindIndex(CutTypeDATA, localFileData.Cut);
                 numdeepness.Value = localFileData.Deepness;
                 numcopy.Value = localFileData.Copy;
@@ -653,7 +653,7 @@ namespace Vellevia.TP.Editor
 
         private void SaveFileSetting()
         {
-            localFileData.MatType = FindContent(MaterialDATA, cmbMaterail.SelectedIndex);
+            localFileData.MatType = FindContent(MaterialDATA, cmbMaterial.SelectedIndex);
             localFileData.Cut = FindContent(CutTypeDATA, cmbcuttype.SelectedIndex);
             localFileData.Deepness = (int)numdeepness.Value;
             localFileData.Copy = (int)numcopy.Value;
