@@ -23,7 +23,7 @@ namespace Vellevia.Tests
             {
                 var file = (ToolStripMenuItem)Modal.Field(form, "tsmFile");
                 var grid = (DataGridView)form.Controls.Find("dgvData", true)[0];
-                var language = (ToolStripMenuItem)Modal.Field(form, "langage");
+                var language = (ToolStripMenuItem)Modal.Field(form, "tsmLanguage");
                 Assert.Equal("文件", file.Text);
                 language.PerformClick();
                 Assert.Equal("File", file.Text);

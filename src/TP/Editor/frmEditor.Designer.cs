@@ -51,7 +51,7 @@ namespace Vellevia.TP.Editor
             this.tsmHelpWeb = new System.Windows.Forms.ToolStripMenuItem();
             this.tsmSuport = new System.Windows.Forms.ToolStripMenuItem();
             this.tsmAbout = new System.Windows.Forms.ToolStripMenuItem();
-            this.langage = new System.Windows.Forms.ToolStripMenuItem();
+            this.tsmLanguage = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStrip = new System.Windows.Forms.ToolStrip();
             this.tsbtnNew = new System.Windows.Forms.ToolStripButton();
             this.tsbtnOpen = new System.Windows.Forms.ToolStripButton();
@@ -161,7 +161,7 @@ namespace Vellevia.TP.Editor
             this.tsmFile,
             this.tsmEdit,
             this.tsmHelp,
-            this.langage});
+            this.tsmLanguage});
             this.menuStrip.Location = new System.Drawing.Point(0, 0);
             this.menuStrip.Name = "menuStrip";
             this.menuStrip.Size = new System.Drawing.Size(820, 25);
@@ -446,12 +446,12 @@ namespace Vellevia.TP.Editor
             this.tsmAbout.Text = "关于";
             this.tsmAbout.Click += new System.EventHandler(this.tsmAbout_Click);
             // 
-            // langage
+            // tsmLanguage
             // 
-            this.langage.Name = "langage";
-            this.langage.Size = new System.Drawing.Size(200, 22);
-            this.langage.Text = "中文/English";
-            this.langage.Click += new System.EventHandler(this.langage_Click);
+            this.tsmLanguage.Name = "tsmLanguage";
+            this.tsmLanguage.Size = new System.Drawing.Size(200, 22);
+            this.tsmLanguage.Text = "中文/English";
+            this.tsmLanguage.Click += new System.EventHandler(this.tsmLanguage_Click);
             // 
             // toolStrip
             // 
@@ -1454,7 +1454,7 @@ namespace Vellevia.TP.Editor
         private System.Windows.Forms.ToolStripMenuItem tsmHelpWeb;
         private System.Windows.Forms.ToolStripMenuItem tsmSuport;
         private System.Windows.Forms.ToolStripMenuItem tsmAbout;
-        private System.Windows.Forms.ToolStripMenuItem langage;
+        private System.Windows.Forms.ToolStripMenuItem tsmLanguage;
         private System.Windows.Forms.ToolStrip toolStrip;
         private System.Windows.Forms.ToolStripButton tsbtnNew;
         private System.Windows.Forms.ToolStripButton tsbtnOpen;

@@ -817,7 +817,7 @@ namespace Vellevia.TP.Editor
             RefreshPreview(localFileData.CurrentPageIndex);
         }
 
-        void langage_Click(object sender, EventArgs e)
+        void tsmLanguage_Click(object sender, EventArgs e)
         {
             // The language switches between en-US and zh-CN. Any other culture keeps its language
             // and only has the resources applied again.
