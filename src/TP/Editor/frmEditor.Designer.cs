@@ -90,7 +90,7 @@ namespace Vellevia.TP.Editor
             this.numoffsetV = new System.Windows.Forms.NumericUpDown();
             this.lblprintrange = new System.Windows.Forms.Label();
             this.numrangeStart = new System.Windows.Forms.NumericUpDown();
-            this.label1 = new System.Windows.Forms.Label();
+            this.lblrangeTo = new System.Windows.Forms.Label();
             this.numrangeEnd = new System.Windows.Forms.NumericUpDown();
             this.chkprintRange = new System.Windows.Forms.CheckBox();
             this.cmbScaler = new System.Windows.Forms.ComboBox();
@@ -847,14 +847,14 @@ namespace Vellevia.TP.Editor
             0,
             0});
             // 
-            // label1
+            // lblrangeTo
             // 
-            this.label1.AutoSize = true;
-            this.label1.Location = new System.Drawing.Point(145, 79);
-            this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(29, 12);
-            this.label1.TabIndex = 16;
-            this.label1.Text = "~";
+            this.lblrangeTo.AutoSize = true;
+            this.lblrangeTo.Location = new System.Drawing.Point(145, 79);
+            this.lblrangeTo.Name = "lblrangeTo";
+            this.lblrangeTo.Size = new System.Drawing.Size(29, 12);
+            this.lblrangeTo.TabIndex = 16;
+            this.lblrangeTo.Text = "~";
             // 
             // numrangeEnd
             // 
@@ -1267,7 +1267,7 @@ namespace Vellevia.TP.Editor
             this.tabPageFile.Controls.Add(this.numoffsetV);
             this.tabPageFile.Controls.Add(this.lblprintrange);
             this.tabPageFile.Controls.Add(this.numrangeStart);
-            this.tabPageFile.Controls.Add(this.label1);
+            this.tabPageFile.Controls.Add(this.lblrangeTo);
             this.tabPageFile.Controls.Add(this.numrangeEnd);
             this.tabPageFile.Controls.Add(this.chkprintRange);
             this.tabPageFile.Controls.Add(this.cmbScaler);
@@ -1493,7 +1493,7 @@ namespace Vellevia.TP.Editor
         private System.Windows.Forms.NumericUpDown numoffsetV;
         private System.Windows.Forms.Label lblprintrange;
         private System.Windows.Forms.NumericUpDown numrangeStart;
-        private System.Windows.Forms.Label label1;
+        private System.Windows.Forms.Label lblrangeTo;
         private System.Windows.Forms.NumericUpDown numrangeEnd;
         private System.Windows.Forms.CheckBox chkprintRange;
         private System.Windows.Forms.ComboBox cmbScaler;

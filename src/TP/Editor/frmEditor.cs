@@ -195,7 +195,7 @@ namespace Vellevia.TP.Editor
                 //网络模式不需要的控件，按钮一并初始化
                 lblprintrange.Visible = false;
                 numrangeStart.Visible = false;
-                label1.Visible = false;
+                lblrangeTo.Visible = false;
                 numrangeEnd.Visible = false;
                 chkprintRange.Visible = false;
                 lblsupsub.Visible = false;
