@@ -256,14 +256,14 @@ namespace Vellevia.TP.Editor
                 ManagementScope managementScope = new ManagementScope(@"root\CIMV2");
                 managementScope.Options.EnablePrivileges = true;
                 // USB插入事件
-                WqlEventQuery eventQuery = new WqlEventQuery("__InstanceCreationEvent", new TimeSpan(0, 0, 3), "TargetInstance isa 'Win32_USBControllerDevice'"); //每隔3秒扫描一次，判断USB是否连接
-                insertWatcher = new ManagementEventWatcher(managementScope, eventQuery);
+                WqlEventQuery insertQuery = new WqlEventQuery("__InstanceCreationEvent", new TimeSpan(0, 0, 3), "TargetInstance isa 'Win32_USBControllerDevice'"); //每隔3秒扫描一次，判断USB是否连接
+                insertWatcher = new ManagementEventWatcher(managementScope, insertQuery);
                 insertWatcher.EventArrived += new EventArrivedEventHandler(InsertWatcher_EventArrived);
                 insertWatcher.Start();
 
                 // USB拔出事件
-                WqlEventQuery q = new WqlEventQuery("__InstanceDeletionEvent", new TimeSpan(0, 0, 3), "TargetInstance isa 'Win32_USBControllerDevice'");   //每隔3秒扫描一次，判断USB是否连接
-                removeWatcher = new ManagementEventWatcher(managementScope, q);
+                WqlEventQuery removeQuery = new WqlEventQuery("__InstanceDeletionEvent", new TimeSpan(0, 0, 3), "TargetInstance isa 'Win32_USBControllerDevice'");   //每隔3秒扫描一次，判断USB是否连接
+                removeWatcher = new ManagementEventWatcher(managementScope, removeQuery);
                 removeWatcher.EventArrived += new EventArrivedEventHandler(RemoveWatcher_EventArrived);
                 removeWatcher.Start();
             }
