@@ -220,8 +220,6 @@ public class FormScaler
         int targetH = (int)(24f * scale);
         ss.Height = targetH;
 
-        int gap = (int)(4f * scale);
-
         foreach (ToolStripItem item in ss.Items)
         {
             if (item is ToolStripStatusLabel lbl)
@@ -266,9 +264,9 @@ public class FormScaler
         {
             if (item == null || item is ToolStripSeparator) continue;
             // Only items captured by SaveToolStrip are scaled; separators are skipped.
-            if (!_toolStripFontMap.TryGetValue(item, out var value)) continue;
+            if (!_toolStripFontMap.TryGetValue(item, out var savedFontSize)) continue;
 
-            float fontSize = Math.Max(6f, value * scale);
+            float fontSize = Math.Max(6f, savedFontSize * scale);
             item.Font = new Font(item.Font.FontFamily, fontSize, item.Font.Style);
 
             if (item is ToolStripButton btn)
