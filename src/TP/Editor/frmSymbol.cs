@@ -245,24 +245,23 @@ namespace Vellevia.TP.Editor
         {
             if (gpGPath == null) return null;
             System.Drawing.RectangleF rF = gpGPath.GetBounds();
-            int _tmpGE96 = imageHeight;
             System.Drawing.Drawing2D.Matrix m = new System.Drawing.Drawing2D.Matrix();
             // The path is scaled by the smaller of the two ratios so it fits the square with its
             // aspect kept. For bounds 48x24 and height 96 the ratios are 2 and 4, so it is scaled
             // by 2 to 96x48.
-            float _tmpX96 = ((float)_tmpGE96 * 1.0F / (rF.Width));
-            float _tmpY96 = ((float)_tmpGE96 * 1.0F / (rF.Height));
-            float _tmpS96 = _tmpX96 < _tmpY96 ? _tmpX96 : _tmpY96;
-            m.Scale(_tmpS96, _tmpS96);
+            float ratioX = ((float)imageHeight * 1.0F / (rF.Width));
+            float ratioY = ((float)imageHeight * 1.0F / (rF.Height));
+            float ratio = ratioX < ratioY ? ratioX : ratioY;
+            m.Scale(ratio, ratio);
             gpGPath.Transform(m);
             rF = gpGPath.GetBounds();
             m = new System.Drawing.Drawing2D.Matrix();
             // After scaling the bounds are measured again and the shape is centred; for 96x48 in
             // 96 it moves down by 24. The translation uses width and height only, not the bounds'
             // origin.
-            m.Translate(((float)_tmpGE96 - rF.Width) / 2, ((float)_tmpGE96 - rF.Height) / 2);
+            m.Translate(((float)imageHeight - rF.Width) / 2, ((float)imageHeight - rF.Height) / 2);
             gpGPath.Transform(m);
-            Bitmap _tmpB = new Bitmap(_tmpGE96, _tmpGE96);
+            Bitmap _tmpB = new Bitmap(imageHeight, imageHeight);
             Graphics g = Graphics.FromImage(_tmpB);
             g.Clear(Color.White);
             g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighQuality;
