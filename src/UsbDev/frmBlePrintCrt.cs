@@ -190,7 +190,7 @@ namespace Vellevia.UsbDev
         /// The delegates must exist before the timer starts the worker, because the worker posts
         /// every UI update through them with BeginInvoke.
         /// </summary>
-        private void Form1_Load(object sender, EventArgs e)
+        private void frmBlePrintCrt_Load(object sender, EventArgs e)
         {
             updateMessage = new UpdateMessage(UpdateMessageMethod);
             updateBtn = new UpdateBtn(UpdateBtnMethod);
@@ -238,7 +238,7 @@ namespace Vellevia.UsbDev
         /// Closing sets the cancel flag so the worker loops exit, waits for the worker, then tells
         /// the printer to stop. Errors are ignored so the form always closes.
         /// </summary>
-        void frmPrintCrt_FormClosing(object sender, FormClosingEventArgs e)
+        void frmBlePrintCrt_FormClosing(object sender, FormClosingEventArgs e)
         {
             try
             {
@@ -340,7 +340,7 @@ namespace Vellevia.UsbDev
         /// <summary>
         /// Builds a 16-byte command frame. Bytes 8-9 hold a little-endian sum of bytes 10..15, and
         /// the value sits little-endian in bytes 12-13. For example, wValue 0x0201 gives bytes
-        /// 10..15 = 00 01 01 02 00 00, sum 4, so temp[8]=4 and temp[9]=0.
+        /// 10..15 = 00 01 01 02 00 00, sum 4, so frame[8]=4 and frame[9]=0.
         /// </summary>
         public bool SendCmd(short wIndex, ushort wValue)//传入代码，传入值
         {
@@ -358,31 +358,31 @@ namespace Vellevia.UsbDev
                 _btAnswer[i] = 0;
             }
             blnReceiveData = false;
-            byte[] temp = new byte[16];
-            temp[0] = 0x7E;
-            temp[1] = 0x5A;
-            temp[2] = 0x0C;
-            temp[3] = 0x00;
+            byte[] frame = new byte[16];
+            frame[0] = 0x7E;
+            frame[1] = 0x5A;
+            frame[2] = 0x0C;
+            frame[3] = 0x00;
 
-            temp[4] = 0x10;
-            temp[5] = 0x01;
-            temp[6] = 0xAA;
-            temp[7] = (byte)wIndex;
+            frame[4] = 0x10;
+            frame[5] = 0x01;
+            frame[6] = 0xAA;
+            frame[7] = (byte)wIndex;
 
 
-            temp[10] = 0x00;
-            temp[11] = 0x01;
-            temp[12] = (byte)wValue;
-            temp[13] = (byte)(wValue >> 8);
+            frame[10] = 0x00;
+            frame[11] = 0x01;
+            frame[12] = (byte)wValue;
+            frame[13] = (byte)(wValue >> 8);
 
             int iSum = 0;
             for (int i = 10; i < 16; i++)
             {
-                iSum = iSum + (temp[i] & 0xff);
+                iSum = iSum + (frame[i] & 0xff);
             }
-            temp[8] = (byte)iSum;
-            temp[9] = (byte)(iSum >> 8);
-            BluetoothCtrlFunc.GetInstance().Write(temp);
+            frame[8] = (byte)iSum;
+            frame[9] = (byte)(iSum >> 8);
+            BluetoothCtrlFunc.GetInstance().Write(frame);
             // Short pause so the printer can answer before the read.
             Thread.Sleep(10);
             byte[] buff = new byte[128];
@@ -453,34 +453,34 @@ namespace Vellevia.UsbDev
             _btAnswer.Initialize();//清空回答数据
             blnReceiveData = false;
 
-            byte[] temp = new byte[16];
-            temp[0] = 0x7E;
-            temp[1] = 0x5A;
-            temp[2] = 0x0C;
-            temp[3] = 0x00;
+            byte[] frame = new byte[16];
+            frame[0] = 0x7E;
+            frame[1] = 0x5A;
+            frame[2] = 0x0C;
+            frame[3] = 0x00;
 
-            temp[4] = 0x10;
-            temp[5] = 0x01;
-            temp[6] = 0xAA;
-            temp[7] = (byte)wIndex;
+            frame[4] = 0x10;
+            frame[5] = 0x01;
+            frame[6] = 0xAA;
+            frame[7] = (byte)wIndex;
 
-            temp[10] = 0x00;
-            temp[11] = 0x01;
-            temp[12] = (byte)wValue1;
-            temp[13] = (byte)(wValue1 >> 8);
-            temp[14] = (byte)wValue2;
-            temp[15] = (byte)(wValue2 >> 8);
+            frame[10] = 0x00;
+            frame[11] = 0x01;
+            frame[12] = (byte)wValue1;
+            frame[13] = (byte)(wValue1 >> 8);
+            frame[14] = (byte)wValue2;
+            frame[15] = (byte)(wValue2 >> 8);
 
 
             int iSum = 0;
             for (int i = 10; i < 16; i++)
             {
-                iSum = iSum + (temp[i] & 0xff);
+                iSum = iSum + (frame[i] & 0xff);
             }
-            temp[8] = (byte)iSum;
-            temp[9] = (byte)(iSum >> 8);
+            frame[8] = (byte)iSum;
+            frame[9] = (byte)(iSum >> 8);
             byte[] buff = new byte[128];
-            BluetoothCtrlFunc.GetInstance().Write(temp);
+            BluetoothCtrlFunc.GetInstance().Write(frame);
             Thread.Sleep(10);
             int iRead = BluetoothCtrlFunc.GetInstance().Read(buff, 0, buff.Length);
             return iRead > 0;
@@ -491,19 +491,19 @@ namespace Vellevia.UsbDev
         /// </summary>
         public bool SendData(byte[] data)
         {
-            byte[] temp = new byte[512];
+            byte[] frame = new byte[512];
             for (int i = 0; i < 512; i++)
             {
-                temp[i] = 0;
+                frame[i] = 0;
             }
-            temp[0] = 0x7E;
-            temp[1] = 0x5A;
-            temp[2] = 0xFC;
-            temp[3] = 0x01;
-            temp[4] = 0x10;
-            temp[5] = 0x02;
-            Array.Copy(data, 0, temp, 6, 506);
-            BluetoothCtrlFunc.GetInstance().Write(temp);
+            frame[0] = 0x7E;
+            frame[1] = 0x5A;
+            frame[2] = 0xFC;
+            frame[3] = 0x01;
+            frame[4] = 0x10;
+            frame[5] = 0x02;
+            Array.Copy(data, 0, frame, 6, 506);
+            BluetoothCtrlFunc.GetInstance().Write(frame);
             Thread.Sleep(10);
 
             byte[] buff = new byte[128];
@@ -827,15 +827,15 @@ namespace Vellevia.UsbDev
                 int iColTotal = PrintSetting.MaxDotValue / 8;
                 _btBuf.Initialize();//清空发送数据
                                     //[0x00][0x01]
-                PAGE_REG_BITS _PageRegBits = new PAGE_REG_BITS();
+                PAGE_REG_BITS pageRegBits = new PAGE_REG_BITS();
                 if (_nCurrentColumnIndex == 0)
                 {
-                    _PageRegBits.PageSt = 1;
+                    pageRegBits.PageSt = 1;
                 }
-                _PageRegBits.Nodu = PrintSetting.Deepness;
+                pageRegBits.Nodu = PrintSetting.Deepness;
                 // Material group code: 0..3 → 0, 4..6 → 6, 7..9 → 7, anything else → 8.
-                _PageRegBits.Mat = PrintSetting.MaterialCode <= 3 ? 0 : (PrintSetting.MaterialCode <= 6 ? 6 : (PrintSetting.MaterialCode <= 9 ? 7 : 8));
-                _PageRegBits.Cut = PrintSetting.CutType;
+                pageRegBits.Mat = PrintSetting.MaterialCode <= 3 ? 0 : (PrintSetting.MaterialCode <= 6 ? 6 : (PrintSetting.MaterialCode <= 9 ? 7 : 8));
+                pageRegBits.Cut = PrintSetting.CutType;
                 // Columns per chunk so that header plus data fit in BufLength. With MaxDotValue 96
                 // (12 bytes per column), (4096 − 22) / 12 = 339 columns, or 4068 data bytes.
                 int imaxCount = (BufLength - 22) / (PrintSetting.MaxDotValue / 8);
@@ -851,11 +851,11 @@ namespace Vellevia.UsbDev
                 }
                 else
                 {
-                    _PageRegBits.PageEnd = 1;
+                    pageRegBits.PageEnd = 1;
                     // The current page is still queued here, so a count of 1 means this is the
                     // final page of the run.
                     if (PrintImages.Count <= 1)
-                        _PageRegBits.PrtEnd = 1;
+                        pageRegBits.PrtEnd = 1;
                     _btBuf[4] = (byte)_nColumnLeftCount;
                     _btBuf[5] = (byte)(_nColumnLeftCount >> 8);
                     byte[] imgData = _imgCnvt.GetBytes(240, _nCurrentColumnIndex, _nColumnLeftCount);
@@ -864,7 +864,7 @@ namespace Vellevia.UsbDev
                     _nCurrentColumnIndex += _nColumnLeftCount;
                 }
 
-                Array.Copy(_PageRegBits.ToBtyeArray(0), 0, _btBuf, 2, 2);//[0x02][0x03]
+                Array.Copy(pageRegBits.ToBtyeArray(0), 0, _btBuf, 2, 2);//[0x02][0x03]
                 _btBuf[6] = (byte)iColTotal;
                 _btBuf[8] = 1;//[0x06][0x07][0x08][0x09][0x0A][0x0B][0x0C][0x0D]
                 _btBuf[9] = 0;
@@ -901,7 +901,6 @@ namespace Vellevia.UsbDev
                 _btBuf[0] = (byte)check;
                 _btBuf[1] = (byte)(check >> 8);
                 //<<以下为传输数据>>
-                byte[] temp = new byte[4];
                 byte iHidCmd = 0x5A;
                 ushort dwTotalLen = (ushort)iLength;//注意该长度为数据的总长度
                 byte[] btBuf = new byte[dwTotalLen];
@@ -910,33 +909,33 @@ namespace Vellevia.UsbDev
                 int iTotalSend = (dwTotalLen + iEveTrans - 1) / iEveTrans;
 
                 //发送前告诉桥接ic要发送的数据长度，发一个cmd
-                if (!SendCmd((short)(iHidCmd), 512, (ushort)iTotalSend))
+                if (!SendCmd(iHidCmd, 512, (ushort)iTotalSend))
                 {
                     SetMsg("", Langage.Equals("zh-CN") ? "传输数据错误" : "Data transfering error");
                     return 2;
                 }
 
-                byte[] tempbuf = new byte[506];
+                byte[] packet = new byte[506];
                 //----------------------------------------
                 isTransferdata = true;
                 for (int i = 0; i < iTotalSend; i++)
                 {
-                    tempbuf.Initialize();//清空发送数据
-                    tempbuf[0] = 0xAA;//帧头
+                    packet.Initialize();//清空发送数据
+                    packet[0] = 0xAA;//帧头
                     // Packet commands alternate with parity, so consecutive packets never carry
                     // the same command.
-                    tempbuf[1] = (i % 2) == 1 ? (byte)(BTQ_SPP_HID_COMMAND.DATA_WRITE2) : (byte)(BTQ_SPP_HID_COMMAND.DATA_WRITE1);//发送数据包命令
-                    tempbuf[2] = 0x00;//校验
-                    tempbuf[3] = 0x00;
-                    tempbuf[4] = (byte)i;//当前包
+                    packet[1] = (i % 2) == 1 ? (byte)(BTQ_SPP_HID_COMMAND.DATA_WRITE2) : (byte)(BTQ_SPP_HID_COMMAND.DATA_WRITE1);//发送数据包命令
+                    packet[2] = 0x00;//校验
+                    packet[3] = 0x00;
+                    packet[4] = (byte)i;//当前包
                     // Stored as a byte, so the count is only exact up to 255 packets; at most 9
                     // occur with the sizes above.
-                    tempbuf[5] = (byte)iTotalSend;//总包数
+                    packet[5] = (byte)iTotalSend;//总包数
                     if ((i + 1) * iEveTrans < dwTotalLen)//BL86460BT 一次发送512个字节在pc上无法打印出
                     {
                         for (int j = 0; j < iEveTrans; j++)
                         {
-                            tempbuf[6 + j] = (btBuf[iEveTrans * i + j]);
+                            packet[6 + j] = (btBuf[iEveTrans * i + j]);
                         }
                     }
                     else
@@ -946,7 +945,7 @@ namespace Vellevia.UsbDev
                         int iLastSendNum = dwTotalLen - (i) * iEveTrans;
                         for (int j = 0; j < iLastSendNum; j++)
                         {
-                            tempbuf[6 + j] = (btBuf[iEveTrans * i + j]);
+                            packet[6 + j] = (btBuf[iEveTrans * i + j]);
                         }
                     }
                     //计算校验和
@@ -955,12 +954,12 @@ namespace Vellevia.UsbDev
                     // bytes.
                     for (int j = 4; j < iEveTrans + 6; j++)
                     {
-                        iSum = iSum + (tempbuf[j] & 0xff);
+                        iSum = iSum + (packet[j] & 0xff);
                     }
-                    tempbuf[2] = (byte)iSum;
-                    tempbuf[3] = (byte)(iSum >> 8);
+                    packet[2] = (byte)iSum;
+                    packet[3] = (byte)(iSum >> 8);
 
-                    if (!SendData(tempbuf))
+                    if (!SendData(packet))
                     {
                         isTransferdata = false;
                         return 2;
@@ -1622,22 +1621,22 @@ namespace Vellevia.UsbDev
                 }
 
                 //----------------------------------------
-                byte[] tempbuf = new byte[506];//必须为506，否则传输会乱
+                byte[] packet = new byte[506];//必须为506，否则传输会乱
                 isTransferdata = true;
                 for (int i = 0; i < (iLength + iEveTrans - 1) / iEveTrans; i++)
                 {
-                    tempbuf.Initialize();//清空发送数据
-                    tempbuf[0] = 0xAA;//帧头
-                    tempbuf[1] = (i % 2) == 1 ? (byte)(BTQ_SPP_HID_COMMAND.DATA_WRITE2) : (byte)(BTQ_SPP_HID_COMMAND.DATA_WRITE1);//发送数据包命令
-                    tempbuf[2] = 0x00;//校验
-                    tempbuf[3] = 0x00;
-                    tempbuf[4] = (byte)i;//当前包
-                    tempbuf[5] = (byte)((iLength + iEveTrans - 1) / iEveTrans);//总包数
+                    packet.Initialize();//清空发送数据
+                    packet[0] = 0xAA;//帧头
+                    packet[1] = (i % 2) == 1 ? (byte)(BTQ_SPP_HID_COMMAND.DATA_WRITE2) : (byte)(BTQ_SPP_HID_COMMAND.DATA_WRITE1);//发送数据包命令
+                    packet[2] = 0x00;//校验
+                    packet[3] = 0x00;
+                    packet[4] = (byte)i;//当前包
+                    packet[5] = (byte)((iLength + iEveTrans - 1) / iEveTrans);//总包数
                     if ((i + 1) * iEveTrans < iLength)//BL86460BT 一次发送512个字节在pc上无法打印出
                     {
                         for (int j = 0; j < iEveTrans; j++)
                         {
-                            tempbuf[6 + j] = (_btBuf[iEveTrans * i + j]);
+                            packet[6 + j] = (_btBuf[iEveTrans * i + j]);
                         }
                     }
                     else
@@ -1645,19 +1644,19 @@ namespace Vellevia.UsbDev
                         int iLastSendNum = iLength - (i) * iEveTrans;
                         for (int j = 0; j < iLastSendNum; j++)
                         {
-                            tempbuf[6 + j] = (_btBuf[iEveTrans * i + j]);
+                            packet[6 + j] = (_btBuf[iEveTrans * i + j]);
                         }
                     }
                     //计算校验和
                     int iSum = 0;
                     for (int j = 4; j < iEveTrans + 6; j++)
                     {
-                        iSum = iSum + (tempbuf[j] & 0xff);
+                        iSum = iSum + (packet[j] & 0xff);
                     }
-                    tempbuf[2] = (byte)iSum;
-                    tempbuf[3] = (byte)(iSum >> 8);
+                    packet[2] = (byte)iSum;
+                    packet[3] = (byte)(iSum >> 8);
 
-                    if (!SendData(tempbuf))
+                    if (!SendData(packet))
                     {
                         isTransferdata = false;
                         return 2;
@@ -2074,13 +2073,13 @@ namespace Vellevia.UsbDev
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedToolWindow;
             this.MaximizeBox = false;
             this.MinimizeBox = false;
-            this.Name = "frmLibUsbPrintCrt";
+            this.Name = "frmBlePrintCrt";
             this.ShowIcon = false;
             this.ShowInTaskbar = false;
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "打印";
-            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.frmPrintCrt_FormClosing);
-            this.Load += new System.EventHandler(this.Form1_Load);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.frmBlePrintCrt_FormClosing);
+            this.Load += new System.EventHandler(this.frmBlePrintCrt_Load);
             this.ResumeLayout(false);
             this.PerformLayout();
 
