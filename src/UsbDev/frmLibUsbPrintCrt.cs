@@ -44,8 +44,8 @@ namespace Vellevia.UsbDev
             // The device reports pages for this run only, so earlier runs are added back. Values
             // below 0 or above the shown total are ignored. The text must parse as an integer.
             int count = int.Parse(msg) + _nPrintedPageCount;
-            int PageCount = int.Parse(PrtContIn.Text);
-            if (count <= PageCount && count >= 0)
+            int pageCount = int.Parse(PrtContIn.Text);
+            if (count <= pageCount && count >= 0)
             {
                 PrtCntEdit.Text = count.ToString();
             }
@@ -195,7 +195,7 @@ namespace Vellevia.UsbDev
             }
         }
 
-        private void Form1_Load(object sender, EventArgs e)
+        private void frmLibUsbPrintCrt_Load(object sender, EventArgs e)
         {
             // These delegates must exist before the timer starts the worker, which posts every UI
             // update through them.
@@ -206,7 +206,7 @@ namespace Vellevia.UsbDev
             timerStart.Enabled = true;
         }
 
-        private void frmPrintCrt_FormClosing( object sender, FormClosingEventArgs e )
+        private void frmLibUsbPrintCrt_FormClosing( object sender, FormClosingEventArgs e )
         {
             try
             {
@@ -367,18 +367,18 @@ namespace Vellevia.UsbDev
                      // The resolution is sent as a little-endian value in hundredths of a dot per
                      // millimetre. Which answer bytes hold it depends on the material code: for
                      // example, bytes 0x9D 0x04 give 1181, which is 11.81.
-                     ushort    __DPI = (ushort)(_btAnswer[2] + (_btAnswer[3] << 8));
-                     PrintSetting.DPI = __DPI / 100f;
+                     ushort    dpi = (ushort)(_btAnswer[2] + (_btAnswer[3] << 8));
+                     PrintSetting.DPI = dpi / 100f;
                 }
                 else if( PrintSetting.MaterialCode <= 6)
                 {
-                     ushort    __DPI = (ushort)(_btAnswer[0] + (_btAnswer[1] << 8));
-                     PrintSetting.DPI = __DPI / 100f;
+                     ushort    dpi = (ushort)(_btAnswer[0] + (_btAnswer[1] << 8));
+                     PrintSetting.DPI = dpi / 100f;
                 }
                 else if (PrintSetting.MaterialCode <= 9)
                 {
-                    ushort __DPI = (ushort)(_btAnswer[4] + (_btAnswer[5] << 8));
-                    PrintSetting.DPI = __DPI / 100f;
+                    ushort dpi = (ushort)(_btAnswer[4] + (_btAnswer[5] << 8));
+                    PrintSetting.DPI = dpi / 100f;
                 }
                 else if (PrintSetting.MaterialCode == 10)
                 {
@@ -548,27 +548,27 @@ namespace Vellevia.UsbDev
             if (PrintSetting.MaterialCode == 10)
             {
 
-                int Ybias = PrintSetting.MaxDotValue - (int)(PrintSetting.MaterialHeightmm * PrintSetting.DPI + 0.5f);
+                int yBias = PrintSetting.MaxDotValue - (int)(PrintSetting.MaterialHeightmm * PrintSetting.DPI + 0.5f);
                 // For material 10, the vertical shift depends on the whole-millimetre part of the
                 // height: up to 4 gives 44 dots, 5 to 9 gives 16, 10 to 11 gives 6, otherwise 0. A
                 // height of 4.9 therefore falls in the first band.
                 if ((int)PrintSetting.MaterialHeightmm <= 4) 
                 {
-                    Ybias = 44;
+                    yBias = 44;
                 }
                 else if ((int)PrintSetting.MaterialHeightmm > 4 && (int)PrintSetting.MaterialHeightmm <= 9)
                 {
-                    Ybias = 16;
+                    yBias = 16;
                 }
                 else if((int)PrintSetting.MaterialHeightmm > 9 && (int)PrintSetting.MaterialHeightmm < 12)
                 {
-                    Ybias = 6;
+                    yBias = 6;
                 }
                 else
                 {
-                    Ybias = 0;
+                    yBias = 0;
                 }
-                startY = (bmpSrc.Height - bmpPrint.Height) / 2 + PrintSetting.OffsetV + Ybias;
+                startY = (bmpSrc.Height - bmpPrint.Height) / 2 + PrintSetting.OffsetV + yBias;
 
             }
             else
@@ -614,9 +614,9 @@ namespace Vellevia.UsbDev
                     _nColumnLeftCount -= nLen;
                     _btBuf[4] = (byte)nLen;
                     _btBuf[5] = (byte)(nLen >> 8);
-                    byte[] Colmn_bytes = _imgCnvt.GetBytes(240, _nCurrentColumnIndex, nLen);
-                    Array.Copy(Colmn_bytes, 0, _btBuf, 14, Colmn_bytes.Length);
-                    realLen += Colmn_bytes.Length;
+                    byte[] columnBytes = _imgCnvt.GetBytes(240, _nCurrentColumnIndex, nLen);
+                    Array.Copy(columnBytes, 0, _btBuf, 14, columnBytes.Length);
+                    realLen += columnBytes.Length;
                     _nCurrentColumnIndex += nLen;
                 }
                 else
@@ -630,9 +630,9 @@ namespace Vellevia.UsbDev
                     }
                     _btBuf[4] = (byte)_nColumnLeftCount;
                     _btBuf[5] = (byte)(_nColumnLeftCount >> 8);
-                    byte[] Colmn_bytes = _imgCnvt.GetBytes(240, _nCurrentColumnIndex, _nColumnLeftCount);
-                    Array.Copy(Colmn_bytes, 0, _btBuf, 14, Colmn_bytes.Length);
-                    realLen += Colmn_bytes.Length;
+                    byte[] columnBytes = _imgCnvt.GetBytes(240, _nCurrentColumnIndex, _nColumnLeftCount);
+                    Array.Copy(columnBytes, 0, _btBuf, 14, columnBytes.Length);
+                    realLen += columnBytes.Length;
                     _nCurrentColumnIndex += _nColumnLeftCount;
                 }
                 // Packet header: bytes 0-1 hold the checksum, 2-3 the page flag bits, 4-5 the
@@ -671,7 +671,6 @@ namespace Vellevia.UsbDev
                 }
                 _btBuf[0] = (byte)checkSum;
                 _btBuf[1] = (byte)(checkSum >> 8);
-                byte[] answer = new byte[4];
                 byte cmd = 0x5a;
                 ushort len = (ushort)realLen;
                 byte[] buf = new byte[len];
@@ -894,7 +893,6 @@ namespace Vellevia.UsbDev
                         // 4096-byte array, so a batch of 8 is 32768 bytes before compression and
                         // must shrink to 4096 or less.
                         int length = Math.Min(bufferMAXCount, bufferList.Count);
-                        int iTransferCount = length;
                         bool isReturn = false;
                         do
                         {
@@ -1037,8 +1035,8 @@ namespace Vellevia.UsbDev
                     _btBuf = new byte[BufLength];
                     _btBuf[4] = (byte)nColumCount;
                     _btBuf[5] = (byte)((uint)nColumCount >> 8);
-                    byte[] array2 = _imgCnvt.GetBytes(240, nLen * i, nColumCount);
-                    Array.Copy(array2, 0, _btBuf, 14, array2.Length);
+                    byte[] columnBytes = _imgCnvt.GetBytes(240, nLen * i, nColumCount);
+                    Array.Copy(columnBytes, 0, _btBuf, 14, columnBytes.Length);
                     Array.Copy(xPageBit.ToBtyeArray(1), 0, _btBuf, 2, 2);
                     _btBuf[6] = (byte)data_len_perColumn;
                     _btBuf[8] = 1;
@@ -1265,8 +1263,8 @@ namespace Vellevia.UsbDev
             this.ShowInTaskbar = false;
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "打印";
-            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.frmPrintCrt_FormClosing);
-            this.Load += new System.EventHandler(this.Form1_Load);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.frmLibUsbPrintCrt_FormClosing);
+            this.Load += new System.EventHandler(this.frmLibUsbPrintCrt_Load);
             this.ResumeLayout(false);
             this.PerformLayout();
 
