@@ -12,7 +12,7 @@ namespace Vellevia.UsbDev
     public class frmPrintCrt : Form
     {
         /// <summary>
-        /// These are bound in Form1_Load and invoked through BeginInvoke from the worker thread, so
+        /// These are bound in frmPrintCrt_Load and invoked through BeginInvoke from the worker thread, so
         /// control updates run on the UI thread.
         /// </summary>
         public delegate void UpdateMessage(string state, string error);
@@ -52,11 +52,11 @@ namespace Vellevia.UsbDev
         {
             // The count shown is this run's count plus pages from earlier runs. A value above the
             // displayed total or below 0 leaves the box unchanged.
-            int num1 = int.Parse(msg) + _nPrintedPageCount;
-            int num2 = int.Parse(PrtContIn.Text);
-            if (num1 <= num2 && num1 >= 0)
+            int count = int.Parse(msg) + _nPrintedPageCount;
+            int pageCount = int.Parse(PrtContIn.Text);
+            if (count <= pageCount && count >= 0)
             {
-                PrtCntEdit.Text = num1.ToString();
+                PrtCntEdit.Text = count.ToString();
             }
             System.Windows.Forms.Application.DoEvents();
         }
@@ -131,7 +131,7 @@ namespace Vellevia.UsbDev
         /// <summary>
         /// The worker running DoPrint, started by timerStart_Tick.
         /// </summary>
-        private System.Threading.Thread ssthread = null;
+        private System.Threading.Thread _thPrint = null;
         /// <summary>
         /// Per-page column progress, reset by InitImageData.
         /// </summary>
@@ -215,7 +215,7 @@ namespace Vellevia.UsbDev
             }
         }
 
-        private void Form1_Load(object sender, EventArgs e)
+        private void frmPrintCrt_Load(object sender, EventArgs e)
         {
             updateMessage = UpdateMessageMethod;
             updateBtn = UpdateBtnMethod;
@@ -233,9 +233,9 @@ namespace Vellevia.UsbDev
             try
             {
                 _bCancelled = true;
-                if (ssthread != null)
+                if (_thPrint != null)
                 {
-                    ssthread.Join();
+                    _thPrint.Join();
                 }
                 StopPrint();
                 Reposition();
@@ -253,7 +253,7 @@ namespace Vellevia.UsbDev
         private void picReDo_Click(object sender, EventArgs e)
         {
             // An error shown while the worker still prints does not start a second one.
-            if (ssthread != null && ssthread.IsAlive)
+            if (_thPrint != null && _thPrint.IsAlive)
             {
                 return;
             }
@@ -280,11 +280,11 @@ namespace Vellevia.UsbDev
 
         private void timerStart_Tick(object sender, EventArgs e)
         {
-            // The timer is disabled first so that one tick starts one worker. Only Form1_Load and
+            // The timer is disabled first so that one tick starts one worker. Only frmPrintCrt_Load and
             // the continue button enable it again. The new thread is a foreground thread, so it
             // keeps the process alive until DoPrint returns.
             timerStart.Enabled = false;
-            ssthread = new System.Threading.Thread(delegate ()
+            _thPrint = new System.Threading.Thread(delegate ()
             {
 
                 try
@@ -306,7 +306,7 @@ namespace Vellevia.UsbDev
                 }
 
             });
-            ssthread.Start();
+            _thPrint.Start();
         }
 
         #endregion
@@ -694,9 +694,8 @@ namespace Vellevia.UsbDev
             // sent.
             lock(this) { 
                 System.Windows.Forms.Application.DoEvents();
-            ushort totalPack = 508;
+            ushort packetDataLen = 508;
             int nIn = 22;
-            int nBuflen2 = this.PrintSetting.MaxDotValue / 8;
             _btBuf.Initialize();
             // Columns per chunk are the 16384-byte buffer minus the 22-byte header, divided by the
             // bytes per column. With MaxDotValue 96 that is 16362 / 12 = 1363 columns (16356
@@ -711,13 +710,13 @@ namespace Vellevia.UsbDev
             {
                 _nColumnLeftCount = _nColumnLeftCount - nColT;
                 nCol = (ushort)nColT;
-                byte[] TTemp = _imgCnvt.GetBytes(240, _nCurrentColumnIndex, nCol);
-                if (TTemp != null)
+                byte[] imgData = _imgCnvt.GetBytes(240, _nCurrentColumnIndex, nCol);
+                if (imgData != null)
                 {
                     // Array.Copy throws if GetBytes returns more than BufLength - 22 bytes. A null
                     // result sends only the header with the column count.
-                    System.Array.Copy(TTemp, 0, _btBuf, nIn, TTemp.Length);
-                    nIn += TTemp.Length;
+                    System.Array.Copy(imgData, 0, _btBuf, nIn, imgData.Length);
+                    nIn += imgData.Length;
                 }
                 _nCurrentColumnIndex += nCol;
             }
@@ -725,22 +724,22 @@ namespace Vellevia.UsbDev
             {
                 nCol = (ushort)(_nColumnLeftCount);
 
-                byte[] TTemp = _imgCnvt.GetBytes(240, _nCurrentColumnIndex, nCol);
-                if (TTemp != null)
+                byte[] imgData = _imgCnvt.GetBytes(240, _nCurrentColumnIndex, nCol);
+                if (imgData != null)
                 {
-                    System.Array.Copy(TTemp, 0, _btBuf, nIn, TTemp.Length);
-                    nIn = nIn + TTemp.Length;
+                    System.Array.Copy(imgData, 0, _btBuf, nIn, imgData.Length);
+                    nIn = nIn + imgData.Length;
                 }
                 _nCurrentColumnIndex += nCol;
             }
 
             
-                byte[] pTemp;
+                byte[] colArray;
                 // Bytes 8–9 hold this chunk's column count, low byte first on the little-endian
                 // platforms .NET Framework runs on.
-                pTemp = BitConverter.GetBytes(nCol);
-                _btBuf[8] = pTemp[0];
-                _btBuf[9] = pTemp[1];
+                colArray = BitConverter.GetBytes(nCol);
+                _btBuf[8] = colArray[0];
+                _btBuf[9] = colArray[1];
             _btBuf[0] = 1;
             _btBuf[1] = 0;
             _btBuf[2] = 0;
@@ -886,36 +885,36 @@ namespace Vellevia.UsbDev
             // bytes of _btBuf after a 4-byte header. A full chunk of 1363 columns gives nIn = 22 +
             // 16356 = 16378, which is 33 packets. A 590-column page at 12 bytes per column gives
             // nIn = 7102, which is 14 packets, the last carrying 498 bytes.
-            int size = (nIn + totalPack - 1) / totalPack;
+            int packetCount = (nIn + packetDataLen - 1) / packetDataLen;
             ushort CurPos = 0;
             byte[] dBulk = new Byte[512];
-            byte[] BackForOut = new Byte[4];
+            byte[] reply = new Byte[4];
 
             dBulk[0] = 1;
             // From here until every return, SendCmd refuses every command except CMD_BUF_FULL.
             // That includes status polls and StopPrint from the UI thread.
             isTransferdata = true;
-            for (int i = 0; i < size; i++)
+            for (int i = 0; i < packetCount; i++)
             {
 
                 // Byte 0 of the packet header is always 1 and byte 1 is a sequence number that
                 // wraps at 64. Bytes 2–3 are the byte offset into _btBuf, low byte first. The
                 // largest offset, 32 × 508 = 16256, fits in the ushort.
                 dBulk[1] = (byte)(i % 64);
-                CurPos = (ushort)(totalPack * i);
+                CurPos = (ushort)(packetDataLen * i);
                 dBulk[2] = (byte)CurPos;
                 dBulk[3] = (byte)(CurPos >> 8);
-                if ((i + 1) * totalPack < nIn)
+                if ((i + 1) * packetDataLen < nIn)
                 {
-                    Array.Copy(_btBuf, 508 * i, dBulk, 4, totalPack);
+                    Array.Copy(_btBuf, packetDataLen * i, dBulk, 4, packetDataLen);
                 }
                 else
                 {
                     // The last packet copies only the nIn - i*508 bytes still owed and zero-fills
                     // the rest. Bytes left in _btBuf by an earlier, longer chunk are therefore
                     // never sent.
-                    int nLeft = nIn - i * totalPack;
-                    Array.Copy(_btBuf, 508 * i, dBulk, 4, nLeft);
+                    int nLeft = nIn - i * packetDataLen;
+                    Array.Copy(_btBuf, packetDataLen * i, dBulk, 4, nLeft);
                     nLeft += 4;
                     for (; nLeft < 512; nLeft++)
                     {
@@ -933,7 +932,7 @@ namespace Vellevia.UsbDev
                 // Each packet waits for a 4-byte reply before the next one is written. A write or
                 // read failure returns 2 and clears isTransferdata, so SendCmd accepts commands
                 // again.
-                if (UsbCtrlFunc.BulkRead(hdev, BackForOut, 4, 500) < 0)
+                if (UsbCtrlFunc.BulkRead(hdev, reply, 4, 500) < 0)
                 {
                     isTransferdata = false;
                     SetMsg(string.Empty, Langage.Equals("zh-CN") ? "读错误!" : "Read error!");
@@ -972,16 +971,16 @@ namespace Vellevia.UsbDev
             _nColumnLeftCount = _nColumnTotalCount;
             _nCurrentColumnIndex = 0;
             // 32bppArgb, as frmLibUsbPrintCrt: libgdiplus (Mono) corrupts memory when SetImg rotates a 24bpp bitmap that was drawn on.
-            Bitmap bmpPrint2 = new Bitmap(_nColumnTotalCount, this.PrintSetting.MaxDotValue, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
-            Graphics graphics = Graphics.FromImage(bmpPrint2);
+            Bitmap canvas = new Bitmap(_nColumnTotalCount, this.PrintSetting.MaxDotValue, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+            Graphics graphics = Graphics.FromImage(canvas);
             graphics.Clear(Color.White);
             // The image is centred on the canvas, plus the user offsets. Materials 4–9 are aligned
             // to the bottom edge instead and keep only the vertical offset. Negative positions are
             // clamped to 0, and an image larger than the canvas is clipped on the right or bottom.
-            int x = (int)((bmpPrint2.Width - bmpPrint.Width) / 2f + 0.5f + this.PrintSetting.OffsetH);
-            int y = (int)((bmpPrint2.Height - bmpPrint.Height) / 2 + 0.5f + this.PrintSetting.OffsetV);
+            int x = (int)((canvas.Width - bmpPrint.Width) / 2f + 0.5f + this.PrintSetting.OffsetH);
+            int y = (int)((canvas.Height - bmpPrint.Height) / 2 + 0.5f + this.PrintSetting.OffsetV);
             if (this.PrintSetting.MaterialCode > 3 && this.PrintSetting.MaterialCode < 10)
-                y = bmpPrint2.Height - bmpPrint.Height + this.PrintSetting.OffsetV;
+                y = canvas.Height - bmpPrint.Height + this.PrintSetting.OffsetV;
 
             if (x < 0) x = 0;
             if (y < 0) y = 0;
@@ -995,7 +994,7 @@ namespace Vellevia.UsbDev
 
             // Transfer reads columns from the converter by _nCurrentColumnIndex, so this must run
             // before the first Transfer of each page.
-            this._imgCnvt.SetImg(bmpPrint2);
+            this._imgCnvt.SetImg(canvas);
             GC.Collect();
         }
 
@@ -1344,7 +1343,7 @@ namespace Vellevia.UsbDev
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "打印";
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.frmPrintCrt_FormClosing);
-            this.Load += new System.EventHandler(this.Form1_Load);
+            this.Load += new System.EventHandler(this.frmPrintCrt_Load);
             this.ResumeLayout(false);
             this.PerformLayout();
 
