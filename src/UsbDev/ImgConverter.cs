@@ -206,19 +206,19 @@ namespace Vellevia.UsbDev
 
             // Each row is packed into ceil(width / 8) bytes, least significant bit first. Width
             // 203 gives 26 bytes, and pixel 10 sets bit 2 of byte 1.
-            int nBytePerByte = (int)((_szBmp.Width + 7) / 8);
-            byte[] btData = new byte[nBytePerByte * nCnt];
-            if (btData == null || btData.Length != nBytePerByte * nCnt)
+            int nBytePerRow = (_szBmp.Width + 7) / 8;
+            byte[] btData = new byte[nBytePerRow * nCnt];
+            if (btData == null || btData.Length != nBytePerRow * nCnt)
             {
                 return null;
             }
 
-            byte[] btDataTemp = new byte[_nStride * nCnt];
+            byte[] btRowData = new byte[_nStride * nCnt];
             try
             {
                 // This throws, and so returns null, when the rows run past the buffer or when
                 // _btData is null after Dispose.
-                Array.Copy(_btData, _nStride * nIndex, btDataTemp, 0, btDataTemp.Length);
+                Array.Copy(_btData, _nStride * nIndex, btRowData, 0, btRowData.Length);
             }
             catch
             {
@@ -234,11 +234,11 @@ namespace Vellevia.UsbDev
                     // Each pixel is blue, green, red, alpha in memory.
                     // The weights sum to 1.00, so gray stays within 0–255. A pixel is marked when
                     // gray is below threshold, so a higher threshold marks more pixels.
-                    nGray = (int)(0.30 * btDataTemp[i * _nStride + 4 * (x) + 2] + 0.59 * btDataTemp[i * _nStride + 4 * (x) + 1] +
-                     0.11 * btDataTemp[i * _nStride + 4 * (x)]);
+                    nGray = (int)(0.30 * btRowData[i * _nStride + 4 * (x) + 2] + 0.59 * btRowData[i * _nStride + 4 * (x) + 1] +
+                     0.11 * btRowData[i * _nStride + 4 * (x)]);
                     if (nGray < threshold)
                     {
-                        btData[i * nBytePerByte + x / 8] |= (byte)(1 << (x % 8));
+                        btData[i * nBytePerRow + x / 8] |= (byte)(1 << (x % 8));
 
                         if (bGetBegin)
                         {
@@ -266,17 +266,17 @@ namespace Vellevia.UsbDev
             // allocation throw.
             nCnt = Math.Min(_szBmp.Height - nIndex, nCnt);
 
-            int nBytePerByte = (int)((_szBmp.Width + 7) / 8);
-            byte[] btData = new byte[nBytePerByte * nCnt];
-            if (btData == null || btData.Length != nBytePerByte * nCnt)
+            int nBytePerRow = (_szBmp.Width + 7) / 8;
+            byte[] btData = new byte[nBytePerRow * nCnt];
+            if (btData == null || btData.Length != nBytePerRow * nCnt)
             {
                 return null;
             }
 
-            byte[] btDataTemp = new byte[_nStride * nCnt];
+            byte[] btRowData = new byte[_nStride * nCnt];
             try
             {
-                Array.Copy(_btData, _nStride * nIndex, btDataTemp, 0, btDataTemp.Length);
+                Array.Copy(_btData, _nStride * nIndex, btRowData, 0, btRowData.Length);
             }
             catch
             {
@@ -288,11 +288,11 @@ namespace Vellevia.UsbDev
             {
                 for (int x = 0; x < _szBmp.Width; x++)
                 {
-                    nGray = (int)(0.30 * btDataTemp[i * _nStride + 4 * x + 2] + 0.59 * btDataTemp[i * _nStride + 4 * x + 1] +
-                     0.11 * btDataTemp[i * _nStride + 4 * x]);
+                    nGray = (int)(0.30 * btRowData[i * _nStride + 4 * x + 2] + 0.59 * btRowData[i * _nStride + 4 * x + 1] +
+                     0.11 * btRowData[i * _nStride + 4 * x]);
                     if (nGray < threshold)
                     {
-                        btData[i * nBytePerByte + x / 8] |= (byte)(1 << (x % 8));
+                        btData[i * nBytePerRow + x / 8] |= (byte)(1 << (x % 8));
                     }
                 }
             }
@@ -308,17 +308,17 @@ namespace Vellevia.UsbDev
         {
             nCnt = Math.Min(_szBmp.Height - nIndex, nCnt);
 
-            int nBytePerByte = (int)((_szBmp.Width + 7) / 8);
-            byte[] btData = new byte[nBytePerByte * nCnt];
-            if (btData == null || btData.Length != nBytePerByte * nCnt)
+            int nBytePerRow = (_szBmp.Width + 7) / 8;
+            byte[] btData = new byte[nBytePerRow * nCnt];
+            if (btData == null || btData.Length != nBytePerRow * nCnt)
             {
                 return null;
             }
 
-            byte[] btDataTemp = new byte[_nStride * nCnt];
+            byte[] btRowData = new byte[_nStride * nCnt];
             try
             {
-                Array.Copy(_btData, _nStride * nIndex, btDataTemp, 0, btDataTemp.Length);
+                Array.Copy(_btData, _nStride * nIndex, btRowData, 0, btRowData.Length);
             }
             catch
             {
@@ -329,13 +329,13 @@ namespace Vellevia.UsbDev
             {
                 for (int x = 0; x < _szBmp.Width; x++)
                 {
-                    Color clrSrc = Color.FromArgb(btDataTemp[i * _nStride + 4 * x + 2], btDataTemp[i * _nStride + 4 * x + 1], btDataTemp[i * _nStride + 4 * x]);
+                    Color clrSrc = Color.FromArgb(btRowData[i * _nStride + 4 * x + 2], btRowData[i * _nStride + 4 * x + 1], btRowData[i * _nStride + 4 * x]);
                     // Each of R, G and B must lie within 13 of clr; alpha is not compared. For clr
                     // (200, 0, 0), a pixel (213, 5, 0) matches but (214, 0, 0) does not.
                     if (Math.Abs(clrSrc.R - clr.R) <= 13 && Math.Abs(clrSrc.G - clr.G) <= 13 &&
                         Math.Abs(clrSrc.B - clr.B) <= 13)
                     {
-                        btData[i * nBytePerByte + x / 8] |= (byte)(1 << (x % 8));
+                        btData[i * nBytePerRow + x / 8] |= (byte)(1 << (x % 8));
                     }
                 }
             }
@@ -472,8 +472,8 @@ namespace Vellevia.UsbDev
         /// <returns></returns>
         public static Rectangle GetColorRect(Bitmap sourceImage, Color targetColor)
         {
-            // Matching is on exact ARGB. cMaxi and cMaxj start at the image size and shrink to the
-            // first matching column and row, while cMini and cMinj grow to the last. Width is last
+            // Matching is on exact ARGB. left and top start at the image size and shrink to the
+            // first matching column and row, while right and bottom grow to the last. Width is last
             // minus first, so a single matching pixel gives a 0×0 rectangle at that pixel.
             // GetPixel runs once per pixel.
             Rectangle rectMatching = new Rectangle(0, 0, 0, 0);
@@ -482,10 +482,10 @@ namespace Vellevia.UsbDev
             // rectangle at the origin.
             if (sourceImage != null && sourceImage.Width > 0 && sourceImage.Height > 0)
             {
-                int cMaxi = sourceImage.Width;
-                int cMaxj = sourceImage.Height;
-                int cMini = 0;
-                int cMinj = 0;
+                int left = sourceImage.Width;
+                int top = sourceImage.Height;
+                int right = 0;
+                int bottom = 0;
 
                 Color pixel = System.Drawing.Color.Black;
                 for (int i = 0; i < sourceImage.Width; i++)
@@ -496,31 +496,31 @@ namespace Vellevia.UsbDev
 
                         if (pixel.A == targetColor.A && pixel.B == targetColor.B && pixel.G == targetColor.G && pixel.R == targetColor.R)
                         {
-                            if (i < cMaxi)
+                            if (i < left)
                             {
-                                cMaxi = i;
+                                left = i;
                             }
 
-                            if (j < cMaxj)
+                            if (j < top)
                             {
-                                cMaxj = j;
+                                top = j;
                             }
 
-                            if (i > cMini)
+                            if (i > right)
                             {
-                                cMini = i;
+                                right = i;
                             }
 
-                            if (j > cMinj)
+                            if (j > bottom)
                             {
-                                cMinj = j;
+                                bottom = j;
                             }
                         }
                     }
                 }
-                if (cMaxi < sourceImage.Width)
+                if (left < sourceImage.Width)
                 {
-                    rectMatching = new Rectangle(cMaxi, cMaxj, cMini - cMaxi, cMinj - cMaxj);
+                    rectMatching = new Rectangle(left, top, right - left, bottom - top);
                 }
             }
 
