@@ -50,15 +50,15 @@ namespace Vellevia.UsbDev
         public string SelectDevice()
         {
             //ShowDialog对话框对象
-            SelectBluetoothDeviceDialog dig = new SelectBluetoothDeviceDialog();
-            dig.ShowRemembered = true;
-            dig.ShowAuthenticated = true;
-            dig.ShowUnknown = true;
-            if (dig.ShowDialog() == DialogResult.OK)
+            SelectBluetoothDeviceDialog dialog = new SelectBluetoothDeviceDialog();
+            dialog.ShowRemembered = true;
+            dialog.ShowAuthenticated = true;
+            dialog.ShowUnknown = true;
+            if (dialog.ShowDialog() == DialogResult.OK)
             {
-                deviceAddress = dig.SelectedDevice.DeviceAddress;
+                deviceAddress = dialog.SelectedDevice.DeviceAddress;
                 // The name is trimmed so IsTP compares prefixes without leading spaces.
-                deviceName = dig.SelectedDevice.DeviceName.Trim();
+                deviceName = dialog.SelectedDevice.DeviceName.Trim();
                 return deviceName;
             }
             else
@@ -119,8 +119,7 @@ namespace Vellevia.UsbDev
                     return 0;
                 // May return fewer bytes than asked for; 0 means nothing read, closed stream or an
                 // error.
-                int rlen = peerStream.Read(data, offset, cnt);
-                return rlen;
+                return peerStream.Read(data, offset, cnt);
             }
             catch
             {

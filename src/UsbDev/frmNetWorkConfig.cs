@@ -89,7 +89,7 @@ namespace Vellevia.UsbDev
             }
         }
 
-        private void frmWebPrintCrt_Load(object sender, EventArgs e)
+        private void frmNetWorkConfig_Load(object sender, EventArgs e)
         {
             string ip = ShareMemery.NetWorkIP;
             if (IsIPAddress(ip))
@@ -168,7 +168,7 @@ namespace Vellevia.UsbDev
             this.ShowInTaskbar = false;
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "填写打印机IP";
-            this.Load += new System.EventHandler(this.frmWebPrintCrt_Load);
+            this.Load += new System.EventHandler(this.frmNetWorkConfig_Load);
             this.ResumeLayout(false);
             this.PerformLayout();
         }
