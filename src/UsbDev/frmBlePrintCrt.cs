@@ -824,7 +824,7 @@ namespace Vellevia.UsbDev
                 int iLength = 14;
                 // 500 payload bytes per packet; each packet frame adds its own 6-byte header.
                 int iEveTrans = 500;//BL86460BT 每次发送512个字节在pc上无问题
-                int iColTotal = PrintSetting.MaxDotValue / 8;
+                int iBytesPerCol = PrintSetting.MaxDotValue / 8;
                 _btBuf.Initialize();//清空发送数据
                                     //[0x00][0x01]
                 PAGE_REG_BITS pageRegBits = new PAGE_REG_BITS();
@@ -865,7 +865,7 @@ namespace Vellevia.UsbDev
                 }
 
                 Array.Copy(pageRegBits.ToBtyeArray(0), 0, _btBuf, 2, 2);//[0x02][0x03]
-                _btBuf[6] = (byte)iColTotal;
+                _btBuf[6] = (byte)iBytesPerCol;
                 _btBuf[8] = 1;//[0x06][0x07][0x08][0x09][0x0A][0x0B][0x0C][0x0D]
                 _btBuf[9] = 0;
                 _btBuf[10] = 1;
@@ -890,10 +890,10 @@ namespace Vellevia.UsbDev
                 {
                     check += _btBuf[i];
                 }
-                ushort k = (ushort)(len / 256);
-                if (k > 0)
+                ushort blockCount = (ushort)(len / 256);
+                if (blockCount > 0)
                 {
-                    for (int i = 0; i < k; i++)
+                    for (int i = 0; i < blockCount; i++)
                     {
                         check += _btBuf[(i + 1) * 256 - 1];
                     }
@@ -1442,7 +1442,6 @@ namespace Vellevia.UsbDev
                 // This family's header is 22 bytes: 8 fixed bytes, 2 bytes of column count, and a
                 // 12-byte mask.
                 int iLength = 22;
-                int iColTotal = PrintSetting.MaxDotValue / 8;
                 _btBuf.Initialize();//清空发送数据
                 // (4096 − 22) / 12 = 339 columns, so a full chunk is 22 + 4068 = 4090 bytes.
                 int imaxCount = (BufLength - 22) / (PrintSetting.MaxDotValue / 8);

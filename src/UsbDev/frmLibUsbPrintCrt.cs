@@ -608,16 +608,16 @@ namespace Vellevia.UsbDev
                 // Columns per packet are limited by how many column strips fit in 4074 bytes. With
                 // MaxDotValue 128 that is 16 bytes per column, giving 254 columns and 4064 data
                 // bytes, plus the 14-byte header: 4078 of 4096.
-                int nLen = (4074 / (PrintSetting.MaxDotValue / 8));
-                if (_nColumnLeftCount > nLen )
+                int nColsPerPacket = (4074 / (PrintSetting.MaxDotValue / 8));
+                if (_nColumnLeftCount > nColsPerPacket )
                 {
-                    _nColumnLeftCount -= nLen;
-                    _btBuf[4] = (byte)nLen;
-                    _btBuf[5] = (byte)(nLen >> 8);
-                    byte[] columnBytes = _imgCnvt.GetBytes(240, _nCurrentColumnIndex, nLen);
+                    _nColumnLeftCount -= nColsPerPacket;
+                    _btBuf[4] = (byte)nColsPerPacket;
+                    _btBuf[5] = (byte)(nColsPerPacket >> 8);
+                    byte[] columnBytes = _imgCnvt.GetBytes(240, _nCurrentColumnIndex, nColsPerPacket);
                     Array.Copy(columnBytes, 0, _btBuf, 14, columnBytes.Length);
                     realLen += columnBytes.Length;
-                    _nCurrentColumnIndex += nLen;
+                    _nCurrentColumnIndex += nColsPerPacket;
                 }
                 else
                 {
@@ -995,10 +995,10 @@ namespace Vellevia.UsbDev
                 // Bytes per column come from the converter's image width, rounded up to whole
                 // bytes.
                 int data_len_perColumn = (_imgCnvt.ImageSize.Width + 7) / 8;
-                int nLen = (4074 / (PrintSetting.MaxDotValue / 8));
+                int nColsPerPacket = (4074 / (PrintSetting.MaxDotValue / 8));
                 // Packets per page are rounded up. For example, 590 columns at 254 per packet give
                 // 3 packets of 254, 254 and 82 columns.
-                bufferCountImage = (_nColumnTotalCount + nLen - 1) / nLen;
+                bufferCountImage = (_nColumnTotalCount + nColsPerPacket - 1) / nColsPerPacket;
                 bufferTotalCount += bufferCountImage;
 
                 for (int i = 0; i < bufferCountImage; ++i)
@@ -1023,11 +1023,11 @@ namespace Vellevia.UsbDev
                         {
                             xPageBit.PrtEnd = 1;
                         }
-                        nColumCount = _nColumnTotalCount - nLen * i;
+                        nColumCount = _nColumnTotalCount - nColsPerPacket * i;
                     }
                     else
                     {
-                        nColumCount = nLen;
+                        nColumCount = nColsPerPacket;
                     }
                     // A new array is needed for every packet because bufferList stores references.
                     // Reusing one array would leave every entry pointing at the last packet
@@ -1035,7 +1035,7 @@ namespace Vellevia.UsbDev
                     _btBuf = new byte[BufLength];
                     _btBuf[4] = (byte)nColumCount;
                     _btBuf[5] = (byte)((uint)nColumCount >> 8);
-                    byte[] columnBytes = _imgCnvt.GetBytes(240, nLen * i, nColumCount);
+                    byte[] columnBytes = _imgCnvt.GetBytes(240, nColsPerPacket * i, nColumCount);
                     Array.Copy(columnBytes, 0, _btBuf, 14, columnBytes.Length);
                     Array.Copy(xPageBit.ToBtyeArray(1), 0, _btBuf, 2, 2);
                     _btBuf[6] = (byte)data_len_perColumn;
