@@ -184,7 +184,7 @@ namespace Vellevia.TP.Editor
             //读寄存器：上位机：Head+CMD+Length+addr+count+Crc。（Head：0x5A3E，参数全部16进制。）
             UDP_Pack pack = new UDP_Pack();
             pack.Head = 0x5A3E;
-            pack.CMD = 0x0000;
+            pack.CMD = Constant.UDPCMD_READ_REG;
             pack.Length = 0x04;
             pack.Data = new byte[4];
             pack.Data[0] = (byte)(addr & 0xff);
@@ -220,7 +220,7 @@ namespace Vellevia.TP.Editor
             //写寄存器：上位机：Head+CMD+Length+addr+count+Data+Crc。
             UDP_Pack pack = new UDP_Pack();
             pack.Head = 0x5A3E;
-            pack.CMD = 0x0001;
+            pack.CMD = Constant.UDPCMD_WRIET_REG;
             pack.Length = 6;
             pack.Data = new byte[6];
             pack.Data[0] = (byte)(addr & 0xff);
@@ -258,7 +258,7 @@ namespace Vellevia.TP.Editor
             //写文件号和文件大小，然后重复读状态寄存器，0x80 表示忙
             UDP_Pack pack = new UDP_Pack();
             pack.Head = 0x5A3E;
-            pack.CMD = 0x100;
+            pack.CMD = Constant.UDPCMD_SET_WIRTE_FILE_ID;
             pack.Length = 6;
             pack.Data = new byte[6];
             pack.Data[0] = (byte)(fileId & 0xff);
@@ -287,7 +287,7 @@ namespace Vellevia.TP.Editor
                             {
                                 v -= 1;
                                 System.Threading.Thread.Sleep(1);
-                                READ_REG(0x7, 1, ref ccrecvdata);
+                                READ_REG(Constant.UDPADDR_STATE_VAL, 1, ref ccrecvdata);
                                 if(ccrecvdata.Data==null)
                                     System.Threading.Thread.Sleep(10);
                                 else
@@ -352,7 +352,7 @@ namespace Vellevia.TP.Editor
                 //分包发送，头 4byte 是起始地址，后 2byte 是数据长度
                 pack = new UDP_Pack();
                 pack.Head = 0x5A3E;
-                pack.CMD = 0x101;
+                pack.CMD = Constant.UDPCMD_WIRTE_FILE_DATA;
                 pack.Length = (ushort)(6+size);
                 pack.Data = new byte[6+size];
                 pack.Data[0] = (byte)(index & 0xff);
@@ -391,7 +391,7 @@ namespace Vellevia.TP.Editor
                    if (Interrupt)
                       return false;
 
-                    READ_REG(0x7, 1, ref wIsWeiteUnused);
+                    READ_REG(Constant.UDPADDR_STATE_VAL, 1, ref wIsWeiteUnused);
                 }
                 while ((wIsWeiteUnused.Data[0] & 0x80) == 0x80);
 
@@ -429,7 +429,7 @@ namespace Vellevia.TP.Editor
             //设置要读取的文件号
             UDP_Pack pack = new UDP_Pack();
             pack.Head = 0x5A3E;
-            pack.CMD = 0x102;
+            pack.CMD = Constant.UDPCMD_SET_READ_FLIE_ID;
             pack.Length = 2;
             pack.Data = new byte[2];
             pack.Data[0] = (byte)(fileId & 0xff);
@@ -519,7 +519,7 @@ namespace Vellevia.TP.Editor
                 int size = (i == (pagesize - 1)) ? (filebytes.Length - i * MAXPACKAGESIZE) : MAXPACKAGESIZE;
                 pack = new UDP_Pack();
                 pack.Head = 0x5A3E;
-                pack.CMD = 0x103;
+                pack.CMD = Constant.UDPCMD_READ_FILE_DATA;
                 pack.Length = 6;
                 pack.Data = new byte[6];
                 pack.Data[0] = (byte)(index & 0xff);
@@ -585,7 +585,7 @@ namespace Vellevia.TP.Editor
                 int size = (i == (pagesize - 1)) ? (filebytes.Length - i * MAXPACKAGESIZE) : MAXPACKAGESIZE;
                 pack = new UDP_Pack();
                 pack.Head = 0x5A3E;
-                pack.CMD = 0x105;
+                pack.CMD = Constant.UDPCMD_READ_FLASH;
                 pack.Length = 6;
                 pack.Data = new byte[6];
                 pack.Data[0] = (byte)(index & 0xff);
@@ -648,7 +648,7 @@ namespace Vellevia.TP.Editor
                 int size = (i == (pagesize - 1)) ? (totalSize - i * MAXPACKAGESIZE) : MAXPACKAGESIZE;
                 pack = new UDP_Pack();
                 pack.Head = 0x5A3E;
-                pack.CMD = 0x104;
+                pack.CMD = Constant.UDPCMD_WRITE_FLASH;
                 pack.Length = (ushort)(6 + size);
                 pack.Data = new byte[6 + size];
                 pack.Data[0] = (byte)(index & 0xff);
@@ -690,7 +690,7 @@ namespace Vellevia.TP.Editor
                         return false;
 
                     UdpUtil.Delay(1000);
-                    READ_REG(0x7, 1, ref ccrecvdata);
+                    READ_REG(Constant.UDPADDR_STATE_VAL, 1, ref ccrecvdata);
                 }
                 while ((ccrecvdata.Data[0] & 0x80) == 0x80);
 
