@@ -104,8 +104,7 @@ namespace Vellevia.TP.Editor
             file_Data.Bit_Bufs.Clear();
 
             sendLen = (ushort)byteArray.Length;
-            ushort fs = 0;
-            fs = (ushort)(BITBUF_SIZE_MAX / height);
+            ushort columnsPerBuf = (ushort)(BITBUF_SIZE_MAX / height);
             for (int i = 0, index = 0; i < file_Data.BitmapHeader.BMPBuf_Num; i++)
             {
                 buf_Size = sendLen > buf_Max ? buf_Max : sendLen;
@@ -117,7 +116,7 @@ namespace Vellevia.TP.Editor
                 sendbuf[2] = (byte)((b1 << 1) | (b2 << 2) | (b2 << 3) | ((byte)file_Data.CutConfig << 4));
                 sendbuf[3] = 1;   //旋转角度
 
-                ushort w = (ushort)(width > fs ? fs : width);
+                ushort w = (ushort)(width > columnsPerBuf ? columnsPerBuf : width);
                 width -= w;
                 sendbuf[4] = (byte)(w & 0xff);				    //图片横向点个数
                 sendbuf[5] = (byte)(w >> 8);				    
@@ -140,12 +139,12 @@ namespace Vellevia.TP.Editor
             }
 
             //6、生成文件总长度
-            int num = 0;
+            int bufTotalLen = 0;
             for(int i = 0; i < file_Data.Bit_Bufs.Count;i++)
             {
-                num += file_Data.Bit_Bufs[i].Length;
+                bufTotalLen += file_Data.Bit_Bufs[i].Length;
             }
-            file_Data.BitmapHeader.FileSize = 70 + 4 * file_Data.Bit_Bufs.Count + num;
+            file_Data.BitmapHeader.FileSize = 70 + 4 * file_Data.Bit_Bufs.Count + bufTotalLen;
 
             byte[] fileformat = Encoding.GetEncoding("gb2312").GetBytes("TP BMP File Format V1.00");
             //字符串格式{ "TP BMP File Format V1.00", 32 }
@@ -281,19 +280,19 @@ namespace Vellevia.TP.Editor
                             recvdata = parsed;
                         if ((parsed != null) && (recvdata.Crc == CRC_A001(recv))&&(recvdata.CMD == pack.CMD))
                         {
-                            UDP_Pack ccrecvdata = new UDP_Pack();
-                            int v = 1000;
+                            UDP_Pack statePack = new UDP_Pack();
+                            int triesLeft = 1000;
                             do
                             {
-                                v -= 1;
+                                triesLeft -= 1;
                                 System.Threading.Thread.Sleep(1);
-                                READ_REG(Constant.UDPADDR_STATE_VAL, 1, ref ccrecvdata);
-                                if(ccrecvdata.Data==null)
+                                READ_REG(Constant.UDPADDR_STATE_VAL, 1, ref statePack);
+                                if(statePack.Data==null)
                                     System.Threading.Thread.Sleep(10);
                                 else
                                     continue;
                             }
-                            while(((ccrecvdata.Data == null) || ((ccrecvdata.Data[0]& 0x80) == 0x80))&&(v>0));
+                            while(((statePack.Data == null) || ((statePack.Data[0]& 0x80) == 0x80))&&(triesLeft>0));
                             return true;
                         }
                     }
@@ -342,7 +341,7 @@ namespace Vellevia.TP.Editor
         {
             Interrupt = false;
             UDP_Pack pack ;
-            UDP_Pack wIsWeiteUnused;
+            UDP_Pack statePack;
             byte[] _recv;
             int pagenum = (bytedata.Length + MAXPACKAGESIZE-1) / MAXPACKAGESIZE;
             for (int i = 0; i < pagenum; i++)
@@ -383,17 +382,17 @@ namespace Vellevia.TP.Editor
                 if ((recvdata.Crc != CRC_A001(_recv)) || (recvdata.CMD != pack.CMD))
                     return false;
 
-                wIsWeiteUnused = new UDP_Pack();
-                wIsWeiteUnused.Data = new byte[2];
+                statePack = new UDP_Pack();
+                statePack.Data = new byte[2];
                 do
                 {
                    //中断写入操作
                    if (Interrupt)
                       return false;
 
-                    READ_REG(Constant.UDPADDR_STATE_VAL, 1, ref wIsWeiteUnused);
+                    READ_REG(Constant.UDPADDR_STATE_VAL, 1, ref statePack);
                 }
-                while ((wIsWeiteUnused.Data[0] & 0x80) == 0x80);
+                while ((statePack.Data[0] & 0x80) == 0x80);
 
                 //上报发送进度求百分比 = 当前发送/总次数*100
                 if (worker != null && worker.WorkerReportsProgress)
@@ -512,11 +511,11 @@ namespace Vellevia.TP.Editor
             //读文件:分包读取（包大小最大512 byte），起始地址 4 byte+数据长度 2 byte；crc 校验通过后再发送下一次读命令，直到读完文件。
             UDP_Pack pack;
             byte[] _recv;
-            int pagesize = (fileSize + MAXPACKAGESIZE - 1) / MAXPACKAGESIZE;
-            for (int i = 0; i < pagesize; i++)
+            int pagenum = (fileSize + MAXPACKAGESIZE - 1) / MAXPACKAGESIZE;
+            for (int i = 0; i < pagenum; i++)
             {
                 int index = i * MAXPACKAGESIZE;
-                int size = (i == (pagesize - 1)) ? (filebytes.Length - i * MAXPACKAGESIZE) : MAXPACKAGESIZE;
+                int size = (i == (pagenum - 1)) ? (filebytes.Length - i * MAXPACKAGESIZE) : MAXPACKAGESIZE;
                 pack = new UDP_Pack();
                 pack.Head = 0x5A3E;
                 pack.CMD = Constant.UDPCMD_READ_FILE_DATA;
@@ -555,7 +554,7 @@ namespace Vellevia.TP.Editor
                 //上报发送进度求百分比 = 当前发送/总次数*100
                 if (worker != null && worker.WorkerReportsProgress)
                 {
-                    worker.ReportProgress((i + 1) * 100 / pagesize);
+                    worker.ReportProgress((i + 1) * 100 / pagenum);
                 }
             }
             return true;
@@ -578,11 +577,11 @@ namespace Vellevia.TP.Editor
             //读 flash:分包读取（包大小最大512 byte），起始地址 4 byte+数据长度 2 byte；crc 校验通过后再发送下一次读命令。
             UDP_Pack pack;
             byte[] _recv;
-            int pagesize = (totalSize + MAXPACKAGESIZE - 1) / MAXPACKAGESIZE;
-            for (int i = 0; i < pagesize; i++)
+            int pagenum = (totalSize + MAXPACKAGESIZE - 1) / MAXPACKAGESIZE;
+            for (int i = 0; i < pagenum; i++)
             {
                 int index = i * MAXPACKAGESIZE + startAddr;
-                int size = (i == (pagesize - 1)) ? (filebytes.Length - i * MAXPACKAGESIZE) : MAXPACKAGESIZE;
+                int size = (i == (pagenum - 1)) ? (filebytes.Length - i * MAXPACKAGESIZE) : MAXPACKAGESIZE;
                 pack = new UDP_Pack();
                 pack.Head = 0x5A3E;
                 pack.CMD = Constant.UDPCMD_READ_FLASH;
@@ -624,7 +623,7 @@ namespace Vellevia.TP.Editor
                 //上报发送进度求百分比 = 当前发送/总次数*100
                 if (worker != null && worker.WorkerReportsProgress)
                 {
-                    worker.ReportProgress((i + 1) * 100 / pagesize);
+                    worker.ReportProgress((i + 1) * 100 / pagenum);
                 }
             }
             return true;
@@ -640,12 +639,12 @@ namespace Vellevia.TP.Editor
             //写 flash:分包发送，每包写完后重复读状态寄存器，0x80 表示忙
             UDP_Pack pack;
             byte[] _recv;
-            UDP_Pack ccrecvdata;
-            int pagesize = (totalSize + MAXPACKAGESIZE - 1) / MAXPACKAGESIZE;
-            for (int i = 0; i < pagesize; i++)
+            UDP_Pack statePack;
+            int pagenum = (totalSize + MAXPACKAGESIZE - 1) / MAXPACKAGESIZE;
+            for (int i = 0; i < pagenum; i++)
             {
                 int index = i * MAXPACKAGESIZE + startAddr;
-                int size = (i == (pagesize - 1)) ? (totalSize - i * MAXPACKAGESIZE) : MAXPACKAGESIZE;
+                int size = (i == (pagenum - 1)) ? (totalSize - i * MAXPACKAGESIZE) : MAXPACKAGESIZE;
                 pack = new UDP_Pack();
                 pack.Head = 0x5A3E;
                 pack.CMD = Constant.UDPCMD_WRITE_FLASH;
@@ -681,8 +680,8 @@ namespace Vellevia.TP.Editor
                 if ((recvdata.Crc != CRC_A001(_recv)) || (recvdata.CMD != pack.CMD))
                     return false;
 
-                ccrecvdata = new UDP_Pack();
-                ccrecvdata.Data = new byte[2];
+                statePack = new UDP_Pack();
+                statePack.Data = new byte[2];
                 do
                 {
                     //中断读入操作
@@ -690,14 +689,14 @@ namespace Vellevia.TP.Editor
                         return false;
 
                     UdpUtil.Delay(1000);
-                    READ_REG(Constant.UDPADDR_STATE_VAL, 1, ref ccrecvdata);
+                    READ_REG(Constant.UDPADDR_STATE_VAL, 1, ref statePack);
                 }
-                while ((ccrecvdata.Data[0] & 0x80) == 0x80);
+                while ((statePack.Data[0] & 0x80) == 0x80);
 
                 //上报发送进度求百分比 = 当前发送/总次数*100
                 if (worker != null && worker.WorkerReportsProgress)
                 {
-                    worker.ReportProgress((i + 1) * 100 / pagesize);
+                    worker.ReportProgress((i + 1) * 100 / pagenum);
                 }
             }
             return true;
@@ -710,25 +709,25 @@ namespace Vellevia.TP.Editor
         /// <returns></returns>
         public static ushort StreamCRC_A001(byte[] data)
         {
-            ushort len = 0xFFFF;
+            ushort crc = 0xFFFF;
             int i, j;
             byte ch;
             for (i = 0; i < data.Length; i++)
             {
                 ch = data[i];
-                len ^= ch;
+                crc ^= ch;
                 for (j = 0; j < 8; j++)
                 {
-                    if ((len & 1) > 0)
+                    if ((crc & 1) > 0)
                     {
-                        len >>= 1;
-                        len ^= 0xA001;
+                        crc >>= 1;
+                        crc ^= 0xA001;
                     }
                     else
-                        len >>= 1;
+                        crc >>= 1;
                 }
             }
-            return len;
+            return crc;
         }
 
 
@@ -739,25 +738,25 @@ namespace Vellevia.TP.Editor
         /// <returns></returns>
         public static ushort CRC_A001(byte[] data)
         {
-            ushort len = 0xFFFF;
+            ushort crc = 0xFFFF;
             int i, j;
             byte ch;
             for (i = 0; i < data.Length - 2; i++)
             {
                 ch = data[i];
-                len ^= ch;
+                crc ^= ch;
                 for (j = 0; j < 8; j++)
                 {
-                    if ((len & 1) > 0)
+                    if ((crc & 1) > 0)
                     {
-                        len >>= 1;
-                        len ^= 0xA001;
+                        crc >>= 1;
+                        crc ^= 0xA001;
                     }
                     else
-                        len >>= 1;
+                        crc >>= 1;
                 }
             }
-            return len;
+            return crc;
         }
 
         /// <summary>
@@ -1033,11 +1032,11 @@ namespace Vellevia.TP.Editor
         /// <returns></returns>
         public static byte[] BitmapToArray(Bitmap bitmap)
         {
-            var dpi = bitmap.Width;
+            var width = bitmap.Width;
 
             ImgConverter convert = new ImgConverter();
             convert.SetImg(bitmap);
-            return convert.GetBytes(240, 0, dpi);
+            return convert.GetBytes(240, 0, width);
         }
     }
 }
