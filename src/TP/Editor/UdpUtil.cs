@@ -111,7 +111,7 @@ namespace Vellevia.TP.Editor
                 {
                     udpSender.Receive(ref remoteIpEndPoint);
                 }
-                int sendSize = (UdpUtil.udpSender.Send(sendBytes, sendBytes.Length));
+                UdpUtil.udpSender.Send(sendBytes, sendBytes.Length);
                 return true;
             }
             catch
