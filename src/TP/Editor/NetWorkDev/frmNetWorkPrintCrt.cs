@@ -107,17 +107,17 @@ namespace Vellevia.TP.Editor.NetWorkDev
                 // closes the window.
                 if (jmsg["resultCode"].ToString() == "0")
                 {
-                    JObject ResultPrintResult = JsonConvert.DeserializeObject<JObject>(jmsg["resultValue"].ToString());
+                    JObject printResult = JsonConvert.DeserializeObject<JObject>(jmsg["resultValue"].ToString());
 
-                    if (ResultPrintResult != null)
+                    if (printResult != null)
                     {
                         // Progress, errors and completion are handled only once this job has no
                         // jobs queued ahead of it. Otherwise only the queue count is updated.
-                        if (ResultPrintResult["printQueueCount"].ToString() == "0")
+                        if (printResult["printQueueCount"].ToString() == "0")
                         {
                             // State "1" means the printer is idle. Abort stays disabled and
                             // polling goes on until another state arrives.
-                            if (ResultPrintResult["state"].ToString() == "1")//打印机状态空闲，不depend 排队数
+                            if (printResult["state"].ToString() == "1")//打印机状态空闲，不depend 排队数
                             {
                                 btnStopPrint.Enabled = false;
                                 return;
@@ -127,40 +127,40 @@ namespace Vellevia.TP.Editor.NetWorkDev
 
                             // State "6" means the job was discarded. Polling stops, and the button
                             // becomes Close so the user can leave the window.
-                            if (ResultPrintResult["state"].ToString() == "6")//任务被丢弃
+                            if (printResult["state"].ToString() == "6")//任务被丢弃
                             {
                                 checkTimer.Enabled = false;
                                 //关闭定时器
-                                if (ResultPrintResult["errorMsg"] != null && !string.IsNullOrWhiteSpace(ResultPrintResult["errorMsg"].ToString()))
+                                if (printResult["errorMsg"] != null && !string.IsNullOrWhiteSpace(printResult["errorMsg"].ToString()))
                                 {
-                                    lblmsg.Text = ResultPrintResult["errorMsg"].ToString();
+                                    lblmsg.Text = printResult["errorMsg"].ToString();
                                 }
                                 btnStopPrint.Text = CLOSE;
                                 return;
                             }
 
-                            PrtContQueue.Text = ResultPrintResult["printQueueCount"].ToString();
+                            PrtContQueue.Text = printResult["printQueueCount"].ToString();
 
                             // An error message takes priority over the progress description. If
                             // both are empty, the label keeps its previous text.
-                            if (ResultPrintResult["errorMsg"] != null && !string.IsNullOrWhiteSpace(ResultPrintResult["errorMsg"].ToString()))
+                            if (printResult["errorMsg"] != null && !string.IsNullOrWhiteSpace(printResult["errorMsg"].ToString()))
                             {
-                                lblmsg.Text = ResultPrintResult["errorMsg"].ToString();
+                                lblmsg.Text = printResult["errorMsg"].ToString();
                             }
                             else
                             {
-                                if (ResultPrintResult["printDes"] != null && !string.IsNullOrWhiteSpace(ResultPrintResult["printDes"].ToString()))
+                                if (printResult["printDes"] != null && !string.IsNullOrWhiteSpace(printResult["printDes"].ToString()))
                                 {
-                                    lblmsg.Text = ResultPrintResult["printDes"].ToString();
+                                    lblmsg.Text = printResult["printDes"].ToString();
                                 }
                             }
 
-                            PrtContIn.Text = ResultPrintResult["printPageTotalCount"].ToString();
-                            PrtCntEdit.Text = ResultPrintResult["devPrintedPageCount"].ToString();
+                            PrtContIn.Text = printResult["printPageTotalCount"].ToString();
+                            PrtCntEdit.Text = printResult["devPrintedPageCount"].ToString();
                             // State "4" ends polling. The window reports completion only when the
                             // printed count equals a positive total, for example 3 of 3. A result
                             // of 2 of 3 leaves the last message showing.
-                            if (ResultPrintResult["state"].ToString() == "4")
+                            if (printResult["state"].ToString() == "4")
                             {
                                 btnStopPrint.Text = CLOSE;
                                 checkTimer.Enabled = false;
@@ -174,7 +174,7 @@ namespace Vellevia.TP.Editor.NetWorkDev
                         }
                         else
                         {
-                            this.PrtContQueue.Text = ResultPrintResult["printQueueCount"].ToString();
+                            this.PrtContQueue.Text = printResult["printQueueCount"].ToString();
                         }
                     }
                 }
@@ -282,19 +282,19 @@ namespace Vellevia.TP.Editor.NetWorkDev
 
                 try
                 {
-                    JObject Result1 = JsonConvert.DeserializeObject<JObject>(json);
+                    JObject jmsg = JsonConvert.DeserializeObject<JObject>(json);
 
-                    if (Result1 != null)
+                    if (jmsg != null)
                     {
-                        if (Result1["resultCode"].ToString() == "0")//成功把任务提交到后台
+                        if (jmsg["resultCode"].ToString() == "0")//成功把任务提交到后台
                         {
                             // Polling starts only when the service accepts the job. Any other code
                             // leaves the window open with no timer running.
                             StartTimer();
                         }
-                        else if (Result1["resultCode"].ToString() == "-1")
+                        else if (jmsg["resultCode"].ToString() == "-1")
                         {
-                            MessageBox.Show(Result1["errorMsg"].ToString());
+                            MessageBox.Show(jmsg["errorMsg"].ToString());
                             this.Close();
                             return;
                         }
@@ -329,11 +329,11 @@ namespace Vellevia.TP.Editor.NetWorkDev
                 {
                     if (jmsg["resultCode"].ToString() == "0")
                     {
-                        JArray GetDevicePaths = JsonConvert.DeserializeObject<JArray>(jmsg["resultValue"].ToString());
-                        if (GetDevicePaths != null && GetDevicePaths.Count > 0)
+                        JArray devicePaths = JsonConvert.DeserializeObject<JArray>(jmsg["resultValue"].ToString());
+                        if (devicePaths != null && devicePaths.Count > 0)
                         {
                             // When more than one device is found, the first path is always used.
-                            devicePath = GetDevicePaths[0].ToString();
+                            devicePath = devicePaths[0].ToString();
                         }
                     }
                     else if (jmsg["resultCode"].ToString() == "-1")
@@ -364,43 +364,43 @@ namespace Vellevia.TP.Editor.NetWorkDev
         /// <summary>
         /// 返回打印对像属性
         /// </summary>
-        /// <param name="localPageDataTemp"></param>
+        /// <param name="localPageData"></param>
         /// <returns></returns>
-        private static List<SDKPrintPageDrawObject> getDrawObjects(LocalPageData localPageDataTemp)
+        private static List<SDKPrintPageDrawObject> getDrawObjects(LocalPageData localPageData)
         {
             List<SDKPrintPageDrawObject> drawObjects = new List<SDKPrintPageDrawObject>();
 
             // Both lines are put into one text object separated by "\n". The size is measured on
             // the combined text, so the height covers both lines.
-            if (localPageDataTemp.LineCount == 1)
+            if (localPageData.LineCount == 1)
             {
                 drawObjects.Add(new SDKPrintPageDrawObject()
                 {
-                    X = GetX(localPageDataTemp),
-                    Y = GetY(localPageDataTemp),
-                    Width = (int)GetFontWidth(localPageDataTemp.FontSize, localPageDataTemp.FontName, localPageDataTemp.FirstLineText),
-                    Height = (int)GetFontHeight(localPageDataTemp.FontSize, localPageDataTemp.FontName, localPageDataTemp.FirstLineText),
-                    Content = localPageDataTemp.FirstLineText,
-                    FontName = GetFontName(localPageDataTemp.FontName),
+                    X = GetX(localPageData),
+                    Y = GetY(localPageData),
+                    Width = (int)GetFontWidth(localPageData.FontSize, localPageData.FontName, localPageData.FirstLineText),
+                    Height = (int)GetFontHeight(localPageData.FontSize, localPageData.FontName, localPageData.FirstLineText),
+                    Content = localPageData.FirstLineText,
+                    FontName = GetFontName(localPageData.FontName),
                     FontStyle = 1,
-                    Align = GetAlign(localPageDataTemp.Align),
-                    FontSize = localPageDataTemp.FontSize,
+                    Align = GetAlign(localPageData.Align),
+                    FontSize = localPageData.FontSize,
                     Format = "TEXT"
                 });
             }
-            else if (localPageDataTemp.LineCount == 2)
+            else if (localPageData.LineCount == 2)
             {
                 drawObjects.Add(new SDKPrintPageDrawObject()
                 {
-                    X = GetX(localPageDataTemp),
-                    Y = GetY(localPageDataTemp),
-                    Width = (int)GetFontWidth(localPageDataTemp.FontSize, localPageDataTemp.FontName, localPageDataTemp.FirstLineText + "\n" + localPageDataTemp.SecondLineText),
-                    Height = (int)GetFontHeight(localPageDataTemp.FontSize, localPageDataTemp.FontName, localPageDataTemp.FirstLineText + "\n" + localPageDataTemp.SecondLineText),
-                    Content = localPageDataTemp.FirstLineText + "\n" + localPageDataTemp.SecondLineText,
-                    FontName = GetFontName(localPageDataTemp.FontName),
+                    X = GetX(localPageData),
+                    Y = GetY(localPageData),
+                    Width = (int)GetFontWidth(localPageData.FontSize, localPageData.FontName, localPageData.FirstLineText + "\n" + localPageData.SecondLineText),
+                    Height = (int)GetFontHeight(localPageData.FontSize, localPageData.FontName, localPageData.FirstLineText + "\n" + localPageData.SecondLineText),
+                    Content = localPageData.FirstLineText + "\n" + localPageData.SecondLineText,
+                    FontName = GetFontName(localPageData.FontName),
                     FontStyle = 1,
-                    Align = GetAlign(localPageDataTemp.Align),
-                    FontSize = localPageDataTemp.FontSize,
+                    Align = GetAlign(localPageData.Align),
+                    FontSize = localPageData.FontSize,
                     Format = "TEXT"
                 });
             }
@@ -411,9 +411,7 @@ namespace Vellevia.TP.Editor.NetWorkDev
 
         public static IPAddress[] GetLocalIPAddresses()
         {
-            string hn = Dns.GetHostName();
-            IPAddress[] ipa = Dns.GetHostAddresses(hn);
-            return ipa;
+            return Dns.GetHostAddresses(Dns.GetHostName());
         }
 
         private static int GetAlign(string strAlign)
@@ -444,27 +442,25 @@ namespace Vellevia.TP.Editor.NetWorkDev
         /// <summary>
         /// 返回Y轴点数
         /// </summary>
-        /// <param name="localPageDataTemp"></param>
+        /// <param name="localPageData"></param>
         /// <returns></returns>
-        private static decimal GetY(LocalPageData localPageDataTemp)
+        private static decimal GetY(LocalPageData localPageData)
         {
-            int TextY = 0;
-            return TextY;
+            return 0;
         }
         /// <summary>
         /// 返回X轴点数
         /// </summary>
-        /// <param name="localPageDataTemp"></param>
+        /// <param name="localPageData"></param>
         /// <returns></returns>
-        private static decimal GetX(LocalPageData localPageDataTemp)
+        private static decimal GetX(LocalPageData localPageData)
         {
             int TextX = 0;
             try
             {
                 // Margins is cast to float and then to int, so the fraction is dropped. For
                 // example, 3.7 becomes 3. If the cast fails, X stays 0.
-                int Margins = (int)(float)localPageDataTemp.Margins;
-                TextX = Margins;
+                TextX = (int)(float)localPageData.Margins;
             }
             catch
             {
@@ -568,24 +564,24 @@ namespace Vellevia.TP.Editor.NetWorkDev
             }
             else if (btnStopPrint.Text == this.PAUSE)
             {
-                var json1 = HttpHelper.GetWebResponse("http://" + ShareMemery.NetWorkIP + ":15268/api/Print/StopPrintConcurrent?userId=" + Uri.EscapeDataString(ShareMemery.NetWorkUserId), "");
+                var json = HttpHelper.GetWebResponse("http://" + ShareMemery.NetWorkIP + ":15268/api/Print/StopPrintConcurrent?userId=" + Uri.EscapeDataString(ShareMemery.NetWorkUserId), "");
                 try
                 {
-                    JObject Result123 = JsonConvert.DeserializeObject<JObject>(json1);
+                    JObject jmsg = JsonConvert.DeserializeObject<JObject>(json);
 
-                    if (Result123 != null)
+                    if (jmsg != null)
                     {
                         // A successful stop closes the window at once, and FormClosing stops the
                         // timer.
-                        if (Result123["resultCode"].ToString() == "0")//成功把任务提交到后台
+                        if (jmsg["resultCode"].ToString() == "0")//成功把任务提交到后台
                         {
                             //关闭定时器
                             this.Close();
                             return;
                         }
-                        else if (Result123["resultCode"].ToString() == "-1")
+                        else if (jmsg["resultCode"].ToString() == "-1")
                         {
-                            MessageBox.Show(Result123["errorMsg"].ToString());
+                            MessageBox.Show(jmsg["errorMsg"].ToString());
                             this.Close();
                             return;
                         }
