@@ -228,13 +228,13 @@ namespace Vellevia.TP.Editor
                 // its own new Bitmap, so disposing one page's image leaves the other's intact.
                 if(LOGOImage!=null)
                 {
-                    System.Drawing.Bitmap b = LOGOImage;
+                    System.Drawing.Bitmap logo = LOGOImage;
                     LOGOImage = null;
                     newpagedata = Newtonsoft.Json.JsonConvert.DeserializeObject<LocalPageData>(Newtonsoft.Json.JsonConvert.SerializeObject(this));
-                    newpagedata.LOGOImage = new System.Drawing.Bitmap(b);
+                    newpagedata.LOGOImage = new System.Drawing.Bitmap(logo);
                     // The original image is restored only on the success path; if serialization
                     // throws first, this page is left without its logo.
-                    LOGOImage = b;
+                    LOGOImage = logo;
                 }
                 else
                     newpagedata = Newtonsoft.Json.JsonConvert.DeserializeObject<LocalPageData>(Newtonsoft.Json.JsonConvert.SerializeObject(this));
@@ -338,11 +338,11 @@ namespace Vellevia.TP.Editor
                 {
                     // Any of colon, comma, space, dash or dot may separate the two bytes, e.g.
                     // "18:52" or "18 52" gives 0x1234.
-                    string[] temp = this.Value.Split(new char[] { ':', ',', ' ', '-', '.' });
+                    string[] parts = this.Value.Split(new char[] { ':', ',', ' ', '-', '.' });
                     // The high part is shifted into bits 8 to 15 and the low part is ORed in. If
                     // parsing fails or there are fewer than two parts, the exception is swallowed
                     // and RegVal keeps its old value.
-                    this.RegVal = (ushort)((ushort)Convert.ToInt16(temp[0]) << 8 | (ushort)Convert.ToInt16(temp[1]));
+                    this.RegVal = (ushort)((ushort)Convert.ToInt16(parts[0]) << 8 | (ushort)Convert.ToInt16(parts[1]));
                 }
                 catch
                 {
