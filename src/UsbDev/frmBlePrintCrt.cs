@@ -1920,8 +1920,8 @@ namespace Vellevia.UsbDev
         {
             this.Langage = lang;
             this.Text = Langage.Equals("zh-CN") ? "打印" : "Print";
-            label11.Text = Langage.Equals("zh-CN") ? "总共页数" : "Total pages";
-            label2.Text = Langage.Equals("zh-CN") ? "已打印数量" : "Quantity printed";
+            lbltotal.Text = Langage.Equals("zh-CN") ? "总共页数" : "Total pages";
+            lblprinted.Text = Langage.Equals("zh-CN") ? "已打印数量" : "Quantity printed";
             PAUSE = Langage.Equals("zh-CN") ? "终止打印" : "Abort";
             CLOSE = Langage.Equals("zh-CN") ? "关闭" : "Close";
             this.picReDo.Text = Langage.Equals("zh-CN") ? "继续打印" : "Continue";
@@ -1937,9 +1937,9 @@ namespace Vellevia.UsbDev
 
         private System.ComponentModel.IContainer components = null;
         private System.Windows.Forms.Label lblmsg;
-        private Label label2;
+        private Label lblprinted;
         private TextBox PrtCntEdit;
-        private Label label11;
+        private Label lbltotal;
         private TextBox PrtContIn;
         private Button btnAssStop;
         private System.Windows.Forms.Timer timerStart;
@@ -1959,9 +1959,9 @@ namespace Vellevia.UsbDev
         {
             this.components = new System.ComponentModel.Container();
             this.lblmsg = new System.Windows.Forms.Label();
-            this.label2 = new System.Windows.Forms.Label();
+            this.lblprinted = new System.Windows.Forms.Label();
             this.PrtCntEdit = new System.Windows.Forms.TextBox();
-            this.label11 = new System.Windows.Forms.Label();
+            this.lbltotal = new System.Windows.Forms.Label();
             this.PrtContIn = new System.Windows.Forms.TextBox();
             this.btnAssStop = new System.Windows.Forms.Button();
             this.timerStart = new System.Windows.Forms.Timer(this.components);
@@ -1979,15 +1979,15 @@ namespace Vellevia.UsbDev
             this.lblmsg.Text = "准备就绪";
             this.lblmsg.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
             // 
-            // label2
+            // lblprinted
             // 
-            this.label2.AccessibleName = "已打印数量：";
-            this.label2.AutoSize = true;
-            this.label2.Location = new System.Drawing.Point(165, 111);
-            this.label2.Name = "label2";
-            this.label2.Size = new System.Drawing.Size(77, 12);
-            this.label2.TabIndex = 30;
-            this.label2.Text = "已打印数量：";
+            this.lblprinted.AccessibleName = "已打印数量：";
+            this.lblprinted.AutoSize = true;
+            this.lblprinted.Location = new System.Drawing.Point(165, 111);
+            this.lblprinted.Name = "lblprinted";
+            this.lblprinted.Size = new System.Drawing.Size(77, 12);
+            this.lblprinted.TabIndex = 30;
+            this.lblprinted.Text = "已打印数量：";
             // 
             // PrtCntEdit
             // 
@@ -1999,15 +1999,15 @@ namespace Vellevia.UsbDev
             this.PrtCntEdit.TabIndex = 29;
             this.PrtCntEdit.Text = "0";
             // 
-            // label11
+            // lbltotal
             // 
-            this.label11.AccessibleName = "总共页数：";
-            this.label11.AutoSize = true;
-            this.label11.Location = new System.Drawing.Point(12, 111);
-            this.label11.Name = "label11";
-            this.label11.Size = new System.Drawing.Size(65, 12);
-            this.label11.TabIndex = 28;
-            this.label11.Text = "总共页数：";
+            this.lbltotal.AccessibleName = "总共页数：";
+            this.lbltotal.AutoSize = true;
+            this.lbltotal.Location = new System.Drawing.Point(12, 111);
+            this.lbltotal.Name = "lbltotal";
+            this.lbltotal.Size = new System.Drawing.Size(65, 12);
+            this.lbltotal.TabIndex = 28;
+            this.lbltotal.Text = "总共页数：";
             // 
             // PrtContIn
             // 
@@ -2063,9 +2063,9 @@ namespace Vellevia.UsbDev
             this.ClientSize = new System.Drawing.Size(315, 152);
             this.Controls.Add(this.picReDo);
             this.Controls.Add(this.lblerror);
-            this.Controls.Add(this.label2);
+            this.Controls.Add(this.lblprinted);
             this.Controls.Add(this.PrtCntEdit);
-            this.Controls.Add(this.label11);
+            this.Controls.Add(this.lbltotal);
             this.Controls.Add(this.PrtContIn);
             this.Controls.Add(this.lblmsg);
             this.Controls.Add(this.btnAssStop);
