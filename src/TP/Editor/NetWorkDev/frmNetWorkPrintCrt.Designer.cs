@@ -32,11 +32,11 @@ namespace Vellevia.TP.Editor.NetWorkDev
             this.lblmsg = new System.Windows.Forms.Label();
             this.timerStart = new System.Windows.Forms.Timer(this.components);
             this.btnStopPrint = new System.Windows.Forms.Button();
-            this.label2 = new System.Windows.Forms.Label();
+            this.lblprinted = new System.Windows.Forms.Label();
             this.PrtCntEdit = new System.Windows.Forms.TextBox();
-            this.label11 = new System.Windows.Forms.Label();
+            this.lbltotal = new System.Windows.Forms.Label();
             this.PrtContIn = new System.Windows.Forms.TextBox();
-            this.label1 = new System.Windows.Forms.Label();
+            this.lblqueue = new System.Windows.Forms.Label();
             this.PrtContQueue = new System.Windows.Forms.TextBox();
             this.SuspendLayout();
             // 
@@ -60,15 +60,15 @@ namespace Vellevia.TP.Editor.NetWorkDev
             this.btnStopPrint.UseVisualStyleBackColor = true;
             this.btnStopPrint.Click += new System.EventHandler(this.btnStopPrint_Click);
             // 
-            // label2
+            // lblprinted
             // 
-            this.label2.AccessibleName = "已打印数量：";
-            this.label2.AutoSize = true;
-            this.label2.Location = new System.Drawing.Point(185, 118);
-            this.label2.Name = "label2";
-            this.label2.Size = new System.Drawing.Size(65, 12);
-            this.label2.TabIndex = 43;
-            this.label2.Text = "已打印数：";
+            this.lblprinted.AccessibleName = "已打印数量：";
+            this.lblprinted.AutoSize = true;
+            this.lblprinted.Location = new System.Drawing.Point(185, 118);
+            this.lblprinted.Name = "lblprinted";
+            this.lblprinted.Size = new System.Drawing.Size(65, 12);
+            this.lblprinted.TabIndex = 43;
+            this.lblprinted.Text = "已打印数：";
             // 
             // PrtCntEdit
             // 
@@ -80,15 +80,15 @@ namespace Vellevia.TP.Editor.NetWorkDev
             this.PrtCntEdit.TabIndex = 42;
             this.PrtCntEdit.Text = "0";
             // 
-            // label11
+            // lbltotal
             // 
-            this.label11.AccessibleName = "总共页数：";
-            this.label11.AutoSize = true;
-            this.label11.Location = new System.Drawing.Point(13, 118);
-            this.label11.Name = "label11";
-            this.label11.Size = new System.Drawing.Size(65, 12);
-            this.label11.TabIndex = 41;
-            this.label11.Text = "总共页数：";
+            this.lbltotal.AccessibleName = "总共页数：";
+            this.lbltotal.AutoSize = true;
+            this.lbltotal.Location = new System.Drawing.Point(13, 118);
+            this.lbltotal.Name = "lbltotal";
+            this.lbltotal.Size = new System.Drawing.Size(65, 12);
+            this.lbltotal.TabIndex = 41;
+            this.lbltotal.Text = "总共页数：";
             // 
             // PrtContIn
             // 
@@ -100,15 +100,15 @@ namespace Vellevia.TP.Editor.NetWorkDev
             this.PrtContIn.TabIndex = 40;
             this.PrtContIn.Text = "1";
             // 
-            // label1
+            // lblqueue
             // 
-            this.label1.AccessibleName = "总共页数：";
-            this.label1.AutoSize = true;
-            this.label1.Location = new System.Drawing.Point(13, 86);
-            this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(77, 12);
-            this.label1.TabIndex = 45;
-            this.label1.Text = "前面排队数：";
+            this.lblqueue.AccessibleName = "总共页数：";
+            this.lblqueue.AutoSize = true;
+            this.lblqueue.Location = new System.Drawing.Point(13, 86);
+            this.lblqueue.Name = "lblqueue";
+            this.lblqueue.Size = new System.Drawing.Size(77, 12);
+            this.lblqueue.TabIndex = 45;
+            this.lblqueue.Text = "前面排队数：";
             // 
             // PrtContQueue
             // 
@@ -125,11 +125,11 @@ namespace Vellevia.TP.Editor.NetWorkDev
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(338, 152);
-            this.Controls.Add(this.label1);
+            this.Controls.Add(this.lblqueue);
             this.Controls.Add(this.PrtContQueue);
-            this.Controls.Add(this.label2);
+            this.Controls.Add(this.lblprinted);
             this.Controls.Add(this.PrtCntEdit);
-            this.Controls.Add(this.label11);
+            this.Controls.Add(this.lbltotal);
             this.Controls.Add(this.PrtContIn);
             this.Controls.Add(this.btnStopPrint);
             this.Controls.Add(this.lblmsg);
@@ -150,11 +150,11 @@ namespace Vellevia.TP.Editor.NetWorkDev
         private System.Windows.Forms.Label lblmsg;
         private System.Windows.Forms.Timer timerStart;
         private System.Windows.Forms.Button btnStopPrint;
-        private System.Windows.Forms.Label label2;
+        private System.Windows.Forms.Label lblprinted;
         private System.Windows.Forms.TextBox PrtCntEdit;
-        private System.Windows.Forms.Label label11;
+        private System.Windows.Forms.Label lbltotal;
         private System.Windows.Forms.TextBox PrtContIn;
-        private System.Windows.Forms.Label label1;
+        private System.Windows.Forms.Label lblqueue;
         private System.Windows.Forms.TextBox PrtContQueue;
     }
 }
